@@ -1,0 +1,7 @@
+using System;
+[Serializable]
+public struct StringSetting
+{
+	public string m_Name;
+	public string m_Value;
+}

@@ -1,0 +1,8 @@
+public enum UniWebViewToolbarPosition
+{
+    /// <summary>
+    /// Two choices for where the UniWebView toolbar sits.
+    /// </summary>
+    Top,
+    Bottom
+}
