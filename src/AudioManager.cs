@@ -233,9 +233,9 @@ public class AudioManager : MonoBehaviour
 	{
 		if (m_QueuedMusic.Length > 0)
 		{
-			// A None entry waits for the current clip to end; entries of any other type but
+			// A PlayAfter entry waits for the current clip to end; entries of any other type but
 			// FadeImmediately are never played and block the queue.
-			if (!m_MusicAudioSource.isPlaying && m_QueuedMusic[0].m_TransitionType == MusicTransitionType.None)
+			if (!m_MusicAudioSource.isPlaying && m_QueuedMusic[0].m_TransitionType == MusicTransitionType.PlayAfter)
 			{
 				PlayMusicFromQueue();
 			}
@@ -266,7 +266,7 @@ public class AudioManager : MonoBehaviour
 		}
 		if (m_QueuedVoiceLine.Length > 0)
 		{
-			if (!m_VoiceAudioSource.isPlaying && m_QueuedVoiceLine[0].m_TransitionType == MusicTransitionType.None)
+			if (!m_VoiceAudioSource.isPlaying && m_QueuedVoiceLine[0].m_TransitionType == MusicTransitionType.PlayAfter)
 			{
 				PlayVoiceLineFromQueue();
 			}

@@ -86,12 +86,12 @@ public class GlobalManager : MonoBehaviour
 
     public void SetSFXVolume(float SFXVolume)
     {
-        m_PlayerSettings.AddFloatSetting(SFXVolume, "SFXVolume");
+        m_PlayerSettings.AddFloatSetting(SFXVolume, "EffectsVolume");
     }
 
     public float GetSFXVolume()
     {
-        return m_PlayerSettings.GetFloatSetting("SFXVolume", 1f);
+        return m_PlayerSettings.GetFloatSetting("EffectsVolume", 1f);
     }
 
     public int GetEndlessHighScore()

@@ -78,7 +78,7 @@ public class ItemGrabber3D : MonoBehaviour
 		// 1. We're in the Playing game state
 		// 2. We have an item to pick up
 		// 3. We're not already holding something
-		if (GameManager.GetGameState() == GameState.Playing && m_ItemList.Count > 0 && !m_IsHoldingItem)
+		if (GameManager.GetGameState() == GameManager.GameState.InGame && m_ItemList.Count > 0 && !m_IsHoldingItem)
 		{
 			m_ClosestItemIndex = 0;
 			m_ClosestItemDistance = float.MaxValue;
@@ -174,7 +174,7 @@ public class ItemGrabber3D : MonoBehaviour
 	public void AddItemToPickupList(Item3D item)
 	{
 		// Candidates are only collected during Playing.
-		if (GameManager.GetGameState() == GameState.Playing)
+		if (GameManager.GetGameState() == GameManager.GameState.InGame)
 		{
 			m_ItemList.Add(item);
 		}

@@ -125,6 +125,12 @@ public class LoadingManager : MonoBehaviour
                 if (noScenesLeftToUnload)
                 {
                     m_HasScenesToUnload = false;
+                    // A reloaded scene is queued back once its unload has finished.
+                    if (m_ReloadingScenes)
+                    {
+                        m_ReloadingScenes = false;
+                        LoadScene(m_SceneToReload, false);
+                    }
                 }
             }
             //} Scene unloading
@@ -259,7 +265,7 @@ public class LoadingManager : MonoBehaviour
         }
     }
 
-    public void LoadScene(int newSceneIndexToLoad, bool triggerFade)
+    public void LoadScene(int newSceneIndexToLoad, bool triggerFade = false)
     {
         m_HasScenesToLoad = true;
         bool alreadyQueued = false;
@@ -278,8 +284,8 @@ public class LoadingManager : MonoBehaviour
             }
         }
 
-        // With fading disabled, no fade is started and the queue runs on the next frame.
-        if (triggerFade && FadeController.GetCurrentFadeState() != FadeState.Disabled)
+        // A fade starts only from rest; one already under way or held dark is left to run.
+        if (triggerFade && FadeController.GetCurrentFadeState() == FadeState.Disabled)
         {
             FadeController.TriggerFadeIn();
         }
@@ -295,14 +301,14 @@ public class LoadingManager : MonoBehaviour
         }
     }
 
-    public void LoadScene(string newSceneNameToLoad, bool triggerFade)
+    public void LoadScene(string newSceneNameToLoad, bool triggerFade = false)
     {
         LoadScene(BuildNames.GetBuildIndex(newSceneNameToLoad), triggerFade);
     }
 
 
     //Scene Unloading
-    public void UnloadScenes(int[] newSceneIndicesToUnload, bool triggerFade)
+    public void UnloadScenes(int[] newSceneIndicesToUnload, bool triggerFade = false)
     {
         m_HasScenesToUnload = true;
 
@@ -316,7 +322,7 @@ public class LoadingManager : MonoBehaviour
     {
         // Here the fade starts before queueing, unlike LoadScene. Both requests are picked up in
         // Update only after the fade ends.
-        if (triggerFade && FadeController.GetCurrentFadeState() != FadeState.Disabled)
+        if (triggerFade && FadeController.GetCurrentFadeState() == FadeState.Disabled)
         {
             FadeController.TriggerFadeIn();
         }
@@ -346,7 +352,7 @@ public class LoadingManager : MonoBehaviour
         }
     }
 
-    public void UnloadScene(string newSceneNameToUnload, bool triggerFade)
+    public void UnloadScene(string newSceneNameToUnload, bool triggerFade = false)
     {
         UnloadScene(BuildNames.GetBuildIndex(newSceneNameToUnload), triggerFade);
     }

@@ -1,0 +1,7 @@
+using System;
+[Serializable]
+public struct FloatSetting
+{
+	public string m_Name;
+	public float m_Value;
+}

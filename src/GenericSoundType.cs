@@ -1,0 +1,6 @@
+/// <summary>
+/// Indexes AudioManager.m_GenericSounds.
+/// </summary>
+public enum GenericSoundType
+{
+}
