@@ -78,4 +78,87 @@ public class CoreTests : EngineTestBase
         Assert.Equal("Loop", music.clip.name);
         Assert.True(music.isPlaying && music.loop);
     }
+
+    [Fact]
+    public void LoadingQueuesUnloadsBeforeLoadsBehindAFade()
+    {
+        GameObject managers = BuildEntryScene(false);
+        CanvasGroup fade = managers.GetComponent<CanvasGroup>();
+        LoadingManager.m_Instance.LoadScene("MainMenu", false);
+        RunFrames(10);
+        Assert.Equal(new[] { "load 3" }, m_Events);
+
+        LoadingManager.m_Instance.LoadScene(BuildNames.GetBuildIndex("ParentLock"), true);
+        LoadingManager.m_Instance.UnloadScene("MainMenu", true);
+        Assert.Equal(FadeState.FadingIn, FadeController.GetCurrentFadeState());
+        float alphaWhenSceneChanged = -1f;
+        for (int i = 0; i < 120; i++)
+        {
+            int before = m_Events.Count;
+            EngineHost.Frame();
+            if (m_Events.Count > before && alphaWhenSceneChanged < 0f) alphaWhenSceneChanged = fade.alpha;
+        }
+        Assert.Equal(new[] { "load 3", "unload 3", "load 4" }, m_Events);
+        Assert.Equal(1f, alphaWhenSceneChanged);
+        Assert.Equal(0f, fade.alpha);
+        Assert.Equal(FadeState.Disabled, FadeController.GetCurrentFadeState());
+    }
+
+    [Fact]
+    public void LoadingSkipsLoadedAndUnknownScenesAndReloads()
+    {
+        BuildEntryScene(false);
+        LoadingManager.m_Instance.LoadScene("SettingsScene");
+        RunFrames(10);
+        LoadingManager.m_Instance.LoadScene("SettingsScene");
+        LoadingManager.m_Instance.LoadScene("NoSuchScene");
+        RunFrames(10);
+        Assert.Equal(new[] { "load 7" }, m_Events);
+        Assert.Equal(-1, BuildNames.GetBuildIndex("Level0"));
+        Assert.Equal(BuildNames.GetBuildIndex("LevelSelect") + 3, BuildNames.GetBuildIndex("Level3"));
+
+        LoadingManager.m_Instance.ReloadScene("SettingsScene", false);
+        RunFrames(10);
+        Assert.Equal(new[] { "load 7", "unload 7", "load 7" }, m_Events);
+        Assert.True(SceneManager.GetSceneByBuildIndex(7).isLoaded);
+    }
+
+    [Fact]
+    public void SettingsAreSavedAsJsonAndReadBack()
+    {
+        GlobalManager first = new GameObject("Global").AddComponent<GlobalManager>();
+        first.SetMusicVolume(0.25f);
+        first.SetSFXVolume(0.5f);
+        first.SaveEndlessHighscore(300);
+        first.SaveStickerSet("Animals", 5);
+        first.SetLastPlayedLevelName("SizeHard2");
+        first.SaveLevelInfo(new LevelInfo("ColourEasy1", "Easy", "Colour", new System.DateTime(2026, 3, 4, 5, 6, 7), 4, 2, 3, 1));
+        string path = Path.Combine(Application.persistentDataPath, "saved", "settings.dat");
+        Assert.Contains("\"m_Name\":\"MusicVolume\"", File.ReadAllText(path));
+
+        Object.Destroy(first.gameObject);
+        EngineHost.Frame();
+        GlobalManager second = new GameObject("Global").AddComponent<GlobalManager>();
+        Assert.Equal(0.25f, second.GetMusicVolume());
+        Assert.Equal(0.5f, second.m_PlayerSettings.GetFloatSetting("EffectsVolume", 1f));
+        Assert.Equal(300, second.GetEndlessHighScore());
+        Assert.Equal(5, second.GetStickerSet("Animals"));
+        Assert.Equal("SizeHard2", second.GetLastPlayedLevelName());
+        LevelInfo level = second.GetLevelInfo("ColourEasy1");
+        Assert.Equal(new System.DateTime(2026, 3, 4, 5, 6, 7), level.m_DateOfLastPlay);
+        Assert.Equal(4, level.m_TotalPlays);
+        Assert.Equal("error", second.GetLevelInfo("ColourEasy2").m_LevelName);
+        Assert.Equal(-1, second.GetLevelInfo("ColourEasy2").m_TotalPlays);
+    }
+
+    [Fact]
+    public void UnreadableOrMissingSettingsGiveFreshSettings()
+    {
+        Assert.Null(MonkeyLibrary.LoadSettings("saved", "settings.dat").m_FloatSettings);
+        Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "saved"));
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "saved", "settings.dat"), "{not json");
+        GlobalManager global = new GameObject("Global").AddComponent<GlobalManager>();
+        Assert.True(global.m_PlayerSettings.m_IsInitialised);
+        Assert.Equal(1f, global.GetMusicVolume());
+    }
 }
