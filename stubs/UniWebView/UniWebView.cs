@@ -24,6 +24,13 @@ public class UniWebView : MonoBehaviour
     public void SetShowSpinnerWhileLoading(bool show) { ShowSpinnerWhileLoading = show; }
     public void Load(string url) { Url = url; }
     public bool Show() { IsShowing = true; return true; }
+
+    /// <summary>Host side (not the plug-in's API): the page sends a message such as
+    /// "uniwebview://goto?url=...", which reaches OnMessageReceived.</summary>
+    public void ReceiveMessageFromPage(string rawMessage)
+    {
+        if (OnMessageReceived != null) OnMessageReceived(this, new UniWebViewMessage(rawMessage));
+    }
 }
 
 public struct UniWebViewMessage
@@ -32,4 +39,23 @@ public struct UniWebViewMessage
     public string Scheme { get; private set; }
     public string Path { get; private set; }
     public Dictionary<string, string> Args { get; private set; }
+
+    /// <summary>Parses "scheme://path?key=value&amp;key=value"; keys and values are URL-decoded.</summary>
+    public UniWebViewMessage(string rawMessage)
+    {
+        RawMessage = rawMessage;
+        int schemeEnd = rawMessage.IndexOf("://", StringComparison.Ordinal);
+        Scheme = schemeEnd < 0 ? "" : rawMessage.Substring(0, schemeEnd);
+        string rest = schemeEnd < 0 ? rawMessage : rawMessage.Substring(schemeEnd + 3);
+        int queryStart = rest.IndexOf('?');
+        Path = Uri.UnescapeDataString(queryStart < 0 ? rest : rest.Substring(0, queryStart));
+        Args = new Dictionary<string, string>();
+        if (queryStart < 0) return;
+        foreach (string pair in rest.Substring(queryStart + 1).Split('&', StringSplitOptions.RemoveEmptyEntries))
+        {
+            int equals = pair.IndexOf('=');
+            string key = Uri.UnescapeDataString(equals < 0 ? pair : pair.Substring(0, equals));
+            Args[key] = equals < 0 ? "" : Uri.UnescapeDataString(pair.Substring(equals + 1));
+        }
+    }
 }

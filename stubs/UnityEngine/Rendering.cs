@@ -70,6 +70,9 @@ namespace UnityEngine
         readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
         public void SetTexture(string name, Texture value) { m_Textures[name] = value; }
         public Texture GetTexture(string name) { return m_Textures.TryGetValue(name, out Texture t) ? t : null; }
+        readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
+        public void SetColor(string name, Color value) { m_Colors[name] = value; }
+        public Color GetColor(string name) { return m_Colors.TryGetValue(name, out Color c) ? c : new Color(0f, 0f, 0f, 0f); }
     }
 
     public class Sprite : Object

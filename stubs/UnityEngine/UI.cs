@@ -41,6 +41,7 @@ namespace UnityEngine.UI
     {
         public Color color = Color.white;
         public bool raycastTarget = true;
+        public Material material = new Material();
         public RectTransform rectTransform { get { return gameObject.GetComponent<RectTransform>() ?? gameObject.AddTransform<RectTransform>(); } }
     }
 
