@@ -83,6 +83,7 @@ public class GameManager : MonoBehaviour
     public static void LevelWasCompleted()
     {
         s_Instance.m_LevelCompleteLoaded = true;
+        LevelRecords.m_Instance.LevelComplete(ModeSelect.m_Instance.GetCurrentLevelName(), true);
         LevelController.ClearPairs();
         ModeSelect.RefreshMainLevel();
     }

@@ -106,6 +106,7 @@ public class GoalManager3D : MonoBehaviour
 
     public void PauseButtonPressed()
     {
+        GameManager.GameWasPaused();
         LoadingManager.m_Instance.LoadScene("PauseMenu");
     }
 
