@@ -1,0 +1,131 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class Level2DTests : EngineTestBase
+{
+    static Touch TouchAt(Vector3 position, TouchPhase phase)
+    {
+        return new Touch { fingerId = 0, position = position, phase = phase };
+    }
+
+    static GameObject Shape(string name, Transform parent, Vector2 position, int shape, int time)
+    {
+        RectTransform rect = new GameObject(name).AddComponent<RectTransform>();
+        rect.SetParent(parent);
+        rect.anchoredPosition = position;
+        rect.gameObject.AddComponent<Image>();
+        rect.gameObject.AddComponent<BoxCollider2D>().size = rect.sizeDelta;
+        rect.gameObject.AddComponent<Matchable>().m_MatchShape = (Match.MatchShape)shape;
+        rect.gameObject.AddComponent<ActivationTiming>().m_ActivationTime = time;
+        rect.gameObject.AddComponent<BorderMovement>();
+        return rect.gameObject;
+    }
+
+    static Item AddItem(GameObject go)
+    {
+        go.AddComponent<Draggable>();
+        Item item = go.AddComponent<Item>();
+        item.m_RectTransform = go.GetComponent<RectTransform>();
+        item.m_Image = go.GetComponent<Image>();
+        item.m_BoxCollider2D = go.GetComponent<BoxCollider2D>();
+        item.m_Matchable = go.GetComponent<Matchable>();
+        item.m_ActivationTiming = go.GetComponent<ActivationTiming>();
+        item.m_BorderMovement = go.GetComponent<BorderMovement>();
+        item.m_Draggable = go.GetComponent<Draggable>();
+        return item;
+    }
+
+    static Goal AddGoal(GameObject go)
+    {
+        Goal goal = go.AddComponent<Goal>();
+        goal.m_RectTransform = go.GetComponent<RectTransform>();
+        goal.m_Image = go.GetComponent<Image>();
+        goal.m_Matchable = go.GetComponent<Matchable>();
+        goal.m_ActivationTiming = go.GetComponent<ActivationTiming>();
+        goal.m_BorderMovement = go.GetComponent<BorderMovement>();
+        return goal;
+    }
+
+    /// <summary>A "Level" + index scene: pair i shows after i matches, item left, goal right.</summary>
+    static ItemGoalPair[] BuildLevel(int index, int pairCount, Vector2 borderSize)
+    {
+        GameObject level = new GameObject("Level" + index);
+        RectTransform borderRect = new GameObject("Border").AddComponent<RectTransform>();
+        borderRect.SetParent(level.transform);
+        borderRect.position = new Vector3(960f, 540f, 0f);
+        borderRect.sizeDelta = borderSize;
+        borderRect.gameObject.AddComponent<Border>().m_RectTransform = borderRect;
+        GameObject managers = new GameObject("GoalManager");
+        managers.transform.SetParent(level.transform);
+        managers.AddComponent<ItemGrabber>();
+        GoalManager goalManager = managers.AddComponent<GoalManager>();
+        goalManager.m_CurrentLevelIndex = index;
+        goalManager.m_AllLevelGoals = new Goal[pairCount];
+        goalManager.m_ActivationTimings = new ActivationTiming[pairCount * 2];
+        Transform pairParent = new GameObject("Pairs").AddComponent<ItemGoalPairParent>().transform;
+        pairParent.SetParent(borderRect);
+        pairParent.localPosition = Vector3.zero;
+        ItemGoalPair[] pairs = new ItemGoalPair[pairCount];
+        for (int i = 0; i < pairCount; i++)
+        {
+            pairs[i] = new GameObject("Pair" + i).AddComponent<ItemGoalPair>();
+            pairs[i].transform.SetParent(pairParent);
+            pairs[i].transform.localPosition = Vector3.zero;
+            pairs[i].m_MatchShape = (Match.MatchShape)i;
+            pairs[i].m_Item = AddItem(Shape("Item" + i, pairs[i].transform, new Vector2(-borderSize.x / 4f, 0f), i, i));
+            pairs[i].m_Goal = AddGoal(Shape("Goal" + i, pairs[i].transform, new Vector2(borderSize.x / 4f, 0f), i, i));
+            goalManager.m_AllLevelGoals[i] = pairs[i].m_Goal;
+            goalManager.m_ActivationTimings[i * 2] = pairs[i].m_Goal.m_ActivationTiming;
+            goalManager.m_ActivationTimings[i * 2 + 1] = pairs[i].m_Item.m_ActivationTiming;
+        }
+        GameObject title = new GameObject("Title");
+        title.transform.SetParent(level.transform);
+        title.SetActive(false);
+        title.AddComponent<LevelTitle>().m_TitleText = title.AddComponent<Text>();
+        title.SetActive(true);
+        return pairs;
+    }
+
+    [Fact]
+    public void DragPicksUpOneItemOnlyFromATouchThatStartsOnIt()
+    {
+        ItemGoalPair[] pairs = BuildLevel(1, 2, new Vector2(1600f, 900f));
+        pairs[1].m_Item.m_ActivationTiming.Activate();
+        pairs[1].m_Item.transform.position = pairs[0].m_Item.transform.position + new Vector3(20f, 0f, 0f);
+        RunFrames(30);
+        Item first = pairs[0].m_Item, second = pairs[1].m_Item;
+        Vector3 start = first.transform.position;
+
+        // A touch that begins off the items and slides over them picks nothing up.
+        Input.SetTouches(TouchAt(start + new Vector3(0f, 300f, 0f), TouchPhase.Began));
+        RunFrames(1);
+        Input.SetTouches(TouchAt(start, TouchPhase.Moved));
+        RunFrames(2);
+        Assert.False(ItemGrabber.m_Instance.m_IsHoldingItem);
+        Input.SetTouches();
+        RunFrames(1);
+
+        // Both items lie under the touch: one is picked up and follows the finger, the other stays.
+        Vector3 secondStart = second.transform.position;
+        Input.SetTouches(TouchAt(start, TouchPhase.Began));
+        RunFrames(1);
+        Item held = ItemGrabber.m_Instance.m_ActiveItem;
+        Item other = held == first ? second : first;
+        Vector3 heldStart = held == first ? start : secondStart;
+        Vector3 otherPosition = other.transform.position;
+        Input.SetTouches(TouchAt(new Vector3(900f, 300f, 0f), TouchPhase.Moved));
+        RunFrames(2);
+        Assert.True(held.m_Draggable.m_IsBeingDragged);
+        Assert.False(other.m_Draggable.m_IsBeingDragged);
+        Assert.Equal(new Vector3(900f, 300f, 0f), held.transform.position);
+        Assert.True(Vector3.Distance(otherPosition, other.transform.position) < 5f);
+
+        // Dropped away from its goal, the item goes back to where it was picked up.
+        Input.SetTouches();
+        RunFrames(1);
+        Assert.False(ItemGrabber.m_Instance.m_IsHoldingItem);
+        Assert.False(held.m_Draggable.m_IsBeingDragged);
+        Assert.True(Vector3.Distance(heldStart, held.transform.position) < 5f);
+    }
+}
