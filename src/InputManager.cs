@@ -170,6 +170,8 @@ public class InputManager : MonoBehaviour
 		{
 			if (CheckForInput())
 			{
+				// The finger that starts the input is the one tracked, so its positions are read.
+				m_CurrentInputID = Input.GetTouch(0).fingerId;
 				StartInput(GetCurrentInputPosition());
 			}
 		}

@@ -1,0 +1,165 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class StickerTests : EngineTestBase
+{
+    static void Touch(float x, float y, TouchPhase phase, int frames = 1)
+    {
+        Input.SetTouches(new Touch { fingerId = 3, position = new Vector2(x, y), phase = phase });
+        RunFrames(frames);
+    }
+
+    static void Release()
+    {
+        Input.SetTouches();
+        RunFrames(1);
+    }
+
+    static T Ui<T>(string name, Vector3 position, Vector2 size, Transform parent = null) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        RectTransform rect = go.AddComponent<RectTransform>();
+        rect.SetParent(parent);
+        rect.position = position;
+        rect.sizeDelta = size;
+        go.AddComponent<BoxCollider2D>().size = size;
+        return go.AddComponent<T>();
+    }
+
+    static StickerArea Area(StickerArea.StickerAreaType type, Vector3 position, Vector2 size)
+    {
+        StickerArea area = Ui<StickerArea>(type.ToString(), position, size);
+        area.m_StickerAreaType = type;
+        area.m_RectTransform = area.GetComponent<RectTransform>();
+        area.m_BoxCollider2D = area.GetComponent<BoxCollider2D>();
+        area.gameObject.SetActive(true);
+        return area;
+    }
+
+    /// <summary>The persistent managers with the given saved unlock bits per set name.</summary>
+    static void Managers(params (string, int)[] savedSets)
+    {
+        GameObject managers = new GameObject("Managers");
+        managers.AddComponent<InputManager>();
+        managers.AddComponent<GlobalManager>();
+        foreach ((string name, int bits) in savedSets) GlobalManager.m_Instance.SaveStickerSet(name, bits);
+        managers.AddComponent<StickerCollection>();
+        managers.AddComponent<StickerAssetBundleManager>();
+    }
+
+    [Fact]
+    public void StickerBookFillsTheBinAndPlacesGrowsRotatesAndBinsStickers()
+    {
+        Managers(("teststickerbundle1", -1), ("homestickerbundle", 0b101));
+        StickerAreaManager areas = new GameObject("Areas").AddComponent<StickerAreaManager>();
+        StickerArea board = Area(StickerArea.StickerAreaType.Useable, new Vector3(1100f, 540f), new Vector2(1400f, 1000f));
+        StickerArea bin = Area(StickerArea.StickerAreaType.Bin, new Vector3(100f, 540f), new Vector2(200f, 1080f));
+        Area(StickerArea.StickerAreaType.Unuseable, new Vector3(100f, 370f), new Vector2(200f, 60f));
+        StickerArea rotation = Area(StickerArea.StickerAreaType.Rotation, new Vector3(9999f, 9999f), new Vector2(40f, 40f));
+
+        StickerGrabber grabber = new GameObject("Grabber").AddComponent<StickerGrabber>();
+        grabber.m_RotationObject = rotation.m_RectTransform;
+        Image stickerImage = Ui<Image>("Sticker", grabber.m_OffscreenPosition, new Vector2(100f, 100f));
+        GameObject stickerObject = stickerImage.gameObject;
+        stickerObject.AddComponent<Draggable>();
+        stickerObject.AddComponent<Holdable>();
+        stickerObject.AddComponent<Rotatable>();
+        Sticker sticker = stickerObject.AddComponent<Sticker>();
+        sticker.m_RectTransform = stickerObject.GetComponent<RectTransform>();
+        sticker.m_BoxCollider2D = stickerObject.GetComponent<BoxCollider2D>();
+        sticker.m_Image = stickerImage;
+        sticker.m_Draggable = stickerObject.GetComponent<Draggable>();
+        sticker.m_Holdable = stickerObject.GetComponent<Holdable>();
+        sticker.m_Rotatable = stickerObject.GetComponent<Rotatable>();
+        sticker.m_StartSize = new Vector2(100f, 100f);
+        sticker.m_MaxWidth = 110f;
+        sticker.gameObject.SetActive(true);
+        grabber.m_StickerPool = new[] { sticker };
+
+        CanvasGroup fadeGroup = Ui<CanvasGroup>("Fade", Vector3.zero, new Vector2(1920f, 1080f));
+        SceneFadeIn fade = fadeGroup.gameObject.AddComponent<SceneFadeIn>();
+        fade.m_CanvasGroup = fadeGroup;
+        fadeGroup.gameObject.SetActive(true);
+        GameObject book = new GameObject("Book");
+        book.SetActive(false);
+        StickersManager manager = book.AddComponent<StickersManager>();
+        manager.m_SceneFadeIn = fade;
+        manager.m_UnusedImages = new GameObject("Unused");
+        manager.m_Images = new Image[36];
+        for (int i = 0; i < 36; i++)
+        {
+            manager.m_Images[i] = Ui<Image>("BinImage" + i, new Vector3(100f, 300f - 100f * i), new Vector2(100f, 100f), bin.transform);
+            manager.m_Images[i].gameObject.SetActive(true);
+        }
+        book.SetActive(true);
+
+        for (int i = 0; i < 20 && !StickerAssetBundleManager.m_Instance.m_AllAssetBundlesLoaded; i++) RunFrames(1);
+        Assert.Equal("teststickerbundle2_05", StickerAssetBundleManager.m_Instance.GetStickerSprite(StickerAssetBundleManager.StickerAssetBundleNames.teststickerbundle2, 5).name);
+        Assert.Equal(new[] { "teststickerbundle1" }, System.Array.ConvertAll(StickerCollection.m_Instance.m_CompleteStickerSets, s => s.name));
+        Assert.Equal(new[] { "homestickerbundle", "teststickerbundle2", "teststickerbundle3" }, System.Array.ConvertAll(StickerCollection.m_Instance.m_IncompleteStickerSets, s => s.name));
+        RunFrames(1);
+        Assert.Equal("teststickerbundle1_31", manager.m_Images[31].sprite.name);
+        Assert.Equal("homestickerbundle_00", manager.m_Images[32].sprite.name);
+        Assert.Equal("homestickerbundle_02", manager.m_Images[33].sprite.name);
+        Assert.Equal(manager.m_UnusedImages.transform, manager.m_Images[35].transform.parent);
+        Assert.Equal(grabber.m_OffscreenPosition, manager.m_Images[35].transform.position);
+        RunFrames(70);
+        Assert.False(fade.gameObject.activeSelf);
+
+        // A bin icon: a press that starts through the unusable area takes nothing.
+        StickerBinIcon icon = manager.m_Images[0].gameObject.AddComponent<StickerBinIcon>();
+        icon.m_Image = manager.m_Images[0];
+        icon.m_BoxCollider2D = icon.GetComponent<BoxCollider2D>();
+        Touch(100f, 345f, TouchPhase.Began, 2);
+        Release();
+        Assert.False(sticker.m_Assigned);
+
+        // Touching the icon spawns the sticker on the board; it follows the finger and stays where dropped.
+        Touch(100f, 300f, TouchPhase.Began, 2);
+        Assert.True(sticker.m_Assigned);
+        Assert.Equal("teststickerbundle1_00", sticker.m_Image.sprite.name);
+        Assert.Equal(board.transform, sticker.transform.parent);
+        Touch(800f, 500f, TouchPhase.Moved, 2);
+        Assert.Equal(new Vector3(800f, 500f), sticker.transform.position);
+        Release();
+        Assert.Equal(new Vector3(940f, 500f), rotation.transform.position);
+
+        // Held still, it grows to its maximum width, then goes back to its start size.
+        Touch(800f, 500f, TouchPhase.Began);
+        float widest = 0f;
+        for (int i = 0; i < 60 && (widest <= 100f || sticker.m_RectTransform.sizeDelta.x > 100f); i++)
+        {
+            Touch(800f, 500f, TouchPhase.Stationary);
+            widest = Mathf.Max(widest, sticker.m_RectTransform.sizeDelta.x);
+        }
+        Assert.True(widest >= 109f);
+        Assert.Equal(new Vector2(100f, 100f), sticker.m_RectTransform.sizeDelta);
+        Release();
+
+        // Dragging the rotation handle above the sticker turns it a quarter.
+        Vector3 handle = rotation.transform.position;
+        Touch(handle.x, handle.y, TouchPhase.Began);
+        Touch(800f, 800f, TouchPhase.Moved, 2);
+        Assert.Equal(90f, sticker.transform.eulerAngles.z, 2);
+        Assert.Equal(new Vector3(800f, 640f), rotation.transform.position);
+        Release();
+
+        // The pool is used up: the icon spawns nothing.
+        Touch(100f, 300f, TouchPhase.Began, 2);
+        Release();
+        Assert.Equal(new Vector3(800f, 500f), sticker.transform.position);
+        Assert.False(grabber.m_IsHoldingSticker);
+
+        // Dropped on the bin, the sticker goes back to the pool.
+        Touch(800f, 500f, TouchPhase.Began);
+        Touch(100f, 600f, TouchPhase.Moved, 2);
+        Release();
+        Assert.False(sticker.m_Assigned);
+        Assert.Null(sticker.transform.parent);
+        Assert.Equal(grabber.m_OffscreenPosition, sticker.transform.position);
+        Assert.Equal(new Vector2(100f, 100f), sticker.m_RectTransform.sizeDelta);
+    }
+}
