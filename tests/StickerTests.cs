@@ -162,4 +162,121 @@ public class StickerTests : EngineTestBase
         Assert.Equal(grabber.m_OffscreenPosition, sticker.transform.position);
         Assert.Equal(new Vector2(100f, 100f), sticker.m_RectTransform.sizeDelta);
     }
+
+    static TaskButton Task(string text)
+    {
+        GameObject go = new GameObject(text);
+        go.SetActive(false);
+        TaskButton button = go.AddComponent<TaskButton>();
+        button.m_Button = go.AddComponent<Button>();
+        button.m_ShapeImage = go.AddComponent<Image>();
+        button.m_InstructionText = go.AddComponent<Text>();
+        go.SetActive(true);
+        button.SetUpButton(new TaskButtonManager.Task { stepIndex = 1, instructionText = text });
+        return button;
+    }
+
+    [Fact]
+    public void RewardUnlocksTheLowestLockedStickerAndTheQuestRunsInOrder()
+    {
+        Managers(("homestickerbundle", ~0b100 & int.MaxValue));
+        QuestManager quest = new GameObject("Quest").AddComponent<QuestManager>();
+        quest.SetNewQuest(new[] { new QuestManager.Step(0, "Congratulations"), new QuestManager.Step(1, "Circle"), new QuestManager.Step(2, "Square") });
+        StickerReward reward = new GameObject("Reward").AddComponent<StickerReward>();
+        reward.m_StickerName = reward.gameObject.AddComponent<Text>();
+        reward.m_StickerImage = reward.gameObject.AddComponent<Image>();
+        reward.m_StickerRewardCanvas = reward.gameObject.AddComponent<CanvasGroup>();
+        reward.m_StickerRewardCanvas.alpha = 0f;
+        RunFrames(2);
+
+        reward.SelectStickerToUnlock();
+        RunFrames(3);
+        Assert.Equal("homestickerbundle_02", reward.m_StickerImage.sprite.name);
+        Assert.Equal(int.MaxValue, MonkeyLibrary.LoadSettings("saved", "settings.dat").GetIntSetting("homestickerbundle", 0));
+        reward.SelectStickerToUnlock();
+        RunFrames(3);
+        Assert.Equal("homestickerbundle_31", reward.m_StickerImage.sprite.name);
+        Assert.Equal(-1, MonkeyLibrary.LoadSettings("saved", "settings.dat").GetIntSetting("homestickerbundle", 0));
+        Assert.Equal(new[] { "homestickerbundle" }, System.Array.ConvertAll(StickerCollection.m_Instance.m_CompleteStickerSets, s => s.name));
+        Assert.DoesNotContain(StickerCollection.m_Instance.m_IncompleteStickerSets, s => s.name == "homestickerbundle");
+
+        // Congratulations completes only after the reward has shown for five seconds.
+        RunFrames(400);
+        Assert.Equal("Congratulations", quest.GetCurrentStep().step);
+        reward.m_StickerRewardCanvas.alpha = 1f;
+        RunFrames(290);
+        Assert.Equal("Congratulations", quest.GetCurrentStep().step);
+        RunFrames(20);
+        Assert.Equal("Circle", quest.GetCurrentStep().step);
+
+        // A task button completes the step only when its text is the current step's.
+        TaskButton square = Task("Square"), circle = Task("Circle");
+        square.m_Button.onClick.Invoke();
+        Assert.Equal("Circle", quest.GetCurrentStep().step);
+        circle.m_Button.onClick.Invoke();
+        Assert.False(quest.IsQuestComplete());
+        square.m_Button.onClick.Invoke();
+        Assert.True(quest.IsQuestComplete());
+    }
+
+    [Fact]
+    public void StickerImageRenderTextureAndBundleContainerDoTheirParts()
+    {
+        GlobalManager global = new GameObject("Global").AddComponent<GlobalManager>();
+        global.SaveStickerSet("test", 0b110);
+        StickerImage image = new GameObject("StickerImage").AddComponent<StickerImage>();
+        RunFrames(1);
+        Assert.False(image.LoadIsStickerEnabled(new StickerImage.StickerImageInfo("a", "test", 0, true)));
+        Assert.True(image.LoadIsStickerEnabled(new StickerImage.StickerImageInfo("b", "test", 2, false)));
+
+        SetRenderTextureSize render = new GameObject("Render").AddComponent<SetRenderTextureSize>();
+        render.m_Camera = render.gameObject.AddComponent<Camera>();
+        render.m_MaskMaterial = new Material();
+        try
+        {
+            RunFrames(1);
+            Assert.True(render.m_Camera.enabled);
+            Assert.Equal(1920, render.m_RenderTexture.width);
+            Assert.Same(render.m_RenderTexture, render.m_Camera.targetTexture);
+            Assert.Same(render.m_RenderTexture, render.m_MaskMaterial.GetTexture("_MainTex"));
+            RunFrames(1);
+            Assert.False(render.m_Camera.enabled);
+            Screen.SetResolution(1280, 720, true);
+            RunFrames(1);
+            Assert.True(render.m_Camera.enabled);
+            Assert.Equal(720, ((RenderTexture)render.m_MaskMaterial.GetTexture("_MainTex")).height);
+            RunFrames(1);
+            Assert.False(render.m_Camera.enabled);
+        }
+        finally
+        {
+            Screen.SetResolution(1920, 1080, true);
+        }
+
+        string path = Path.Combine(Application.persistentDataPath, "voices");
+        Directory.CreateDirectory(Application.persistentDataPath);
+        File.WriteAllLines(path, new[] { "assets/audio/hello.wav" });
+        AssetBundleContainer container = new GameObject("Container").AddComponent<AssetBundleContainer>();
+        container.RequestAssetBundleLoad(path);
+        RunFrames(1);
+        container.RequestAssetLoad("assets/audio/hello.wav", container.m_Bundle);
+        RunFrames(1);
+        Assert.Equal("hello", container.m_Clip.name);
+    }
+
+    [Fact]
+    public void CollectionAddedBeforeGlobalManagerWaitsForItsSavedBits()
+    {
+        Settings saved = new Settings();
+        saved.AddIntSetting(-1, "teststickerbundle3");
+        MonkeyLibrary.SaveSettings("saved", "settings.dat", saved);
+        GameObject managers = new GameObject("Managers");
+        // As in the entry scene: ManagerLoader adds the collection before GlobalManager exists.
+        managers.AddComponent<ManagerLoader>();
+        managers.AddComponent<GlobalManager>();
+        RunFrames(2);
+        Assert.True(StickerCollection.m_Instance.m_IsReady);
+        Assert.Equal(new[] { "teststickerbundle3" }, System.Array.ConvertAll(StickerCollection.m_Instance.m_CompleteStickerSets, s => s.name));
+        Assert.Equal(3, StickerCollection.m_Instance.m_IncompleteStickerSets.Length);
+    }
 }
