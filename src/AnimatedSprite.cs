@@ -104,18 +104,18 @@ public class AnimatedSprite : MonoBehaviour
 				if (m_CurrentAnimationFrame >= spriteAnimation.m_Frames.Length)
 				{
 					// A non-looping animation stops on its last frame: m_IsPlaying is cleared
-					// before the swap below, so that frame stays visible.
+					// before the swap below, so that frame stays visible and stays current.
 					if (!spriteAnimation.m_Loop)
 					{
 						m_IsPlaying = false;
 					}
-					m_CurrentAnimationFrame = 0;
+					m_CurrentAnimationFrame = m_IsPlaying ? 0 : m_CurrentAnimationFrame - 1;
 				}
 			}
 			if (m_IsPlaying)
 			{
 				frame.SetActive(value: false);
-				spriteAnimation.m_Frames[m_CurrentAnimationFrame].m_Frame.SetActive(value: true);
+				m_Animations[m_CurrentAnimationIndex].m_Frames[m_CurrentAnimationFrame].m_Frame.SetActive(value: true);
 			}
 			m_TimeSinceLastFrame = 0f;
 		}

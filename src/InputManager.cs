@@ -170,6 +170,8 @@ public class InputManager : MonoBehaviour
 		{
 			if (CheckForInput())
 			{
+				// A new press follows its first touch until a caller names another finger.
+				m_CurrentInputID = Input.GetTouch(0).fingerId;
 				StartInput(GetCurrentInputPosition());
 			}
 		}
