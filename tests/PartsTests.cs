@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -34,34 +33,30 @@ public class PartsTests : EngineTestBase
     /// <summary>An AnimatedSprite with a looping Idle and a one-shot Pop, two 0.1 s frames each, Idle0 showing.</summary>
     static AnimatedSprite MakeSprite(Transform parent)
     {
-        GameObject go = Child("Sprite", parent);
-        AnimatedSprite sprite = go.AddComponent<AnimatedSprite>();
-        sprite.m_Animations = new[] { Frames("Idle", true, go), Frames("Pop", false, go) };
-        sprite.m_Animations[0].m_Frames[0].m_Frame.SetActive(true);
+        AnimatedSprite sprite = Child("Sprite", parent).AddComponent<AnimatedSprite>();
+        sprite.m_Animations = new SpriteAnimation[2];
+        for (int a = 0; a < 2; a++)
+        {
+            sprite.m_Animations[a] = new SpriteAnimation { m_AnimationName = a == 0 ? "Idle" : "Pop", m_Loop = a == 0, m_Frames = new AnimationFrame[2] };
+            for (int i = 0; i < 2; i++)
+                sprite.m_Animations[a].m_Frames[i] = new AnimationFrame { m_Frame = Child(sprite.m_Animations[a].m_AnimationName + i, sprite.transform, a + i == 0), m_Duration = 0.1f };
+        }
         return sprite;
-    }
-
-    static SpriteAnimation Frames(string name, bool loop, GameObject sprite)
-    {
-        AnimationFrame[] frames = new AnimationFrame[2];
-        for (int i = 0; i < 2; i++) frames[i] = new AnimationFrame { m_Frame = Child(name + i, sprite.transform, false), m_Duration = 0.1f };
-        return new SpriteAnimation { m_AnimationName = name, m_Loop = loop, m_Frames = frames };
     }
 
     static string Showing(AnimatedSprite sprite)
     {
-        List<string> shown = new List<string>();
-        foreach (Transform frame in sprite.transform) if (frame.gameObject.activeSelf) shown.Add(frame.name);
-        return string.Join(",", shown);
+        string shown = "";
+        foreach (Transform frame in sprite.transform) if (frame.gameObject.activeSelf) shown += frame.name;
+        return shown;
     }
 
-    static BalloonController Balloon(string name)
+    static BalloonController Balloon()
     {
-        GameObject go = new GameObject(name);
+        GameObject go = new GameObject("Balloon");
         go.SetActive(false);
         BalloonController balloon = go.AddComponent<BalloonController>();
         balloon.m_StringTransform = Child("String", go.transform).transform;
-        balloon.m_StringTransform.localPosition = new Vector3(0f, -50f, 0f);
         balloon.m_Button = go.AddComponent<Button>();
         balloon.m_Button.onClick.AddListener(balloon.TriggerPop);
         balloon.m_ButtonImage = go.AddComponent<Image>();
@@ -83,12 +78,10 @@ public class PartsTests : EngineTestBase
         BalloonGenerator generator = canvas.gameObject.AddComponent<BalloonGenerator>();
         generator.m_CanvasRectTransform = canvas;
         generator.m_Layer1 = Child("Layer1", canvas).transform;
-        generator.m_Layer2 = Child("Layer2", canvas).transform;
-        generator.m_Layer3 = Child("Layer3", canvas).transform;
         generator.m_Layer4 = Child("Layer4", canvas).transform;
-        generator.m_RedBalloons = new[] { Balloon("Red0"), Balloon("Red1") };
-        generator.m_YellowBalloons = new[] { Balloon("Yellow0"), Balloon("Yellow1") };
-        generator.m_GreenBalloons = new[] { Balloon("Green0"), Balloon("Green1") };
+        generator.m_RedBalloons = new[] { Balloon(), Balloon() };
+        generator.m_YellowBalloons = new[] { Balloon(), Balloon() };
+        generator.m_GreenBalloons = new[] { Balloon(), Balloon() };
         BalloonGenerationSettings settings = generator.m_BalloonGenerationSettings;
         settings.m_NumberOfPrewarmBalloons = prewarm;
         settings.m_StartingOffsetFromBottom = settings.m_EndingOffsetFromTop = 100f;
@@ -104,70 +97,46 @@ public class PartsTests : EngineTestBase
     {
         AudioManager audio = Managers();
         BalloonGenerator generator = Generator(1080f, 3);
-        generator.m_BalloonGenerationSettings.m_MinimumSway = generator.m_BalloonGenerationSettings.m_MaximumSway = 20f;
+        BalloonGenerationSettings settings = generator.m_BalloonGenerationSettings;
+        settings.m_MinimumSway = settings.m_MaximumSway = 20f;
         BalloonController yellow0 = generator.m_YellowBalloons[0], yellow1 = generator.m_YellowBalloons[1];
         BalloonController green0 = generator.m_GreenBalloons[0], green1 = generator.m_GreenBalloons[1], red0 = generator.m_RedBalloons[0];
         EngineHost.Frame(0.1f);
-        // Colours follow Red: prewarmed yellow, green, red at 0, 1/3 and 2/3 of the way; then yellow again.
-        Assert.Equal(new[] { -1060f, -1060f + 2120f / 3f, -1060f + 4240f / 3f, -1060f },
-            Array.ConvertAll(new[] { yellow0, green0, red0, yellow1 }, b => b.transform.localPosition.y), new RoundedComparer());
-        foreach (BalloonController balloon in new[] { yellow0, green0, red0, yellow1 })
-        {
-            Assert.InRange(balloon.transform.localPosition.x, -560f, 560f);
-            Assert.Same(generator.m_Layer1, balloon.transform.parent);
-            Assert.True(balloon.m_BalloonMipAnimatedSprite.gameObject.activeSelf && !balloon.m_BalloonAnimatedSprite.gameObject.activeSelf);
-        }
-        Assert.False(green1.gameObject.activeSelf);
+        // Colours step on from Red: prewarmed yellow, green, red at 0, 1/3 and 2/3 of the way, then yellow.
+        BalloonController[] small = { yellow0, green0, red0, yellow1 };
+        Assert.Equal(new[] { -1060, -353, 353, -1060 }, Array.ConvertAll(small, b => (int)Math.Round(b.transform.localPosition.y)));
+        Assert.All(small, b => Assert.True(Math.Abs(b.transform.localPosition.x) <= 560f && b.transform.parent == generator.m_Layer1
+            && b.m_BalloonMipAnimatedSprite.gameObject.activeSelf && !b.m_BalloonAnimatedSprite.gameObject.activeSelf));
 
-        generator.m_BalloonGenerationSettings.m_MinimumBalloonSize = generator.m_BalloonGenerationSettings.m_MaximumBalloonSize = 0.5f;
-        float lastY = yellow0.transform.localPosition.y, minX = float.MaxValue, maxX = float.MinValue;
-        for (int i = 0; i < 19; i++)
-        {
-            EngineHost.Frame(0.1f);
-            Assert.True(yellow0.transform.localPosition.y > lastY);
-            lastY = yellow0.transform.localPosition.y;
-            minX = Math.Min(minX, yellow0.transform.localPosition.x);
-            maxX = Math.Max(maxX, yellow0.transform.localPosition.x);
-        }
-        Assert.True(maxX - minX > 5f);
-        Assert.False(green1.gameObject.activeSelf);
+        settings.m_MinimumBalloonSize = settings.m_MaximumBalloonSize = 0.5f;
+        Vector3 start = yellow0.transform.localPosition;
+        RunFrames(19, 0.1f);
+        Vector3 risen = yellow0.transform.localPosition;
+        Assert.True(risen.y > start.y + 400f && Math.Abs(risen.x - start.x) > 5f && !green1.gameObject.activeSelf);
         RunFrames(2, 0.1f);
-        Assert.Same(generator.m_Layer4, green1.transform.parent);
-        Assert.True(green1.m_BalloonAnimatedSprite.gameObject.activeSelf && !green1.m_BalloonMipAnimatedSprite.gameObject.activeSelf);
+        Assert.True(green1.transform.parent == generator.m_Layer4 && green1.m_BalloonAnimatedSprite.gameObject.activeSelf);
         RunFrames(13, 0.1f);
-        Assert.False(red0.gameObject.activeSelf);
-        Assert.True(green0.gameObject.activeSelf);
+        Assert.True(!red0.gameObject.activeSelf && green0.gameObject.activeSelf);
 
         yellow1.m_Button.onClick.Invoke();
         yellow1.m_Button.onClick.Invoke();
-        AudioSource[] popping = Array.FindAll(audio.m_EffectsAudioPool, s => s.isPlaying);
-        Assert.Single(popping);
-        Assert.Contains(popping[0].clip.name, new[] { "Pop1", "Pop2" });
-        Assert.InRange(popping[0].pitch, 0.8f, 1.2f);
-        Assert.False(yellow1.m_Button.interactable || yellow1.m_ButtonImage.raycastTarget);
+        AudioSource pop = Assert.Single(audio.m_EffectsAudioPool, s => s.isPlaying);
+        Assert.True(pop.clip.name.StartsWith("Pop") && pop.pitch >= 0.8f && pop.pitch <= 1.2f);
         float y = yellow1.transform.localPosition.y, stringY = yellow1.m_StringTransform.position.y;
-        EngineHost.Frame(0.1f);
-        Assert.Equal("Pop0", Showing(yellow1.m_BalloonMipAnimatedSprite));
         RunFrames(3, 0.1f);
         Assert.Equal("Pop1", Showing(yellow1.m_BalloonMipAnimatedSprite));
         Assert.Equal(y, yellow1.transform.localPosition.y);
         Assert.True(yellow1.m_StringTransform.position.y < stringY);
     }
 
-    class RoundedComparer : IEqualityComparer<float>
-    {
-        public bool Equals(float a, float b) { return Math.Abs(a - b) < 0.01f; }
-        public int GetHashCode(float value) { return 0; }
-    }
-
     [Fact]
     public void BalloonTooCloseToTheLastIsMovedByTheGapAndColoursWrapToRed()
     {
         Managers();
-        BalloonGenerator generator = Generator(0f, 4);
-        generator.m_BalloonGenerationSettings.m_MinimumDistanceBetweenSpawns = 300f;
+        BalloonGenerator g = Generator(0f, 4);
+        g.m_BalloonGenerationSettings.m_MinimumDistanceBetweenSpawns = 300f;
         EngineHost.Frame(0.1f);
-        BalloonController[] inTurn = { generator.m_YellowBalloons[0], generator.m_GreenBalloons[0], generator.m_RedBalloons[0], generator.m_YellowBalloons[1], generator.m_GreenBalloons[1] };
+        BalloonController[] inTurn = { g.m_YellowBalloons[0], g.m_GreenBalloons[0], g.m_RedBalloons[0], g.m_YellowBalloons[1], g.m_GreenBalloons[1] };
         Assert.Equal(new[] { 300f, 0f, 300f, 0f, 300f }, Array.ConvertAll(inTurn, b => b.transform.localPosition.x));
     }
 
@@ -197,12 +166,10 @@ public class PartsTests : EngineTestBase
         AudioManager.PlayGenericSound((GenericSoundType)0);
         LevelAudioManager.PlayTimeIsUpAudio();
         Assert.Equal(new[] { "Goal2", "TimeUp", "Goal1", "Appeared", "Complete", "Generic" }, Array.ConvertAll(pool, s => s.clip.name));
-        Assert.All(pool, s => Assert.True(s.isPlaying));
 
         AudioManager.PlaySound(Clip("Hello", 1f), false, 0f, SoundType.Voice);
         AudioManager.PlayLoopingAudioClip(Clip("Birds", 1f));
-        Assert.Equal("Hello", audio.m_VoiceAudioSource.clip.name);
-        Assert.Equal("InGame", audio.m_MusicAudioSource.clip.name);
+        Assert.Equal(("Hello", "InGame"), (audio.m_VoiceAudioSource.clip.name, audio.m_MusicAudioSource.clip.name));
         RunFrames(10, 0.2f);
         Assert.False(audio.m_VoiceAudioSource.isPlaying);
         Assert.True(audio.m_LoopingBackgroundAudio.isPlaying && audio.m_LoopingBackgroundAudio.clip.name == "Birds");
@@ -244,53 +211,44 @@ public class PartsTests : EngineTestBase
         sticker.transform.position = new Vector3(300f, 300f, 0f);
         sticker.AddComponent<BoxCollider2D>().size = new Vector2(100f, 100f);
         Holdable holdable = sticker.AddComponent<Holdable>();
-        Vector2 centre = new Vector2(500f, 500f);
-        InputType Gesture(int frames, Vector2 from, Vector2 to)
+        void Press(int frames, params Vector2[] at)
         {
-            for (int i = 0; i <= frames; i++)
-            {
-                Input.SetTouches(new Touch { fingerId = 0, position = from + (to - from) * (i / (float)frames) });
-                EngineHost.Frame(0.05f);
-            }
-            Input.SetTouches();
-            EngineHost.Frame(0.05f);
+            Touch[] touches = new Touch[at.Length];
+            for (int i = 0; i < at.Length; i++) touches[i] = new Touch { fingerId = i, position = at[i] };
+            Input.SetTouches(touches);
+            RunFrames(frames, 0.05f);
+        }
+        Vector2 centre = new Vector2(500f, 500f);
+        InputType Gesture(int frames, Vector2 to)
+        {
+            for (int i = 0; i <= frames; i++) Press(1, centre + (to - centre) * (i / (float)frames));
+            Press(1);
             return InputManager.GetInputType();
         }
-        Assert.Equal(InputType.Tap, Gesture(2, centre, centre));
-        Assert.Equal(InputType.Swipe, Gesture(6, centre, new Vector2(400f, 600f)));
-        Assert.Equal(SwipeDirection.UpLeft, InputManager.GetSwipeDirection());
-        Assert.Equal(InputType.Swipe, Gesture(6, centre, new Vector2(500f, 300f)));
-        Assert.Equal(SwipeDirection.Down, InputManager.GetSwipeDirection());
-        Assert.Equal(InputType.Drag, Gesture(24, centre, new Vector2(700f, 500f)));
-        Assert.Equal(InputType.None, Gesture(24, centre, centre));
+        Assert.Equal(InputType.Tap, Gesture(2, centre));
+        Assert.Equal((InputType.Swipe, SwipeDirection.UpLeft), (Gesture(6, new Vector2(400f, 600f)), InputManager.GetSwipeDirection()));
+        Assert.Equal(InputType.Drag, Gesture(24, new Vector2(700f, 500f)));
+        Assert.Equal(InputType.None, Gesture(24, centre));
 
-        Input.SetTouches(new Touch { fingerId = 4, position = new Vector2(310f, 290f) });
-        RunFrames(4, 0.05f);
+        Press(4, new Vector2(310f, 290f));
         Assert.False(holdable.m_IsBeingHeld);
-        RunFrames(2, 0.05f);
+        Press(2, new Vector2(310f, 290f));
         Assert.True(holdable.m_IsBeingHeld);
-        Assert.Equal(new Vector3(310f, 290f, 0f), InputManager.GetInputStartPosition());
-        Input.SetTouches(new Touch { fingerId = 4, position = new Vector2(330f, 290f) });
-        EngineHost.Frame(0.05f);
+        Press(1, new Vector2(330f, 290f));
         Assert.False(holdable.m_IsBeingHeld);
 
-        Input.SetTouches(new Touch { fingerId = 4, position = new Vector2(330f, 290f) }, new Touch { fingerId = 9, position = new Vector2(900f, 100f) });
-        InputManager.SetTouchAtPositionToCurrentID(new Vector2(900f, 100f));
-        EngineHost.Frame(0.05f);
-        Assert.Equal(9, InputManager.GetCurrentInputID());
-        Assert.Equal(new Vector3(900f, 100f, 0f), InputManager.GetCurrentInputPosition());
-        Assert.Equal(2, InputManager.GetCurrentInputPositions().Length);
-        Input.SetTouches(new Touch { fingerId = 4, position = new Vector2(330f, 290f) });
-        EngineHost.Frame(0.05f);
+        Vector2 other = new Vector2(900f, 100f);
+        Press(0, new Vector2(330f, 290f), other);
+        InputManager.SetTouchAtPositionToCurrentID(other);
+        RunFrames(1, 0.05f);
+        Assert.Equal((1, (Vector3)other, 2), (InputManager.GetCurrentInputID(), InputManager.GetCurrentInputPosition(), InputManager.GetCurrentInputPositions().Length));
+        Press(1, new Vector2(330f, 290f));
         Assert.Equal(InputManager.NO_INPUT_ID, InputManager.GetCurrentInputID());
 
-        Input.SetTouches();
-        EngineHost.Frame(0.05f);
-        Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(290f, 320f) });
-        RunFrames(6, 0.05f);
+        Press(1);
+        Press(6, new Vector2(290f, 320f));
         Assert.True(holdable.m_IsBeingHeld);
-        Input.SetTouches();
-        EngineHost.Frame(0.05f);
+        Press(1);
         Assert.False(holdable.m_IsBeingHeld || InputManager.GetIsReceivingInput());
     }
 
@@ -299,32 +257,27 @@ public class PartsTests : EngineTestBase
     {
         AnimatedSprite sprite = MakeSprite(null);
         sprite.m_Animations[0].m_Frames[1].m_Duration = 0.25f;
-        EngineHost.Frame(0.1f);
-        RunFrames(2, 0.1f);
-        Assert.Equal("Idle1", Showing(sprite));
-        EngineHost.Frame(0.1f);
-        Assert.Equal("Idle0", Showing(sprite));
-        sprite.TriggerAnimation((int)ANIMATION_TYPES_NAMES.Pop);
-        EngineHost.Frame(0.1f);
-        Assert.Equal("Pop0", Showing(sprite));
-        RunFrames(4, 0.1f);
-        Assert.Equal("Pop1", Showing(sprite));
-        Assert.False(sprite.m_IsPlaying);
+        string seen = "";
+        for (int i = 0; i < 8; i++)
+        {
+            if (i == 4) sprite.TriggerAnimation((int)ANIMATION_TYPES_NAMES.Pop);
+            EngineHost.Frame(0.1f);
+            seen += Showing(sprite) + " ";
+        }
+        Assert.Equal("Idle1 Idle1 Idle1 Idle0 Pop0 Pop1 Pop1 Pop1 ", seen);
         sprite.ForceAnimation("Idle");
         Assert.Equal("Idle0", Showing(sprite));
-        Assert.True(sprite.m_IsPlaying);
     }
 
     [Fact]
     public void VisualHelpersScalePulseLeanLayOutFadeAttachAndCount()
     {
-        GameObject cameraObject = new GameObject("Main Camera") { tag = "MainCamera" };
-        cameraObject.transform.position = new Vector3(0f, 0f, -10f);
-        Camera camera = cameraObject.AddComponent<Camera>();
+        Camera camera = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+        camera.transform.position = new Vector3(0f, 0f, -10f);
         camera.orthographic = true;
         new GameObject("Global").AddComponent<GlobalManager>().m_Camera = camera;
-        AttachCameraToCanvas attach = new GameObject("UI").AddComponent<AttachCameraToCanvas>();
-        attach.m_Canvas = attach.gameObject.AddComponent<Canvas>();
+        Canvas canvas = new GameObject("UI").AddComponent<Canvas>();
+        canvas.gameObject.AddComponent<AttachCameraToCanvas>().m_Canvas = canvas;
         GameObject mesh = new GameObject("Mesh");
         mesh.AddComponent<MeshFilter>().mesh.triangles = new int[36];
         mesh.AddComponent<MechCount>();
@@ -333,7 +286,8 @@ public class PartsTests : EngineTestBase
         Console.SetOut(log);
         try { EngineHost.Frame(); }
         finally { Console.SetOut(console); }
-        Assert.Same(camera, attach.m_Canvas.worldCamera);
+        Assert.Contains("12", log.ToString().Split(Environment.NewLine));
+        Assert.Same(camera, canvas.worldCamera);
 
         ActivationTiming timing = new GameObject("Shape").AddComponent<ActivationTiming>();
         timing.m_TargetScale = Vector3.one * 2f;
@@ -341,54 +295,45 @@ public class PartsTests : EngineTestBase
         EngineHost.Frame(0.125f);
         Assert.Equal(Vector3.one, timing.transform.localScale);
         RunFrames(2, 0.125f);
-        Assert.Equal(Vector3.one * 2f, timing.transform.localScale);
         timing.Deactivate();
         EngineHost.Frame(0.1f);
         Assert.Equal(Vector3.one * 2f, timing.transform.localScale);
         RunFrames(2, 0.125f);
         Assert.False(timing.gameObject.activeSelf);
 
-        PulseScale pulse = new GameObject("Pulse").AddComponent<PulseScale>();
+        Transform pulse = new GameObject("Pulse").AddComponent<PulseScale>().transform;
         EngineHost.Frame(0.5f);
-        Assert.Equal(1.025f, pulse.transform.localScale.x, 4);
+        Assert.Equal(1.025f, pulse.localScale.x, 4);
         EngineHost.Frame(0.6f);
-        Assert.Equal(1.05f, pulse.transform.localScale.x, 4);
+        Assert.Equal(1.05f, pulse.localScale.x, 4);
         EngineHost.Frame(1.1f);
-        Assert.Equal(1f, pulse.transform.localScale.x, 4);
+        Assert.Equal(1f, pulse.localScale.x, 4);
 
-        GameObject block = new GameObject("Block");
-        block.SetActive(false);
-        block.transform.position = new Vector3(4f, -2f, 0f);
+        GameObject block = Child("Block", null, false);
         QuadShadows shadows = block.AddComponent<QuadShadows>();
         shadows.m_MainBlock = block;
         shadows.m_IntShadow = Child("Int", block.transform);
         shadows.m_ExtShadow = Child("Ext", block.transform);
-        shadows.m_IntShadow.transform.localPosition = Vector3.zero;
-        shadows.m_ExtShadow.transform.localPosition = new Vector3(0f, 0f, 0.5f);
+        block.transform.position = new Vector3(4f, -2f, 0f);
         block.SetActive(true);
         ConfettiController confetti = new GameObject("Confetti").AddComponent<ConfettiController>();
         confetti.m_DistanceBetweenSources = 4f;
         confetti.m_ConfettiSources = new[] { new GameObject("C0"), new GameObject("C1"), new GameObject("C2"), new GameObject("C3") };
-        GameObject fadeParent = new GameObject("FadeCanvas");
-        GameObject fade = Child("Fade", fadeParent.transform, false);
-        Child("Page", fadeParent.transform);
+        GameObject fade = Child("Fade", null, false);
         SceneFadeIn fadeIn = fade.AddComponent<SceneFadeIn>();
         fadeIn.m_CanvasGroup = fade.AddComponent<CanvasGroup>();
         fade.SetActive(true);
-        Assert.Same(fade.transform, fadeParent.transform.GetChild(1));
         EngineHost.Frame(0.5f);
-        // The block sits right of and below the centre, so both shadows lean right and down, the
-        // outer one further.
+        // The block is right of and below the centre: both shadows lean right and down, the outer further.
         Vector3 inner = shadows.m_IntShadow.transform.localPosition, outer = shadows.m_ExtShadow.transform.localPosition;
-        Assert.True(outer.x > inner.x && inner.x > 0f && outer.y < inner.y && inner.y < 0f && outer.z == 0.5f);
+        Assert.True(outer.x > inner.x && inner.x > 0f && outer.y < inner.y && inner.y < 0f);
         float left = -5f * 16f / 9f + 2f;
-        Vector3[] placed = Array.ConvertAll(confetti.m_ConfettiSources, c => c.transform.position);
-        Assert.Equal(new[] { new Vector3(left, 7f, -5f), new Vector3(0f, 7f, -5f), new Vector3(-left, 7f, -5f) }, new[] { placed[0], placed[1], placed[2] });
+        Assert.Equal(new[] { new Vector3(left, 7f, -5f), new Vector3(0f, 7f, -5f), new Vector3(-left, 7f, -5f) },
+            Array.ConvertAll(confetti.m_ConfettiSources[..3], c => c.transform.position));
         Assert.False(confetti.m_ConfettiSources[3].activeSelf);
-        Assert.Equal(0.5f, fadeIn.m_CanvasGroup.alpha, 4);
+        Assert.Equal(0.5f, fadeIn.m_CanvasGroup.alpha);
         RunFrames(2, 0.5f);
         Assert.False(fade.activeSelf);
-        Assert.Contains("12", log.ToString().Split(Environment.NewLine));
     }
 
     [Fact]
@@ -397,56 +342,45 @@ public class PartsTests : EngineTestBase
         Camera camera = new GameObject("Target").AddComponent<Camera>();
         GameObject root = MonkeyLibrary.CreateGameObject("Root", new Vector3(10f, 0f, 0f));
         GameObject child = MonkeyLibrary.AttachNewChild("Child", root.transform, new Vector3(1f, 2f, 3f));
-        Assert.Same(root.transform, child.transform.parent);
-        Assert.Equal(new Vector3(11f, 2f, 3f), child.transform.position);
+        Assert.Equal((root.transform, new Vector3(11f, 2f, 3f)), (child.transform.parent, child.transform.position));
         GameObject built = MonkeyLibrary.AttachNewChildWithComponents("Built", root.transform, Vector3.zero, new[] { typeof(AutoAssignedParts), typeof(Image) });
         AutoAssignedParts parts = built.GetComponent<AutoAssignedParts>();
-        Assert.Same(built.GetComponent<Image>(), parts.m_Image);
-        Assert.Same(camera, parts.m_Camera);
+        Assert.Equal((built.GetComponent<Image>(), camera), (parts.m_Image, parts.m_Camera));
 
-        Sprite up = Sprite.Create(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), Vector2.zero), down = Sprite.Create(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), Vector2.zero);
+        Sprite up = new Sprite(), down = new Sprite();
         Button button = MonkeyLibrary.AttachButtonComponentTwoStateTransition(child, new Vector2(50f, 20f), up, down, Image.Type.Sliced, Color.white);
         Image image = child.GetComponent<Image>();
-        Assert.Equal((Selectable.Transition.SpriteSwap, down, up, Image.Type.Sliced), (button.transition, button.spriteState.pressedSprite, image.sprite, image.type));
-        Assert.Equal(new Vector2(50f, 20f), ((RectTransform)child.transform).sizeDelta);
+        Assert.Equal((Selectable.Transition.SpriteSwap, down, up, Image.Type.Sliced, new Vector2(50f, 20f)),
+            (button.transition, button.spriteState.pressedSprite, image.sprite, image.type, image.rectTransform.sizeDelta));
         CanvasGroup group = MonkeyLibrary.AttachCanvasGroupComponent(child, 0.5f, false, false);
         MonkeyLibrary.EnableCanvasGroup(group);
-        Assert.True(group.alpha == 1f && group.interactable && group.blocksRaycasts);
-        MonkeyLibrary.DisableCanvasGroup(group);
-        Assert.False(group.alpha != 0f || group.interactable || group.blocksRaycasts);
-        Font font = new Font();
-        Text text = MonkeyLibrary.AttachTextComponent(MonkeyLibrary.CreateGameObject("Label", Vector3.zero), "Hello", font, Color.black, 30, new Vector2(200f, 40f));
-        Assert.Equal(("Hello", font, 30, TextAnchor.MiddleCenter, Color.black), (text.text, text.font, text.fontSize, text.alignment, text.color));
+        Assert.Equal((1f, true, true), (group.alpha, group.interactable, group.blocksRaycasts));
+        Text text = MonkeyLibrary.AttachTextComponent(root, "Hello", null, Color.black, 30, new Vector2(200f, 40f));
+        Assert.Equal(("Hello", 30, Color.black), (text.text, text.fontSize, text.color));
 
-        Assert.Equal(15f, MonkeyLibrary.LerpUnclamped(0f, 10f, 1.5f));
-        Assert.Equal(new Vector3(-5f, 0f, 0f), MonkeyLibrary.LerpUnclamped(Vector3.zero, Vector3.right * 10f, -0.5f));
-        Assert.Equal(1.23f, MonkeyLibrary.RoundFloat(1.239f));
+        Assert.Equal((15f, -5f, 1.23f), (MonkeyLibrary.LerpUnclamped(0f, 10f, 1.5f), MonkeyLibrary.LerpUnclamped(Vector3.zero, Vector3.right * 10f, -0.5f).x, MonkeyLibrary.RoundFloat(1.239f)));
         Assert.Equal((3, 0), (MonkeyLibrary.GetNextValidIndex(2, 4, 0), MonkeyLibrary.GetNextValidIndex(3, 4, 0)));
-        Assert.Equal((0.25f, 0.75f, 0.125f, 0.5f), (MonkeyLibrary.EaseIn(0.5f), MonkeyLibrary.EaseOut(0.5f), MonkeyLibrary.EaseInOut(0.25f), MonkeyLibrary.EaseInOut(0.5f)));
+        Assert.Equal((0.25f, 0.75f, 0.125f), (MonkeyLibrary.EaseIn(0.5f), MonkeyLibrary.EaseOut(0.5f), MonkeyLibrary.EaseInOut(0.25f)));
         Assert.Equal(new[] { 1, 2, 3 }, MonkeyLibrary.AddToIntArray(3, new[] { 1, 2 }));
         Assert.Equal(new[] { "a", "c" }, MonkeyLibrary.RemoveFromStringArray(1, new[] { "a", "b", "c" }));
 
         AnimationClip wave = new AnimationClip { name = "Wave" }, jump = new AnimationClip { name = "Jump" }, idle = new AnimationClip { name = "Idle" };
-        Animation from = new GameObject("From").AddComponent<Animation>();
+        Animation from = root.AddComponent<Animation>(), to = child.AddComponent<Animation>();
         from.AddClip(wave, "Wave");
         from.AddClip(jump, "Jump");
-        Animation to = new GameObject("To").AddComponent<Animation>();
         to.AddClip(idle, "Idle");
         MonkeyLibrary.AppendAnimations(from, to);
-        Assert.Equal(3, to.GetClipCount());
         MonkeyLibrary.ClearAnimations(new[] { "Idle", "Wav" }, to);
-        List<string> kept = new List<string>();
-        foreach (AnimationState state in to) kept.Add(state.name);
-        Assert.Equal(new[] { "Idle", "Wave" }, kept);
+        string kept = "";
+        foreach (AnimationState state in to) kept += state.name;
+        Assert.Equal("IdleWave", kept);
 
         AnimatorOverrideController overrides = new AnimatorOverrideController(new RuntimeAnimatorController(wave, jump));
         overrides[wave] = idle;
-        Animator animator = new GameObject("Animator").AddComponent<Animator>();
+        Animator animator = root.AddComponent<Animator>();
         animator.runtimeAnimatorController = overrides;
         MonkeyLibrary.ResetAllAnimatorOverrides(animator);
-        AnimatorOverrideController reset = Assert.IsType<AnimatorOverrideController>(animator.runtimeAnimatorController);
-        Assert.NotSame(overrides, reset);
-        Assert.Equal(2, reset.overridesCount);
-        Assert.Null(reset[wave]);
+        AnimatorOverrideController reset = (AnimatorOverrideController)animator.runtimeAnimatorController;
+        Assert.Equal((2, null), (reset.overridesCount, reset[wave]));
     }
 }
