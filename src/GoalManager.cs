@@ -82,9 +82,14 @@ public class GoalManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Reported as GoalManager3D does. ModeSelect moves on from this level, which the level select
+    /// may have picked.
+    /// </summary>
     public void LevelComplete()
     {
-
+        ModeSelect.m_Instance.m_CurrentLevel = m_CurrentLevelIndex;
+        GameManager.LevelWasCompleted();
     }
 
     public void LoadDifferentLevel(int levelIntToLoad, bool triggerFade)

@@ -105,13 +105,20 @@ public class ModeSelect : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Moves on to the next level of the same type, back to the first after the last, and reloads
-	/// the main level.
+	/// Moves on to the next level of the same type, back to the first after the last: a 2D level
+	/// scene is swapped for it, the main level is reloaded.
 	/// </summary>
 	public static void RefreshMainLevel()
 	{
 		m_Instance.SetCurrentLevel(m_Instance.m_CurrentLevel < m_Instance.MaxLevelForGameType() ? m_Instance.m_CurrentLevel + 1 : 1);
-		LoadingManager.m_Instance.ReloadScene(LoadingManager.s_MainLevelScene, true);
+		if (GoalManager.m_Instance != null)
+		{
+			GoalManager.m_Instance.LoadDifferentLevel(m_Instance.m_CurrentLevel, true);
+		}
+		else
+		{
+			LoadingManager.m_Instance.ReloadScene(LoadingManager.s_MainLevelScene, true);
+		}
 	}
 
 	private void SetCurrentLevel(int level)

@@ -113,17 +113,18 @@ public class PauseMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// This always compares against and passes GoalManager3D, even when m_DimensionSetting is Two.
-    /// If the index is unchanged, the menu simply unloads.
+    /// Compares against and passes the current level of the menu's dimension. If the index is
+    /// unchanged, the menu simply unloads.
     /// </summary>
     public void ChangeLevelButtonPressed()
     {
-        if (GoalManager3D.m_Instance.m_CurrentLevelIndex != m_LevelToChangeTo)
+        int currentLevelIndex = m_DimensionSetting == Dimensions.Two ? GoalManager.m_Instance.m_CurrentLevelIndex : GoalManager3D.m_Instance.m_CurrentLevelIndex;
+        if (currentLevelIndex != m_LevelToChangeTo)
         {
             // The overlay is hidden straight away so it does not show while the level loads.
             m_CanvasGroup.alpha = 0.0f;
             DebugManager.Log("Change level button pressed", this);
-            ModeSelect.m_Instance.StartLevel(GoalManager3D.m_Instance.m_CurrentLevelIndex, m_LevelToChangeTo);
+            ModeSelect.m_Instance.StartLevel(currentLevelIndex, m_LevelToChangeTo);
         }
         else
         {

@@ -1,9 +1,50 @@
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 public class Level2DTests : EngineTestBase
 {
+    readonly List<string> m_Events = new List<string>();
+    ItemGoalPair[] m_Pairs;
+
+    /// <summary>The persistent managers of the entry scene that the levels read.</summary>
+    void BuildManagers()
+    {
+        GameObject managers = new GameObject("Managers");
+        managers.AddComponent<LoadingManager>();
+        managers.AddComponent<GlobalManager>();
+        managers.AddComponent<ModeSelect>();
+        SceneManager.sceneLoaded += (scene, mode) => m_Events.Add("load " + scene.buildIndex);
+        SceneManager.sceneUnloaded += scene => m_Events.Add("unload " + scene.buildIndex);
+    }
+
+    /// <summary>Builds "Level" + n whenever its scene loads.</summary>
+    void BuildLevelsOnLoad(int pairCount, Vector2 borderSize)
+    {
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            int level = scene.buildIndex - BuildNames.GetBuildIndex("Level1") + 1;
+            if (level > 0)
+            {
+                m_Pairs = BuildLevel(level, pairCount, borderSize);
+            }
+        };
+    }
+
+    static bool IsLoaded(string sceneName)
+    {
+        return SceneManager.GetSceneByBuildIndex(BuildNames.GetBuildIndex(sceneName)).isLoaded;
+    }
+
+    static void Drag(Vector3 from, Vector3 to)
+    {
+        Input.SetTouches(TouchAt(from, TouchPhase.Began));
+        RunFrames(1);
+        Input.SetTouches(TouchAt(to, TouchPhase.Moved));
+        RunFrames(2);
+    }
     static Touch TouchAt(Vector3 position, TouchPhase phase)
     {
         return new Touch { fingerId = 0, position = position, phase = phase };
@@ -59,6 +100,7 @@ public class Level2DTests : EngineTestBase
         GameObject managers = new GameObject("GoalManager");
         managers.transform.SetParent(level.transform);
         managers.AddComponent<ItemGrabber>();
+        managers.AddComponent<GameManager>();
         GoalManager goalManager = managers.AddComponent<GoalManager>();
         goalManager.m_CurrentLevelIndex = index;
         goalManager.m_AllLevelGoals = new Goal[pairCount];
@@ -88,8 +130,57 @@ public class Level2DTests : EngineTestBase
     }
 
     [Fact]
+    public void Level2DPlaysThroughToTheNextLevel()
+    {
+        BuildManagers();
+        BuildLevelsOnLoad(2, new Vector2(500f, 300f));
+        LoadingManager.m_Instance.LoadScene("Level1");
+        RunFrames(40);
+        Assert.True(IsLoaded("Level1"));
+        ItemGoalPair[] pairs = m_Pairs;
+        Assert.True(pairs[0].m_Item.gameObject.activeSelf && pairs[0].m_Goal.gameObject.activeSelf);
+        Assert.False(pairs[1].m_Item.gameObject.activeSelf || pairs[1].m_Goal.gameObject.activeSelf);
+        Assert.Equal(Vector3.one, pairs[0].m_Item.transform.localScale);
+
+        // Items and goals drift, turning back at the border's edges (limit: half the border less
+        // half the shape, plus one frame's step).
+        Vector3 itemStart = pairs[0].m_Item.transform.position;
+        for (int i = 0; i < 300; i++)
+        {
+            EngineHost.Frame();
+            foreach (Transform shape in new[] { pairs[0].m_Item.transform, pairs[0].m_Goal.transform })
+            {
+                Vector3 offset = shape.position - new Vector3(960f, 540f, 0f);
+                Assert.True(Mathf.Abs(offset.x) <= 201f && Mathf.Abs(offset.y) <= 101f, offset.ToString());
+            }
+        }
+        Assert.True(Vector3.Distance(itemStart, pairs[0].m_Item.transform.position) > 10f);
+
+        // Within reach of its goal the held item completes the pair at once, and lets go.
+        Drag(pairs[0].m_Item.transform.position, pairs[0].m_Goal.transform.position + new Vector3(30f, 0f, 0f));
+        Assert.True(pairs[0].m_Item.m_Matchable.IsMatched() && pairs[0].m_Goal.m_Matchable.IsMatched());
+        Assert.False(ItemGrabber.m_Instance.m_IsHoldingItem || pairs[0].m_Item.m_Draggable.m_IsBeingDragged);
+        Input.SetTouches(TouchAt(new Vector3(100f, 100f, 0f), TouchPhase.Moved));
+        RunFrames(30);
+        Input.SetTouches();
+        Assert.False(pairs[0].m_Item.gameObject.activeSelf || pairs[0].m_Goal.gameObject.activeSelf);
+        Assert.True(pairs[1].m_Item.gameObject.activeSelf && pairs[1].m_Goal.gameObject.activeSelf);
+
+        // The last match completes the level, and the next level takes its place.
+        RunFrames(1);
+        Drag(pairs[1].m_Item.transform.position, pairs[1].m_Goal.transform.position);
+        Input.SetTouches();
+        RunFrames(20);
+        Assert.False(IsLoaded("Level1"));
+        Assert.True(IsLoaded("Level2"));
+        Assert.Equal(2, ModeSelect.m_Instance.m_CurrentLevel);
+        Assert.Equal(2, GoalManager.m_Instance.m_CurrentLevelIndex);
+    }
+
+    [Fact]
     public void DragPicksUpOneItemOnlyFromATouchThatStartsOnIt()
     {
+        BuildManagers();
         ItemGoalPair[] pairs = BuildLevel(1, 2, new Vector2(1600f, 900f));
         pairs[1].m_Item.m_ActivationTiming.Activate();
         pairs[1].m_Item.transform.position = pairs[0].m_Item.transform.position + new Vector3(20f, 0f, 0f);
