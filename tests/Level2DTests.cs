@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -134,9 +135,9 @@ public class Level2DTests : EngineTestBase
     {
         BuildManagers();
         BuildLevelsOnLoad(2, new Vector2(500f, 300f));
-        LoadingManager.m_Instance.LoadScene("Level1");
+        LoadingManager.m_Instance.LoadScene("Level3");
         RunFrames(40);
-        Assert.True(IsLoaded("Level1"));
+        Assert.True(IsLoaded("Level3"));
         ItemGoalPair[] pairs = m_Pairs;
         Assert.True(pairs[0].m_Item.gameObject.activeSelf && pairs[0].m_Goal.gameObject.activeSelf);
         Assert.False(pairs[1].m_Item.gameObject.activeSelf || pairs[1].m_Goal.gameObject.activeSelf);
@@ -166,15 +167,97 @@ public class Level2DTests : EngineTestBase
         Assert.False(pairs[0].m_Item.gameObject.activeSelf || pairs[0].m_Goal.gameObject.activeSelf);
         Assert.True(pairs[1].m_Item.gameObject.activeSelf && pairs[1].m_Goal.gameObject.activeSelf);
 
-        // The last match completes the level, and the next level takes its place.
+        // The last match completes the level, and the next level takes its place (the level was
+        // not picked through ModeSelect).
         RunFrames(1);
         Drag(pairs[1].m_Item.transform.position, pairs[1].m_Goal.transform.position);
         Input.SetTouches();
         RunFrames(20);
-        Assert.False(IsLoaded("Level1"));
+        Assert.False(IsLoaded("Level3"));
+        Assert.True(IsLoaded("Level4"));
+        Assert.Equal(4, ModeSelect.m_Instance.m_CurrentLevel);
+        Assert.Equal(4, GoalManager.m_Instance.m_CurrentLevelIndex);
+    }
+
+    /// <summary>The pause menu scene, as the 2D pause button opens it.</summary>
+    static PauseMenu OpenPauseMenu()
+    {
+        PauseMenu pauseMenu = null;
+        int pauseMenuIndex = BuildNames.GetBuildIndex("PauseMenu");
+        UnityAction<Scene, LoadSceneMode> build = (scene, mode) =>
+        {
+            if (scene.buildIndex == pauseMenuIndex)
+            {
+                GameObject menu = new GameObject("PauseMenu");
+                menu.SetActive(false);
+                pauseMenu = menu.AddComponent<PauseMenu>();
+                pauseMenu.m_DimensionSetting = PauseMenu.Dimensions.Two;
+                pauseMenu.m_CanvasGroup = menu.AddComponent<CanvasGroup>();
+                pauseMenu.m_LevelText = new GameObject("LevelText").AddComponent<Text>();
+                pauseMenu.m_ChangeLevelButton = new GameObject("ChangeLevel");
+                pauseMenu.m_ChangeLevelButton.SetActive(false);
+                pauseMenu.m_StartNextLevelButton = new GameObject("StartNextLevel");
+                pauseMenu.m_RestartLevelButton = new GameObject("RestartLevel");
+                pauseMenu.m_ResumeButton = new GameObject("Resume");
+                pauseMenu.m_EasyDifficultyImage = new GameObject("Easy").AddComponent<Image>();
+                pauseMenu.m_MediumDifficultyImage = new GameObject("Medium").AddComponent<Image>();
+                pauseMenu.m_HardDifficultyImage = new GameObject("Hard").AddComponent<Image>();
+                menu.SetActive(true);
+            }
+        };
+        SceneManager.sceneLoaded += build;
+        GameManager.GameWasPaused();
+        LoadingManager.m_Instance.LoadScene("PauseMenu");
+        RunFrames(10);
+        SceneManager.sceneLoaded -= build;
+        return pauseMenu;
+    }
+
+    [Fact]
+    public void LevelSelectAndPauseMenuChangeRestartAndResume2DLevels()
+    {
+        BuildManagers();
+        BuildLevelsOnLoad(1, new Vector2(1600f, 900f));
+        LevelSelectManager levelSelect = null;
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            if (scene.buildIndex == BuildNames.GetBuildIndex("LevelSelect"))
+            {
+                levelSelect = new GameObject("LevelSelect").AddComponent<LevelSelectManager>();
+            }
+        };
+        LoadingManager.m_Instance.LoadScene("LevelSelect");
+        RunFrames(10);
+        levelSelect.ChangeLevel(2);
+        RunFrames(20);
+        Assert.False(IsLoaded("LevelSelect"));
         Assert.True(IsLoaded("Level2"));
-        Assert.Equal(2, ModeSelect.m_Instance.m_CurrentLevel);
-        Assert.Equal(2, GoalManager.m_Instance.m_CurrentLevelIndex);
+        Text title = GoalManager.m_Instance.transform.parent.GetComponentInChildren<LevelTitle>().m_TitleText;
+        Assert.Equal("Level 2", title.text);
+
+        // The picker starts at the level being played; changing it swaps the level scenes.
+        PauseMenu pauseMenu = OpenPauseMenu();
+        Assert.Equal("2", pauseMenu.m_LevelText.text);
+        pauseMenu.PreviousLevelIndexButtonPressed();
+        pauseMenu.ChangeLevelButtonPressed();
+        RunFrames(30);
+        Assert.False(IsLoaded("PauseMenu") || IsLoaded("Level2"));
+        Assert.True(IsLoaded("Level1"));
+        Assert.Equal(1, GoalManager.m_Instance.m_CurrentLevelIndex);
+
+        // Restart loads the level afresh.
+        GoalManager before = GoalManager.m_Instance;
+        m_Pairs[0].m_Item.m_Matchable.Matched();
+        OpenPauseMenu().RestartLevelButtonPressed();
+        RunFrames(30);
+        Assert.False(IsLoaded("PauseMenu"));
+        Assert.True(IsLoaded("Level1") && GoalManager.m_Instance != before);
+        Assert.False(m_Pairs[0].m_Item.m_Matchable.IsMatched());
+
+        OpenPauseMenu().ResumeButtonPressed();
+        RunFrames(10);
+        Assert.False(IsLoaded("PauseMenu"));
+        Assert.Equal(GameManager.GameState.InGame, GameManager.GetGameState());
     }
 
     [Fact]
