@@ -22,10 +22,15 @@ public class LevelController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Destroys each pair's object, with its item and goal beneath it, at the end of the frame.
+	/// Destroys each pair's object, with its item and goal beneath it, at the end of the frame. A 2D
+	/// level has no main level pairs to clear.
 	/// </summary>
 	public static void ClearPairs()
 	{
+		if (m_Instance == null)
+		{
+			return;
+		}
 		foreach (ItemGoalPair3D pair in m_Instance.m_Pairs)
 		{
 			Destroy(pair.gameObject);

@@ -16,6 +16,7 @@ public class Level2DTests : EngineTestBase
         GameObject managers = new GameObject("Managers");
         managers.AddComponent<LoadingManager>();
         managers.AddComponent<GlobalManager>();
+        managers.AddComponent<LevelRecords>();
         managers.AddComponent<ModeSelect>();
         SceneManager.sceneLoaded += (scene, mode) => m_Events.Add("load " + scene.buildIndex);
         SceneManager.sceneUnloaded += scene => m_Events.Add("unload " + scene.buildIndex);
