@@ -122,11 +122,14 @@ public class Level2DTests : EngineTestBase
             goalManager.m_ActivationTimings[i * 2] = pairs[i].m_Goal.m_ActivationTiming;
             goalManager.m_ActivationTimings[i * 2 + 1] = pairs[i].m_Item.m_ActivationTiming;
         }
-        GameObject title = new GameObject("Title");
-        title.transform.SetParent(level.transform);
-        title.SetActive(false);
-        title.AddComponent<LevelTitle>().m_TitleText = title.AddComponent<Text>();
-        title.SetActive(true);
+        if (index > 0)
+        {
+            GameObject title = new GameObject("Title");
+            title.transform.SetParent(level.transform);
+            title.SetActive(false);
+            title.AddComponent<LevelTitle>().m_TitleText = title.AddComponent<Text>();
+            title.SetActive(true);
+        }
         return pairs;
     }
 
@@ -258,6 +261,174 @@ public class Level2DTests : EngineTestBase
         RunFrames(10);
         Assert.False(IsLoaded("PauseMenu"));
         Assert.Equal(GameManager.GameState.InGame, GameManager.GetGameState());
+    }
+
+    /// <summary>EndlessLevel: six still pairs, three goal positions low in a 1600 x 400 border.</summary>
+    static EndlessModeManager BuildEndless()
+    {
+        ItemGoalPair[] pairs = BuildLevel(0, 6, new Vector2(1600f, 400f));
+        GoalManager.m_Instance.m_ActivationTimings = new ActivationTiming[0];
+        GameObject go = new GameObject("Endless");
+        go.SetActive(false);
+        EndlessModeManager endless = go.AddComponent<EndlessModeManager>();
+        endless.m_AllPairs = pairs;
+        foreach (ItemGoalPair pair in pairs)
+        {
+            pair.m_Item.m_BorderMovement.m_Speed = 0f;
+            pair.m_Goal.m_BorderMovement.m_Speed = 0f;
+        }
+        endless.m_GoalPositions = new RectTransform[3];
+        for (int i = 0; i < 3; i++)
+        {
+            endless.m_GoalPositions[i] = new GameObject("GoalPosition" + i).AddComponent<RectTransform>();
+            endless.m_GoalPositions[i].anchoredPosition = new Vector2(-250f + 250f * i, -100f);
+        }
+        endless.m_ScoreText = go.AddComponent<Text>();
+        endless.m_LivesRemainingText = new GameObject("Lives").AddComponent<Text>();
+        endless.m_DebugText = new GameObject("Debug").AddComponent<Text>();
+        endless.m_PauseScoreText = new GameObject("PauseScore").AddComponent<Text>();
+        endless.m_PauseCanvasGroup = go.AddComponent<CanvasGroup>();
+        endless.m_PauseCanvasGroup.alpha = 0f;
+        endless.m_UnpauseButton = new GameObject("Unpause").AddComponent<Button>();
+        endless.m_RestartButton = new GameObject("Restart").AddComponent<Button>();
+        go.SetActive(true);
+        return endless;
+    }
+
+    static Goal GoalOf(EndlessModeManager endless, Item item)
+    {
+        foreach (ItemGoalPair pair in endless.m_AllPairs)
+        {
+            if (pair.m_Item == item)
+            {
+                return pair.m_Goal;
+            }
+        }
+        return null;
+    }
+
+    static int Count(EndlessModeManager endless, System.Func<Item, bool> rule)
+    {
+        int count = 0;
+        foreach (Item item in endless.m_FallingItems)
+        {
+            count += rule(item) ? 1 : 0;
+        }
+        return count;
+    }
+
+    static bool IsFalling(Item item)
+    {
+        return item.m_RectTransform.anchoredPosition.y < 249.9f;
+    }
+
+    static bool GoalOnScreen(Goal goal)
+    {
+        return goal.gameObject.activeSelf && goal.m_RectTransform.anchoredPosition.y == -100f;
+    }
+
+    /// <summary>Drags an item whose goal is on screen onto it, from a point no other item covers.</summary>
+    static void MatchOne(EndlessModeManager endless)
+    {
+        foreach (Item item in endless.m_FallingItems.ToArray())
+        {
+            foreach (float offset in new[] { 0f, -49f, 49f })
+            {
+                Vector3 point = item.transform.position + new Vector3(offset, 0f, 0f);
+                if (!item.m_Matchable.IsMatched() && GoalOnScreen(GoalOf(endless, item))
+                    && endless.m_FallingItems.TrueForAll(other => other == item || !other.m_BoxCollider2D.OverlapPoint(point)))
+                {
+                    Drag(point, GoalOf(endless, item).transform.position);
+                    Input.SetTouches();
+                    RunFrames(30);
+                    return;
+                }
+            }
+        }
+    }
+
+    [Fact]
+    public void EndlessModeScoresSpeedsUpLosesLivesAndRestarts()
+    {
+        BuildManagers();
+        EndlessModeManager endless = null;
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            if (scene.buildIndex == BuildNames.GetBuildIndex("EndlessLevel"))
+            {
+                endless = BuildEndless();
+            }
+        };
+        LoadingManager.m_Instance.LoadScene("EndlessLevel");
+        RunFrames(10);
+        Assert.Equal(3, endless.m_FallingItems.Count);
+        Assert.Equal(0, Count(endless, IsFalling));
+        Assert.Equal(2, Count(endless, i => GoalOnScreen(GoalOf(endless, i))));
+        RunFrames(180);
+        Assert.Equal(1, Count(endless, IsFalling));
+        RunFrames(120);
+
+        // Each match scores 50; at 100 one more goal comes on screen and the drops come faster.
+        MatchOne(endless);
+        Assert.Equal("Score: 50", endless.m_ScoreText.text);
+        MatchOne(endless);
+        Assert.Equal("Score: 100", endless.m_ScoreText.text);
+        Assert.Equal(4, endless.m_FallingItems.Count);
+        Assert.Equal(3, Count(endless, i => GoalOnScreen(GoalOf(endless, i))));
+        List<int> dropFrames = new List<int>();
+        List<Item> falling = endless.m_FallingItems.FindAll(IsFalling);
+        for (int frame = 0; dropFrames.Count < 2; frame++)
+        {
+            EngineHost.Frame();
+            if (endless.m_FallingItems.Exists(i => IsFalling(i) && !falling.Contains(i)))
+            {
+                dropFrames.Add(frame);
+            }
+            falling = endless.m_FallingItems.FindAll(IsFalling);
+        }
+        Assert.InRange(dropFrames[1] - dropFrames[0], 149, 151);
+
+        // Pairs added from then on fall faster. A fallen item costs a life and is replaced; the
+        // last life shows the restart menu.
+        float fastest = 0f;
+        void FallFrame()
+        {
+            Item[] items = endless.m_FallingItems.ToArray();
+            float[] heights = System.Array.ConvertAll(items, i => i.m_RectTransform.anchoredPosition.y);
+            EngineHost.Frame();
+            for (int i = 0; i < items.Length; i++)
+            {
+                fastest = Mathf.Max(fastest, heights[i] - items[i].m_RectTransform.anchoredPosition.y);
+            }
+        }
+        while (endless.m_LivesRemainingText.text == "Lives: 3")
+        {
+            FallFrame();
+        }
+        Assert.Equal(4, endless.m_FallingItems.Count);
+        while (endless.m_PauseCanvasGroup.alpha == 0f)
+        {
+            FallFrame();
+        }
+        Assert.True(fastest > 1.1f);
+        Assert.Equal("Lives: 0", endless.m_LivesRemainingText.text);
+        Assert.Equal("Score: 100", endless.m_PauseScoreText.text);
+        Assert.True(endless.m_RestartButton.gameObject.activeSelf && !endless.m_UnpauseButton.gameObject.activeSelf);
+        Assert.Equal(100, MonkeyLibrary.LoadSettings("saved", "settings.dat").GetIntSetting("EndlessHighScore", 0));
+
+        endless.RestartButtonPressed();
+        Assert.Equal(0f, endless.m_PauseCanvasGroup.alpha);
+        Assert.Equal("Lives: 3", endless.m_LivesRemainingText.text);
+        Assert.Equal("Score: 0", endless.m_ScoreText.text);
+        Assert.Equal(3, endless.m_FallingItems.Count);
+        endless.PauseMenuOpen(false);
+        endless.ResumeButtonPressed();
+        Assert.Equal(0f, endless.m_PauseCanvasGroup.alpha);
+
+        endless.MainMenuButtonPressed();
+        RunFrames(20);
+        Assert.True(IsLoaded("MainMenu"));
+        Assert.False(IsLoaded("EndlessLevel"));
     }
 
     [Fact]
