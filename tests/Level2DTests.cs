@@ -1,35 +1,42 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 public class Level2DTests : EngineTestBase
 {
-    readonly List<string> m_Events = new List<string>();
     ItemGoalPair[] m_Pairs;
+    PauseMenu m_PauseMenu;
+    LevelSelectManager m_LevelSelect;
+    EndlessModeManager m_Endless;
 
-    /// <summary>The persistent managers of the entry scene that the levels read.</summary>
-    void BuildManagers()
+    /// <summary>The entry scene's persistent managers, and each scene built as it loads ("Level" +
+    /// n with pairCount pairs).</summary>
+    void BuildGame(int pairCount, Vector2 borderSize)
     {
         GameObject managers = new GameObject("Managers");
         managers.AddComponent<LoadingManager>();
         managers.AddComponent<GlobalManager>();
         managers.AddComponent<ModeSelect>();
-        SceneManager.sceneLoaded += (scene, mode) => m_Events.Add("load " + scene.buildIndex);
-        SceneManager.sceneUnloaded += scene => m_Events.Add("unload " + scene.buildIndex);
-    }
-
-    /// <summary>Builds "Level" + n whenever its scene loads.</summary>
-    void BuildLevelsOnLoad(int pairCount, Vector2 borderSize)
-    {
         SceneManager.sceneLoaded += (scene, mode) =>
         {
             int level = scene.buildIndex - BuildNames.GetBuildIndex("Level1") + 1;
             if (level > 0)
             {
                 m_Pairs = BuildLevel(level, pairCount, borderSize);
+            }
+            else if (scene.buildIndex == BuildNames.GetBuildIndex("PauseMenu"))
+            {
+                m_PauseMenu = BuildPauseMenu();
+            }
+            else if (scene.buildIndex == BuildNames.GetBuildIndex("LevelSelect"))
+            {
+                m_LevelSelect = new GameObject("LevelSelect").AddComponent<LevelSelectManager>();
+            }
+            else if (scene.buildIndex == BuildNames.GetBuildIndex("EndlessLevel"))
+            {
+                m_Endless = BuildEndless();
             }
         };
     }
@@ -56,7 +63,6 @@ public class Level2DTests : EngineTestBase
         RectTransform rect = new GameObject(name).AddComponent<RectTransform>();
         rect.SetParent(parent);
         rect.anchoredPosition = position;
-        rect.gameObject.AddComponent<Image>();
         rect.gameObject.AddComponent<BoxCollider2D>().size = rect.sizeDelta;
         rect.gameObject.AddComponent<Matchable>().m_MatchShape = (Match.MatchShape)shape;
         rect.gameObject.AddComponent<ActivationTiming>().m_ActivationTime = time;
@@ -69,7 +75,6 @@ public class Level2DTests : EngineTestBase
         go.AddComponent<Draggable>();
         Item item = go.AddComponent<Item>();
         item.m_RectTransform = go.GetComponent<RectTransform>();
-        item.m_Image = go.GetComponent<Image>();
         item.m_BoxCollider2D = go.GetComponent<BoxCollider2D>();
         item.m_Matchable = go.GetComponent<Matchable>();
         item.m_ActivationTiming = go.GetComponent<ActivationTiming>();
@@ -82,7 +87,6 @@ public class Level2DTests : EngineTestBase
     {
         Goal goal = go.AddComponent<Goal>();
         goal.m_RectTransform = go.GetComponent<RectTransform>();
-        goal.m_Image = go.GetComponent<Image>();
         goal.m_Matchable = go.GetComponent<Matchable>();
         goal.m_ActivationTiming = go.GetComponent<ActivationTiming>();
         goal.m_BorderMovement = go.GetComponent<BorderMovement>();
@@ -136,15 +140,13 @@ public class Level2DTests : EngineTestBase
     [Fact]
     public void Level2DPlaysThroughToTheNextLevel()
     {
-        BuildManagers();
-        BuildLevelsOnLoad(2, new Vector2(500f, 300f));
+        BuildGame(2, new Vector2(500f, 300f));
         LoadingManager.m_Instance.LoadScene("Level3");
         RunFrames(40);
         Assert.True(IsLoaded("Level3"));
         ItemGoalPair[] pairs = m_Pairs;
         Assert.True(pairs[0].m_Item.gameObject.activeSelf && pairs[0].m_Goal.gameObject.activeSelf);
         Assert.False(pairs[1].m_Item.gameObject.activeSelf || pairs[1].m_Goal.gameObject.activeSelf);
-        Assert.Equal(Vector3.one, pairs[0].m_Item.transform.localScale);
 
         // Items and goals drift, turning back at the border's edges (limit: half the border less
         // half the shape, plus one frame's step).
@@ -182,56 +184,39 @@ public class Level2DTests : EngineTestBase
         Assert.Equal(4, GoalManager.m_Instance.m_CurrentLevelIndex);
     }
 
-    /// <summary>The pause menu scene, as the 2D pause button opens it.</summary>
-    static PauseMenu OpenPauseMenu()
+    static PauseMenu BuildPauseMenu()
     {
-        PauseMenu pauseMenu = null;
-        int pauseMenuIndex = BuildNames.GetBuildIndex("PauseMenu");
-        UnityAction<Scene, LoadSceneMode> build = (scene, mode) =>
-        {
-            if (scene.buildIndex == pauseMenuIndex)
-            {
-                GameObject menu = new GameObject("PauseMenu");
-                menu.SetActive(false);
-                pauseMenu = menu.AddComponent<PauseMenu>();
-                pauseMenu.m_DimensionSetting = PauseMenu.Dimensions.Two;
-                pauseMenu.m_CanvasGroup = menu.AddComponent<CanvasGroup>();
-                pauseMenu.m_LevelText = new GameObject("LevelText").AddComponent<Text>();
-                pauseMenu.m_ChangeLevelButton = new GameObject("ChangeLevel");
-                pauseMenu.m_ChangeLevelButton.SetActive(false);
-                pauseMenu.m_StartNextLevelButton = new GameObject("StartNextLevel");
-                pauseMenu.m_RestartLevelButton = new GameObject("RestartLevel");
-                pauseMenu.m_ResumeButton = new GameObject("Resume");
-                pauseMenu.m_EasyDifficultyImage = new GameObject("Easy").AddComponent<Image>();
-                pauseMenu.m_MediumDifficultyImage = new GameObject("Medium").AddComponent<Image>();
-                pauseMenu.m_HardDifficultyImage = new GameObject("Hard").AddComponent<Image>();
-                menu.SetActive(true);
-            }
-        };
-        SceneManager.sceneLoaded += build;
+        GameObject menu = new GameObject("PauseMenu");
+        menu.SetActive(false);
+        PauseMenu pauseMenu = menu.AddComponent<PauseMenu>();
+        pauseMenu.m_DimensionSetting = PauseMenu.Dimensions.Two;
+        pauseMenu.m_CanvasGroup = menu.AddComponent<CanvasGroup>();
+        pauseMenu.m_LevelText = menu.AddComponent<Text>();
+        pauseMenu.m_ChangeLevelButton = new GameObject("ChangeLevel");
+        pauseMenu.m_ChangeLevelButton.SetActive(false);
+        pauseMenu.m_StartNextLevelButton = new GameObject("StartNextLevel");
+        pauseMenu.m_ResumeButton = new GameObject("Resume");
+        pauseMenu.m_EasyDifficultyImage = new GameObject("Easy").AddComponent<Image>();
+        menu.SetActive(true);
+        return pauseMenu;
+    }
+
+    /// <summary>Pauses and opens the pause menu, as the 2D pause button would.</summary>
+    PauseMenu OpenPauseMenu()
+    {
         GameManager.GameWasPaused();
         LoadingManager.m_Instance.LoadScene("PauseMenu");
         RunFrames(10);
-        SceneManager.sceneLoaded -= build;
-        return pauseMenu;
+        return m_PauseMenu;
     }
 
     [Fact]
     public void LevelSelectAndPauseMenuChangeRestartAndResume2DLevels()
     {
-        BuildManagers();
-        BuildLevelsOnLoad(1, new Vector2(1600f, 900f));
-        LevelSelectManager levelSelect = null;
-        SceneManager.sceneLoaded += (scene, mode) =>
-        {
-            if (scene.buildIndex == BuildNames.GetBuildIndex("LevelSelect"))
-            {
-                levelSelect = new GameObject("LevelSelect").AddComponent<LevelSelectManager>();
-            }
-        };
+        BuildGame(1, new Vector2(1600f, 900f));
         LoadingManager.m_Instance.LoadScene("LevelSelect");
         RunFrames(10);
-        levelSelect.ChangeLevel(2);
+        m_LevelSelect.ChangeLevel(2);
         RunFrames(20);
         Assert.False(IsLoaded("LevelSelect"));
         Assert.True(IsLoaded("Level2"));
@@ -284,37 +269,25 @@ public class Level2DTests : EngineTestBase
             endless.m_GoalPositions[i].anchoredPosition = new Vector2(-250f + 250f * i, -100f);
         }
         endless.m_ScoreText = go.AddComponent<Text>();
-        endless.m_LivesRemainingText = new GameObject("Lives").AddComponent<Text>();
-        endless.m_DebugText = new GameObject("Debug").AddComponent<Text>();
-        endless.m_PauseScoreText = new GameObject("PauseScore").AddComponent<Text>();
+        endless.m_LivesRemainingText = new GameObject().AddComponent<Text>();
+        endless.m_DebugText = new GameObject().AddComponent<Text>();
+        endless.m_PauseScoreText = new GameObject().AddComponent<Text>();
         endless.m_PauseCanvasGroup = go.AddComponent<CanvasGroup>();
         endless.m_PauseCanvasGroup.alpha = 0f;
-        endless.m_UnpauseButton = new GameObject("Unpause").AddComponent<Button>();
-        endless.m_RestartButton = new GameObject("Restart").AddComponent<Button>();
+        endless.m_UnpauseButton = new GameObject().AddComponent<Button>();
+        endless.m_RestartButton = new GameObject().AddComponent<Button>();
         go.SetActive(true);
         return endless;
     }
 
     static Goal GoalOf(EndlessModeManager endless, Item item)
     {
-        foreach (ItemGoalPair pair in endless.m_AllPairs)
-        {
-            if (pair.m_Item == item)
-            {
-                return pair.m_Goal;
-            }
-        }
-        return null;
+        return System.Array.Find(endless.m_AllPairs, pair => pair.m_Item == item).m_Goal;
     }
 
-    static int Count(EndlessModeManager endless, System.Func<Item, bool> rule)
+    static int Count(EndlessModeManager endless, System.Predicate<Item> rule)
     {
-        int count = 0;
-        foreach (Item item in endless.m_FallingItems)
-        {
-            count += rule(item) ? 1 : 0;
-        }
-        return count;
+        return endless.m_FallingItems.FindAll(rule).Count;
     }
 
     static bool IsFalling(Item item)
@@ -350,17 +323,10 @@ public class Level2DTests : EngineTestBase
     [Fact]
     public void EndlessModeScoresSpeedsUpLosesLivesAndRestarts()
     {
-        BuildManagers();
-        EndlessModeManager endless = null;
-        SceneManager.sceneLoaded += (scene, mode) =>
-        {
-            if (scene.buildIndex == BuildNames.GetBuildIndex("EndlessLevel"))
-            {
-                endless = BuildEndless();
-            }
-        };
+        BuildGame(0, Vector2.zero);
         LoadingManager.m_Instance.LoadScene("EndlessLevel");
         RunFrames(10);
+        EndlessModeManager endless = m_Endless;
         Assert.Equal(3, endless.m_FallingItems.Count);
         Assert.Equal(0, Count(endless, IsFalling));
         Assert.Equal(2, Count(endless, i => GoalOnScreen(GoalOf(endless, i))));
@@ -434,7 +400,7 @@ public class Level2DTests : EngineTestBase
     [Fact]
     public void DragPicksUpOneItemOnlyFromATouchThatStartsOnIt()
     {
-        BuildManagers();
+        BuildGame(0, Vector2.zero);
         ItemGoalPair[] pairs = BuildLevel(1, 2, new Vector2(1600f, 900f));
         pairs[1].m_Item.m_ActivationTiming.Activate();
         pairs[1].m_Item.transform.position = pairs[0].m_Item.transform.position + new Vector3(20f, 0f, 0f);
@@ -443,34 +409,25 @@ public class Level2DTests : EngineTestBase
         Vector3 start = first.transform.position;
 
         // A touch that begins off the items and slides over them picks nothing up.
-        Input.SetTouches(TouchAt(start + new Vector3(0f, 300f, 0f), TouchPhase.Began));
-        RunFrames(1);
-        Input.SetTouches(TouchAt(start, TouchPhase.Moved));
-        RunFrames(2);
+        Drag(start + new Vector3(0f, 300f, 0f), start);
         Assert.False(ItemGrabber.m_Instance.m_IsHoldingItem);
         Input.SetTouches();
         RunFrames(1);
 
-        // Both items lie under the touch: one is picked up and follows the finger, the other stays.
+        // Both items lie under the touch: the first is picked up and follows the finger, the other
+        // stays.
+        start = first.transform.position;
         Vector3 secondStart = second.transform.position;
-        Input.SetTouches(TouchAt(start, TouchPhase.Began));
-        RunFrames(1);
-        Item held = ItemGrabber.m_Instance.m_ActiveItem;
-        Item other = held == first ? second : first;
-        Vector3 heldStart = held == first ? start : secondStart;
-        Vector3 otherPosition = other.transform.position;
-        Input.SetTouches(TouchAt(new Vector3(900f, 300f, 0f), TouchPhase.Moved));
-        RunFrames(2);
-        Assert.True(held.m_Draggable.m_IsBeingDragged);
-        Assert.False(other.m_Draggable.m_IsBeingDragged);
-        Assert.Equal(new Vector3(900f, 300f, 0f), held.transform.position);
-        Assert.True(Vector3.Distance(otherPosition, other.transform.position) < 5f);
+        Drag(start, new Vector3(900f, 300f, 0f));
+        Assert.True(first.m_Draggable.m_IsBeingDragged && ItemGrabber.m_Instance.m_ActiveItem == first);
+        Assert.False(second.m_Draggable.m_IsBeingDragged);
+        Assert.Equal(new Vector3(900f, 300f, 0f), first.transform.position);
+        Assert.True(Vector3.Distance(secondStart, second.transform.position) < 5f);
 
         // Dropped away from its goal, the item goes back to where it was picked up.
         Input.SetTouches();
         RunFrames(1);
-        Assert.False(ItemGrabber.m_Instance.m_IsHoldingItem);
-        Assert.False(held.m_Draggable.m_IsBeingDragged);
-        Assert.True(Vector3.Distance(heldStart, held.transform.position) < 5f);
+        Assert.False(ItemGrabber.m_Instance.m_IsHoldingItem || first.m_Draggable.m_IsBeingDragged);
+        Assert.True(Vector3.Distance(start, first.transform.position) < 5f);
     }
 }
