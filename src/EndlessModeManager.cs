@@ -134,7 +134,8 @@ public class EndlessModeManager : MonoBehaviour
             // m_FallingItems, and changing a List while looping over it throws.
             foreach (Item item in m_FallingItems.ToArray())
             {
-                if (m_ActivePairs[item].isFalling)
+                // A lost game stops the rest of the frame's falls too, so no life is lost past zero.
+                if (m_ActivePairs[item].isFalling && !m_RestartMenuActive)
                 {
                     // fallSpeed is taken off once per frame, not scaled by Time.deltaTime.
                     item.m_RectTransform.anchoredPosition -= new Vector2(0, m_ActivePairs[item].fallSpeed);

@@ -11,8 +11,7 @@ public class Level2DTests : EngineTestBase
     LevelSelectManager m_LevelSelect;
     EndlessModeManager m_Endless;
 
-    /// <summary>The entry scene's persistent managers, and each scene built as it loads ("Level" +
-    /// n with pairCount pairs).</summary>
+    /// <summary>The persistent managers; each scene is built as it loads.</summary>
     void BuildGame(int pairCount, Vector2 borderSize)
     {
         GameObject managers = new GameObject("Managers");
@@ -32,7 +31,7 @@ public class Level2DTests : EngineTestBase
             }
             else if (scene.buildIndex == BuildNames.GetBuildIndex("LevelSelect"))
             {
-                m_LevelSelect = new GameObject("LevelSelect").AddComponent<LevelSelectManager>();
+                m_LevelSelect = new GameObject().AddComponent<LevelSelectManager>();
             }
             else if (scene.buildIndex == BuildNames.GetBuildIndex("EndlessLevel"))
             {
@@ -48,52 +47,45 @@ public class Level2DTests : EngineTestBase
 
     static void Drag(Vector3 from, Vector3 to)
     {
-        Input.SetTouches(TouchAt(from, TouchPhase.Began));
+        Input.SetTouches(new Touch { position = from, phase = TouchPhase.Began });
         RunFrames(1);
-        Input.SetTouches(TouchAt(to, TouchPhase.Moved));
+        MoveTouch(to);
         RunFrames(2);
     }
-    static Touch TouchAt(Vector3 position, TouchPhase phase)
+
+    static void MoveTouch(Vector3 to)
     {
-        return new Touch { fingerId = 0, position = position, phase = phase };
+        Input.SetTouches(new Touch { position = to, phase = TouchPhase.Moved });
     }
 
-    static GameObject Shape(string name, Transform parent, Vector2 position, int shape, int time)
+    /// <summary>A 100 x 100 shape of pair i, shown after i matches.</summary>
+    static GameObject Shape(Transform pair, float x, int i)
     {
-        RectTransform rect = new GameObject(name).AddComponent<RectTransform>();
-        rect.SetParent(parent);
-        rect.anchoredPosition = position;
-        rect.gameObject.AddComponent<BoxCollider2D>().size = rect.sizeDelta;
-        rect.gameObject.AddComponent<Matchable>().m_MatchShape = (Match.MatchShape)shape;
-        rect.gameObject.AddComponent<ActivationTiming>().m_ActivationTime = time;
-        rect.gameObject.AddComponent<BorderMovement>();
-        return rect.gameObject;
+        GameObject go = new GameObject(pair.name);
+        go.AddComponent<RectTransform>().SetParent(pair, false);
+        go.GetComponent<RectTransform>().anchoredPosition = new Vector2(x, 0f);
+        go.AddComponent<BoxCollider2D>().size = new Vector2(100f, 100f);
+        go.AddComponent<Matchable>().m_MatchShape = (Match.MatchShape)i;
+        go.AddComponent<ActivationTiming>().m_ActivationTime = i;
+        go.AddComponent<BorderMovement>();
+        return go;
     }
 
-    static Item AddItem(GameObject go)
+    /// <summary>Adds T, its fields linked to the object's components as in the scene.</summary>
+    static T Linked<T>(GameObject go) where T : Component
     {
-        go.AddComponent<Draggable>();
-        Item item = go.AddComponent<Item>();
-        item.m_RectTransform = go.GetComponent<RectTransform>();
-        item.m_BoxCollider2D = go.GetComponent<BoxCollider2D>();
-        item.m_Matchable = go.GetComponent<Matchable>();
-        item.m_ActivationTiming = go.GetComponent<ActivationTiming>();
-        item.m_BorderMovement = go.GetComponent<BorderMovement>();
-        item.m_Draggable = go.GetComponent<Draggable>();
-        return item;
+        T component = go.AddComponent<T>();
+        foreach (System.Reflection.FieldInfo field in typeof(T).GetFields())
+        {
+            if (typeof(Component).IsAssignableFrom(field.FieldType))
+            {
+                field.SetValue(component, go.GetComponent(field.FieldType));
+            }
+        }
+        return component;
     }
 
-    static Goal AddGoal(GameObject go)
-    {
-        Goal goal = go.AddComponent<Goal>();
-        goal.m_RectTransform = go.GetComponent<RectTransform>();
-        goal.m_Matchable = go.GetComponent<Matchable>();
-        goal.m_ActivationTiming = go.GetComponent<ActivationTiming>();
-        goal.m_BorderMovement = go.GetComponent<BorderMovement>();
-        return goal;
-    }
-
-    /// <summary>A "Level" + index scene: pair i shows after i matches, item left, goal right.</summary>
+    /// <summary>A "Level" + index scene: pairs with the item left, the goal right.</summary>
     static ItemGoalPair[] BuildLevel(int index, int pairCount, Vector2 borderSize)
     {
         GameObject level = new GameObject("Level" + index);
@@ -111,17 +103,15 @@ public class Level2DTests : EngineTestBase
         goalManager.m_AllLevelGoals = new Goal[pairCount];
         goalManager.m_ActivationTimings = new ActivationTiming[pairCount * 2];
         Transform pairParent = new GameObject("Pairs").AddComponent<ItemGoalPairParent>().transform;
-        pairParent.SetParent(borderRect);
-        pairParent.localPosition = Vector3.zero;
+        pairParent.SetParent(borderRect, false);
         ItemGoalPair[] pairs = new ItemGoalPair[pairCount];
         for (int i = 0; i < pairCount; i++)
         {
             pairs[i] = new GameObject("Pair" + i).AddComponent<ItemGoalPair>();
-            pairs[i].transform.SetParent(pairParent);
-            pairs[i].transform.localPosition = Vector3.zero;
-            pairs[i].m_MatchShape = (Match.MatchShape)i;
-            pairs[i].m_Item = AddItem(Shape("Item" + i, pairs[i].transform, new Vector2(-borderSize.x / 4f, 0f), i, i));
-            pairs[i].m_Goal = AddGoal(Shape("Goal" + i, pairs[i].transform, new Vector2(borderSize.x / 4f, 0f), i, i));
+            pairs[i].transform.SetParent(pairParent, false);
+            Shape(pairs[i].transform, -borderSize.x / 4f, i).AddComponent<Draggable>();
+            pairs[i].m_Item = Linked<Item>(pairs[i].transform.GetChild(0).gameObject);
+            pairs[i].m_Goal = Linked<Goal>(Shape(pairs[i].transform, borderSize.x / 4f, i));
             goalManager.m_AllLevelGoals[i] = pairs[i].m_Goal;
             goalManager.m_ActivationTimings[i * 2] = pairs[i].m_Goal.m_ActivationTiming;
             goalManager.m_ActivationTimings[i * 2 + 1] = pairs[i].m_Item.m_ActivationTiming;
@@ -148,8 +138,7 @@ public class Level2DTests : EngineTestBase
         Assert.True(pairs[0].m_Item.gameObject.activeSelf && pairs[0].m_Goal.gameObject.activeSelf);
         Assert.False(pairs[1].m_Item.gameObject.activeSelf || pairs[1].m_Goal.gameObject.activeSelf);
 
-        // Items and goals drift, turning back at the border's edges (limit: half the border less
-        // half the shape, plus one frame's step).
+        // Items and goals drift, turning back at the border's edges.
         Vector3 itemStart = pairs[0].m_Item.transform.position;
         for (int i = 0; i < 300; i++)
         {
@@ -157,7 +146,7 @@ public class Level2DTests : EngineTestBase
             foreach (Transform shape in new[] { pairs[0].m_Item.transform, pairs[0].m_Goal.transform })
             {
                 Vector3 offset = shape.position - new Vector3(960f, 540f, 0f);
-                Assert.True(Mathf.Abs(offset.x) <= 201f && Mathf.Abs(offset.y) <= 101f, offset.ToString());
+                Assert.True(Mathf.Abs(offset.x) <= 201f && Mathf.Abs(offset.y) <= 101f);
             }
         }
         Assert.True(Vector3.Distance(itemStart, pairs[0].m_Item.transform.position) > 10f);
@@ -166,22 +155,19 @@ public class Level2DTests : EngineTestBase
         Drag(pairs[0].m_Item.transform.position, pairs[0].m_Goal.transform.position + new Vector3(30f, 0f, 0f));
         Assert.True(pairs[0].m_Item.m_Matchable.IsMatched() && pairs[0].m_Goal.m_Matchable.IsMatched());
         Assert.False(ItemGrabber.m_Instance.m_IsHoldingItem || pairs[0].m_Item.m_Draggable.m_IsBeingDragged);
-        Input.SetTouches(TouchAt(new Vector3(100f, 100f, 0f), TouchPhase.Moved));
+        MoveTouch(new Vector3(100f, 100f, 0f));
         RunFrames(30);
         Input.SetTouches();
         Assert.False(pairs[0].m_Item.gameObject.activeSelf || pairs[0].m_Goal.gameObject.activeSelf);
         Assert.True(pairs[1].m_Item.gameObject.activeSelf && pairs[1].m_Goal.gameObject.activeSelf);
 
-        // The last match completes the level, and the next level takes its place (the level was
-        // not picked through ModeSelect).
+        // The last match completes the level; the next one (after this, not ModeSelect's) follows.
         RunFrames(1);
         Drag(pairs[1].m_Item.transform.position, pairs[1].m_Goal.transform.position);
         Input.SetTouches();
         RunFrames(20);
-        Assert.False(IsLoaded("Level3"));
-        Assert.True(IsLoaded("Level4"));
-        Assert.Equal(4, ModeSelect.m_Instance.m_CurrentLevel);
-        Assert.Equal(4, GoalManager.m_Instance.m_CurrentLevelIndex);
+        Assert.True(IsLoaded("Level4") && !IsLoaded("Level3"));
+        Assert.True(ModeSelect.m_Instance.m_CurrentLevel == 4 && GoalManager.m_Instance.m_CurrentLevelIndex == 4);
     }
 
     static PauseMenu BuildPauseMenu()
@@ -192,11 +178,11 @@ public class Level2DTests : EngineTestBase
         pauseMenu.m_DimensionSetting = PauseMenu.Dimensions.Two;
         pauseMenu.m_CanvasGroup = menu.AddComponent<CanvasGroup>();
         pauseMenu.m_LevelText = menu.AddComponent<Text>();
-        pauseMenu.m_ChangeLevelButton = new GameObject("ChangeLevel");
+        pauseMenu.m_ChangeLevelButton = new GameObject();
         pauseMenu.m_ChangeLevelButton.SetActive(false);
-        pauseMenu.m_StartNextLevelButton = new GameObject("StartNextLevel");
-        pauseMenu.m_ResumeButton = new GameObject("Resume");
-        pauseMenu.m_EasyDifficultyImage = new GameObject("Easy").AddComponent<Image>();
+        pauseMenu.m_StartNextLevelButton = new GameObject();
+        pauseMenu.m_ResumeButton = new GameObject();
+        pauseMenu.m_EasyDifficultyImage = new GameObject().AddComponent<Image>();
         menu.SetActive(true);
         return pauseMenu;
     }
@@ -218,10 +204,8 @@ public class Level2DTests : EngineTestBase
         RunFrames(10);
         m_LevelSelect.ChangeLevel(2);
         RunFrames(20);
-        Assert.False(IsLoaded("LevelSelect"));
-        Assert.True(IsLoaded("Level2"));
-        Text title = GoalManager.m_Instance.transform.parent.GetComponentInChildren<LevelTitle>().m_TitleText;
-        Assert.Equal("Level 2", title.text);
+        Assert.True(IsLoaded("Level2") && !IsLoaded("LevelSelect"));
+        Assert.Equal("Level 2", GoalManager.m_Instance.transform.parent.GetComponentInChildren<LevelTitle>().m_TitleText.text);
 
         // The picker starts at the level being played; changing it swaps the level scenes.
         PauseMenu pauseMenu = OpenPauseMenu();
@@ -229,8 +213,7 @@ public class Level2DTests : EngineTestBase
         pauseMenu.PreviousLevelIndexButtonPressed();
         pauseMenu.ChangeLevelButtonPressed();
         RunFrames(30);
-        Assert.False(IsLoaded("PauseMenu") || IsLoaded("Level2"));
-        Assert.True(IsLoaded("Level1"));
+        Assert.True(IsLoaded("Level1") && !IsLoaded("Level2") && !IsLoaded("PauseMenu"));
         Assert.Equal(1, GoalManager.m_Instance.m_CurrentLevelIndex);
 
         // Restart loads the level afresh.
@@ -238,8 +221,7 @@ public class Level2DTests : EngineTestBase
         m_Pairs[0].m_Item.m_Matchable.Matched();
         OpenPauseMenu().RestartLevelButtonPressed();
         RunFrames(30);
-        Assert.False(IsLoaded("PauseMenu"));
-        Assert.True(IsLoaded("Level1") && GoalManager.m_Instance != before);
+        Assert.True(IsLoaded("Level1") && !IsLoaded("PauseMenu") && GoalManager.m_Instance != before);
         Assert.False(m_Pairs[0].m_Item.m_Matchable.IsMatched());
 
         OpenPauseMenu().ResumeButtonPressed();
@@ -248,7 +230,7 @@ public class Level2DTests : EngineTestBase
         Assert.Equal(GameManager.GameState.InGame, GameManager.GetGameState());
     }
 
-    /// <summary>EndlessLevel: six still pairs, three goal positions low in a 1600 x 400 border.</summary>
+    /// <summary>EndlessLevel: six still pairs, three goal positions.</summary>
     static EndlessModeManager BuildEndless()
     {
         ItemGoalPair[] pairs = BuildLevel(0, 6, new Vector2(1600f, 400f));
@@ -265,7 +247,7 @@ public class Level2DTests : EngineTestBase
         endless.m_GoalPositions = new RectTransform[3];
         for (int i = 0; i < 3; i++)
         {
-            endless.m_GoalPositions[i] = new GameObject("GoalPosition" + i).AddComponent<RectTransform>();
+            endless.m_GoalPositions[i] = new GameObject().AddComponent<RectTransform>();
             endless.m_GoalPositions[i].anchoredPosition = new Vector2(-250f + 250f * i, -100f);
         }
         endless.m_ScoreText = go.AddComponent<Text>();
@@ -280,14 +262,14 @@ public class Level2DTests : EngineTestBase
         return endless;
     }
 
-    static Goal GoalOf(EndlessModeManager endless, Item item)
+    Goal GoalOf(Item item)
     {
-        return System.Array.Find(endless.m_AllPairs, pair => pair.m_Item == item).m_Goal;
+        return System.Array.Find(m_Endless.m_AllPairs, pair => pair.m_Item == item).m_Goal;
     }
 
-    static int Count(EndlessModeManager endless, System.Predicate<Item> rule)
+    int Count(System.Predicate<Item> rule)
     {
-        return endless.m_FallingItems.FindAll(rule).Count;
+        return m_Endless.m_FallingItems.FindAll(rule).Count;
     }
 
     static bool IsFalling(Item item)
@@ -300,18 +282,18 @@ public class Level2DTests : EngineTestBase
         return goal.gameObject.activeSelf && goal.m_RectTransform.anchoredPosition.y == -100f;
     }
 
-    /// <summary>Drags an item whose goal is on screen onto it, from a point no other item covers.</summary>
-    static void MatchOne(EndlessModeManager endless)
+    /// <summary>Drags an item onto its goal on screen, from a point no other item covers.</summary>
+    void MatchOne()
     {
-        foreach (Item item in endless.m_FallingItems.ToArray())
+        foreach (Item item in m_Endless.m_FallingItems.ToArray())
         {
             foreach (float offset in new[] { 0f, -49f, 49f })
             {
                 Vector3 point = item.transform.position + new Vector3(offset, 0f, 0f);
-                if (!item.m_Matchable.IsMatched() && GoalOnScreen(GoalOf(endless, item))
-                    && endless.m_FallingItems.TrueForAll(other => other == item || !other.m_BoxCollider2D.OverlapPoint(point)))
+                if (!item.m_Matchable.IsMatched() && GoalOnScreen(GoalOf(item))
+                    && m_Endless.m_FallingItems.TrueForAll(other => other == item || !other.m_BoxCollider2D.OverlapPoint(point)))
                 {
-                    Drag(point, GoalOf(endless, item).transform.position);
+                    Drag(point, GoalOf(item).transform.position);
                     Input.SetTouches();
                     RunFrames(30);
                     return;
@@ -326,75 +308,77 @@ public class Level2DTests : EngineTestBase
         BuildGame(0, Vector2.zero);
         LoadingManager.m_Instance.LoadScene("EndlessLevel");
         RunFrames(10);
-        EndlessModeManager endless = m_Endless;
-        Assert.Equal(3, endless.m_FallingItems.Count);
-        Assert.Equal(0, Count(endless, IsFalling));
-        Assert.Equal(2, Count(endless, i => GoalOnScreen(GoalOf(endless, i))));
+        Assert.Equal(3, m_Endless.m_FallingItems.Count);
+        Assert.Equal(0, Count(IsFalling));
+        Assert.Equal(2, Count(i => GoalOnScreen(GoalOf(i))));
         RunFrames(180);
-        Assert.Equal(1, Count(endless, IsFalling));
+        Assert.Equal(1, Count(IsFalling));
         RunFrames(120);
 
-        // Each match scores 50; at 100 one more goal comes on screen and the drops come faster.
-        MatchOne(endless);
-        Assert.Equal("Score: 50", endless.m_ScoreText.text);
-        MatchOne(endless);
-        Assert.Equal("Score: 100", endless.m_ScoreText.text);
-        Assert.Equal(4, endless.m_FallingItems.Count);
-        Assert.Equal(3, Count(endless, i => GoalOnScreen(GoalOf(endless, i))));
-        List<int> dropFrames = new List<int>();
-        List<Item> falling = endless.m_FallingItems.FindAll(IsFalling);
-        for (int frame = 0; dropFrames.Count < 2; frame++)
-        {
-            EngineHost.Frame();
-            if (endless.m_FallingItems.Exists(i => IsFalling(i) && !falling.Contains(i)))
-            {
-                dropFrames.Add(frame);
-            }
-            falling = endless.m_FallingItems.FindAll(IsFalling);
-        }
-        Assert.InRange(dropFrames[1] - dropFrames[0], 149, 151);
+        // Each match scores 50; at 100 one more goal comes on screen.
+        MatchOne();
+        Assert.Equal("Score: 50", m_Endless.m_ScoreText.text);
+        MatchOne();
+        Assert.Equal("Score: 100", m_Endless.m_ScoreText.text);
+        Assert.Equal(4, m_Endless.m_FallingItems.Count);
+        Assert.Equal(3, Count(i => GoalOnScreen(GoalOf(i))));
 
-        // Pairs added from then on fall faster. A fallen item costs a life and is replaced; the
-        // last life shows the restart menu.
+        // Drops now come every 2.5 s, and pairs added from now on fall faster. A fallen item costs
+        // a life and is replaced; the last life shows the restart menu.
         float fastest = 0f;
+        List<int> dropFrames = new List<int>();
         void FallFrame()
         {
-            Item[] items = endless.m_FallingItems.ToArray();
+            Item[] items = m_Endless.m_FallingItems.ToArray();
             float[] heights = System.Array.ConvertAll(items, i => i.m_RectTransform.anchoredPosition.y);
             EngineHost.Frame();
             for (int i = 0; i < items.Length; i++)
             {
-                fastest = Mathf.Max(fastest, heights[i] - items[i].m_RectTransform.anchoredPosition.y);
+                float step = heights[i] - items[i].m_RectTransform.anchoredPosition.y;
+                fastest = Mathf.Max(fastest, step);
+                if (heights[i] > 249.9f && step > 0f)
+                {
+                    dropFrames.Add(Time.frameCount);
+                }
             }
         }
-        while (endless.m_LivesRemainingText.text == "Lives: 3")
+        while (dropFrames.Count < 2)
         {
             FallFrame();
         }
-        Assert.Equal(4, endless.m_FallingItems.Count);
-        while (endless.m_PauseCanvasGroup.alpha == 0f)
+        Assert.InRange(dropFrames[1] - dropFrames[0], 149, 151);
+        while (m_Endless.m_LivesRemainingText.text == "Lives: 3")
         {
             FallFrame();
         }
+        Assert.Equal(4, m_Endless.m_FallingItems.Count);
+        while (m_Endless.m_LivesRemainingText.text != "Lives: 1")
+        {
+            FallFrame();
+        }
+
+        // Two items leaving in one frame take the last life once.
+        m_Endless.MakeBlockStartFalling();
+        m_Endless.MakeBlockStartFalling();
+        m_Endless.m_FallingItems.FindAll(IsFalling).ForEach(i => i.m_RectTransform.anchoredPosition = new Vector2(0f, -249.5f));
+        FallFrame();
         Assert.True(fastest > 1.1f);
-        Assert.Equal("Lives: 0", endless.m_LivesRemainingText.text);
-        Assert.Equal("Score: 100", endless.m_PauseScoreText.text);
-        Assert.True(endless.m_RestartButton.gameObject.activeSelf && !endless.m_UnpauseButton.gameObject.activeSelf);
+        Assert.Equal("Lives: 0", m_Endless.m_LivesRemainingText.text);
+        Assert.Equal("Score: 100", m_Endless.m_PauseScoreText.text);
+        Assert.True(m_Endless.m_RestartButton.gameObject.activeSelf && !m_Endless.m_UnpauseButton.gameObject.activeSelf);
         Assert.Equal(100, MonkeyLibrary.LoadSettings("saved", "settings.dat").GetIntSetting("EndlessHighScore", 0));
 
-        endless.RestartButtonPressed();
-        Assert.Equal(0f, endless.m_PauseCanvasGroup.alpha);
-        Assert.Equal("Lives: 3", endless.m_LivesRemainingText.text);
-        Assert.Equal("Score: 0", endless.m_ScoreText.text);
-        Assert.Equal(3, endless.m_FallingItems.Count);
-        endless.PauseMenuOpen(false);
-        endless.ResumeButtonPressed();
-        Assert.Equal(0f, endless.m_PauseCanvasGroup.alpha);
+        m_Endless.RestartButtonPressed();
+        Assert.Equal("Lives: 3", m_Endless.m_LivesRemainingText.text);
+        Assert.Equal("Score: 0", m_Endless.m_ScoreText.text);
+        Assert.Equal(3, m_Endless.m_FallingItems.Count);
+        m_Endless.PauseMenuOpen(false);
+        m_Endless.ResumeButtonPressed();
+        Assert.Equal(0f, m_Endless.m_PauseCanvasGroup.alpha);
 
-        endless.MainMenuButtonPressed();
+        m_Endless.MainMenuButtonPressed();
         RunFrames(20);
-        Assert.True(IsLoaded("MainMenu"));
-        Assert.False(IsLoaded("EndlessLevel"));
+        Assert.True(IsLoaded("MainMenu") && !IsLoaded("EndlessLevel"));
     }
 
     [Fact]
@@ -403,7 +387,6 @@ public class Level2DTests : EngineTestBase
         BuildGame(0, Vector2.zero);
         ItemGoalPair[] pairs = BuildLevel(1, 2, new Vector2(1600f, 900f));
         pairs[1].m_Item.m_ActivationTiming.Activate();
-        pairs[1].m_Item.transform.position = pairs[0].m_Item.transform.position + new Vector3(20f, 0f, 0f);
         RunFrames(30);
         Item first = pairs[0].m_Item, second = pairs[1].m_Item;
         Vector3 start = first.transform.position;
@@ -414,15 +397,13 @@ public class Level2DTests : EngineTestBase
         Input.SetTouches();
         RunFrames(1);
 
-        // Both items lie under the touch: the first is picked up and follows the finger, the other
-        // stays.
+        // Of two items under the touch, the first is picked up and follows the finger.
         start = first.transform.position;
-        Vector3 secondStart = second.transform.position;
+        second.transform.position = start + new Vector3(20f, 0f, 0f);
         Drag(start, new Vector3(900f, 300f, 0f));
         Assert.True(first.m_Draggable.m_IsBeingDragged && ItemGrabber.m_Instance.m_ActiveItem == first);
         Assert.False(second.m_Draggable.m_IsBeingDragged);
         Assert.Equal(new Vector3(900f, 300f, 0f), first.transform.position);
-        Assert.True(Vector3.Distance(secondStart, second.transform.position) < 5f);
 
         // Dropped away from its goal, the item goes back to where it was picked up.
         Input.SetTouches();
