@@ -15,7 +15,7 @@ public class Level2DTests : EngineTestBase
     void BuildGame(int pairCount, Vector2 borderSize)
     {
         GameObject managers = new GameObject("Managers");
-        managers.AddComponent<LoadingManager>();
+        managers.AddComponent<ManagerLoader>();
         managers.AddComponent<GlobalManager>();
         managers.AddComponent<ModeSelect>();
         SceneManager.sceneLoaded += (scene, mode) =>
