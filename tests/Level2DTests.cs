@@ -17,7 +17,6 @@ public class Level2DTests : EngineTestBase
         GameObject managers = new GameObject("Managers");
         managers.AddComponent<ManagerLoader>();
         managers.AddComponent<GlobalManager>();
-        managers.AddComponent<LevelRecords>();
         managers.AddComponent<ModeSelect>();
         SceneManager.sceneLoaded += (scene, mode) =>
         {
