@@ -62,16 +62,8 @@ public class ModeSelect : MonoBehaviour
 	/// </summary>
 	public void StartLevel(int currentLevelIndex, int levelToStart)
 	{
-		SetCurrentLevel(levelToStart);
 		LoadingManager.m_Instance.UnloadScene("PauseMenu", false);
-		if (GoalManager.m_Instance != null)
-		{
-			GoalManager.m_Instance.LoadDifferentLevel(levelToStart, true);
-		}
-		else
-		{
-			LoadingManager.m_Instance.ReloadScene(LoadingManager.s_MainLevelScene, true);
-		}
+		LoadLevel(levelToStart);
 	}
 
 	public int MaxLevelForGameType()
@@ -110,10 +102,18 @@ public class ModeSelect : MonoBehaviour
 	/// </summary>
 	public static void RefreshMainLevel()
 	{
-		m_Instance.SetCurrentLevel(m_Instance.m_CurrentLevel < m_Instance.MaxLevelForGameType() ? m_Instance.m_CurrentLevel + 1 : 1);
+		m_Instance.LoadLevel(m_Instance.m_CurrentLevel < m_Instance.MaxLevelForGameType() ? m_Instance.m_CurrentLevel + 1 : 1);
+	}
+
+	/// <summary>
+	/// Makes level the current one: a 2D level scene is swapped for it, the main level is reloaded.
+	/// </summary>
+	private void LoadLevel(int level)
+	{
+		SetCurrentLevel(level);
 		if (GoalManager.m_Instance != null)
 		{
-			GoalManager.m_Instance.LoadDifferentLevel(m_Instance.m_CurrentLevel, true);
+			GoalManager.m_Instance.LoadDifferentLevel(level, true);
 		}
 		else
 		{
@@ -121,7 +121,10 @@ public class ModeSelect : MonoBehaviour
 		}
 	}
 
-	private void SetCurrentLevel(int level)
+	/// <summary>
+	/// Sets the level being played and the difficulty it falls in.
+	/// </summary>
+	public void SetCurrentLevel(int level)
 	{
 		m_CurrentLevel = level;
 		int[] levelCounts = LevelCountsForType(m_CurrentLevelType);
