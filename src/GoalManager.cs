@@ -88,7 +88,7 @@ public class GoalManager : MonoBehaviour
     /// </summary>
     public void LevelComplete()
     {
-        ModeSelect.m_Instance.m_CurrentLevel = m_CurrentLevelIndex;
+        ModeSelect.m_Instance.SetCurrentLevel(m_CurrentLevelIndex);
         GameManager.LevelWasCompleted();
     }
 

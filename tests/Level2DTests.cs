@@ -131,9 +131,9 @@ public class Level2DTests : EngineTestBase
     public void Level2DPlaysThroughToTheNextLevel()
     {
         BuildGame(2, new Vector2(500f, 300f));
-        LoadingManager.m_Instance.LoadScene("Level3");
+        LoadingManager.m_Instance.LoadScene("Level6");
         RunFrames(40);
-        Assert.True(IsLoaded("Level3"));
+        Assert.True(IsLoaded("Level6"));
         ItemGoalPair[] pairs = m_Pairs;
         Assert.True(pairs[0].m_Item.gameObject.activeSelf && pairs[0].m_Goal.gameObject.activeSelf);
         Assert.False(pairs[1].m_Item.gameObject.activeSelf || pairs[1].m_Goal.gameObject.activeSelf);
@@ -166,8 +166,10 @@ public class Level2DTests : EngineTestBase
         Drag(pairs[1].m_Item.transform.position, pairs[1].m_Goal.transform.position);
         Input.SetTouches();
         RunFrames(20);
-        Assert.True(IsLoaded("Level4") && !IsLoaded("Level3"));
-        Assert.True(ModeSelect.m_Instance.m_CurrentLevel == 4 && GoalManager.m_Instance.m_CurrentLevelIndex == 4);
+        Assert.True(IsLoaded("Level7") && !IsLoaded("Level6"));
+        Assert.True(ModeSelect.m_Instance.m_CurrentLevel == 7 && GoalManager.m_Instance.m_CurrentLevelIndex == 7);
+        // Level 6 is recorded under its own name: the first Medium level.
+        Assert.Equal(1, GlobalManager.m_Instance.GetLevelInfo("ColourMedium1").m_TotalPlays);
     }
 
     static PauseMenu BuildPauseMenu()
