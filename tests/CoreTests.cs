@@ -14,14 +14,7 @@ public class CoreTests : EngineTestBase
         GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
         camera.AddComponent<Camera>();
         camera.AddComponent<CameraManager>();
-        GameObject managers = new GameObject("Managers");
-        managers.AddComponent<ManagerLoader>();
-        managers.AddComponent<GlobalManager>();
-        managers.AddComponent<AudioManager>();
-        managers.AddComponent<ModeSelect>();
-        CanvasGroup fadeGroup = managers.AddComponent<CanvasGroup>();
-        fadeGroup.alpha = 0f;
-        managers.AddComponent<FadeController>().m_FadeCanvasGroup = fadeGroup;
+        GameObject managers = BuildPersistentManagers();
         managers.AddComponent<EntryPointLoad>().load = load;
         SceneManager.sceneLoaded += (scene, mode) => m_Events.Add("load " + scene.buildIndex);
         SceneManager.sceneUnloaded += scene => m_Events.Add("unload " + scene.buildIndex);

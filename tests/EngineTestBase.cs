@@ -16,6 +16,20 @@ public abstract class EngineTestBase : IDisposable
         EngineHost.Reset();
     }
 
+    /// <summary>The entry scene's persistent object, with its managers and the fade's CanvasGroup.</summary>
+    protected static GameObject BuildPersistentManagers()
+    {
+        GameObject managers = new GameObject("Managers");
+        managers.AddComponent<ManagerLoader>();
+        managers.AddComponent<GlobalManager>();
+        managers.AddComponent<AudioManager>();
+        managers.AddComponent<ModeSelect>();
+        CanvasGroup fadeGroup = managers.AddComponent<CanvasGroup>();
+        fadeGroup.alpha = 0f;
+        managers.AddComponent<FadeController>().m_FadeCanvasGroup = fadeGroup;
+        return managers;
+    }
+
     protected static void RunFrames(int count, float deltaTime = 1f / 60f)
     {
         for (int i = 0; i < count; i++) EngineHost.Frame(deltaTime);

@@ -14,14 +14,7 @@ public class MenuTests : EngineTestBase
     /// <summary>The entry scene's persistent managers, and the scenes built as they load.</summary>
     void BuildManagers()
     {
-        GameObject managers = new GameObject("Managers");
-        managers.AddComponent<ManagerLoader>();
-        managers.AddComponent<GlobalManager>();
-        managers.AddComponent<AudioManager>();
-        managers.AddComponent<ModeSelect>();
-        CanvasGroup fadeGroup = managers.AddComponent<CanvasGroup>();
-        fadeGroup.alpha = 0f;
-        managers.AddComponent<FadeController>().m_FadeCanvasGroup = fadeGroup;
+        BuildPersistentManagers();
         SceneManager.sceneLoaded += (scene, mode) =>
         {
             string name = BuildNames.s_SceneNames[scene.buildIndex];
