@@ -35,17 +35,13 @@ public class UniWebView : MonoBehaviour
 
 public struct UniWebViewMessage
 {
-    public string RawMessage { get; private set; }
-    public string Scheme { get; private set; }
     public string Path { get; private set; }
     public Dictionary<string, string> Args { get; private set; }
 
     /// <summary>Parses "scheme://path?key=value&amp;key=value"; keys and values are URL-decoded.</summary>
     public UniWebViewMessage(string rawMessage)
     {
-        RawMessage = rawMessage;
         int schemeEnd = rawMessage.IndexOf("://", StringComparison.Ordinal);
-        Scheme = schemeEnd < 0 ? "" : rawMessage.Substring(0, schemeEnd);
         string rest = schemeEnd < 0 ? rawMessage : rawMessage.Substring(schemeEnd + 3);
         int queryStart = rest.IndexOf('?');
         Path = Uri.UnescapeDataString(queryStart < 0 ? rest : rest.Substring(0, queryStart));

@@ -22,7 +22,6 @@ namespace UnityEngine
             m_States.Add(new AnimationState { clip = clip, name = newName });
         }
         public void RemoveClip(AnimationClip clip) { m_States.RemoveAll(s => s.clip == clip); }
-        public int GetClipCount() { return m_States.Count; }
         public IEnumerator GetEnumerator() { return m_States.ToArray().GetEnumerator(); }
     }
 

@@ -31,7 +31,6 @@ namespace UnityEngine
             m_Playing = clip != null;
             time = 0f;
         }
-        public void Stop() { m_Playing = false; time = 0f; }
 
         /// <summary>Each frame a playing source moves on by deltaTime × pitch.</summary>
         internal void Advance(float deltaTime)

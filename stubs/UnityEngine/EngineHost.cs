@@ -112,7 +112,6 @@ namespace UnityEngine
                 object waiting = c.m_Waiting;
                 if (waiting is AsyncOperation op && !op.isDone) return;
                 if (waiting is Coroutine other && !other.m_Done) return;
-                if (waiting is WaitForSeconds wait && Time.time < wait.m_Until) return;
                 if (waiting == (object)c && Time.frameCount <= c.m_YieldFrame) return;
                 c.m_Waiting = null;
                 IEnumerator top = c.m_Stack.Peek();
@@ -124,7 +123,6 @@ namespace UnityEngine
                 }
                 object yielded = top.Current;
                 if (yielded is IEnumerator nested) { c.m_Stack.Push(nested); continue; }
-                if (yielded is WaitForSeconds w) w.m_Until = Time.time + w.m_Seconds;
                 c.m_YieldFrame = Time.frameCount;
                 c.m_Waiting = yielded ?? c;
                 return;
@@ -169,12 +167,6 @@ namespace UnityEngine
     }
 
     public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal float m_Seconds, m_Until;
-        public WaitForSeconds(float seconds) { m_Seconds = seconds; }
-    }
 
     public static class Time
     {
