@@ -174,6 +174,8 @@ public class EndlessModeManager : MonoBehaviour
 
 
         PlaceNewGoal(itemGoalPair.m_Goal);
+        itemGoalPair.m_Item.m_Matchable.ResetMatch();
+        itemGoalPair.m_Goal.m_Matchable.ResetMatch();
         itemGoalPair.m_Goal.m_ActivationTiming.Activate();
         itemGoalPair.m_Item.m_ActivationTiming.Activate();
     }

@@ -130,6 +130,10 @@ public class GameManager : MonoBehaviour
         // The level is unloaded first, then any overlay scenes whose flags are set. The menu loads
         // last.
         LoadingManager.m_Instance.UnloadScene(LoadingManager.s_MainLevelScene, true);
+        if (GoalManager.m_Instance != null)
+        {
+            LoadingManager.m_Instance.UnloadScene("Level" + GoalManager.m_Instance.m_CurrentLevelIndex, true);
+        }
         AudioManager.QueueMusic(s_Instance.m_MenuIntroMusic, MusicTransitionType.FadeImmediately, false, true, 0.5f);
         AudioManager.QueueMusic(s_Instance.m_MenuLoopingMusic, MusicTransitionType.PlayAfter, true, false, 0.5f);
         if (s_Instance.m_PauseLoaded)

@@ -92,6 +92,12 @@ public class GoalManager : MonoBehaviour
         GameManager.LevelWasCompleted();
     }
 
+    public void PauseButtonPressed()
+    {
+        GameManager.GameWasPaused();
+        LoadingManager.m_Instance.LoadScene("PauseMenu");
+    }
+
     public void LoadDifferentLevel(int levelIntToLoad, bool triggerFade)
     {
         // The parent object is destroyed before the scene swap. Level scenes are named "Level"

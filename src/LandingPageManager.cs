@@ -17,4 +17,10 @@ public class LandingPageManager : MonoBehaviour
 		AudioManager.QueueMusic(m_IntroMusic, MusicTransitionType.PlayAfter, false, true, 0.5f);
 		AudioManager.QueueMusic(m_LoopingMusic, MusicTransitionType.PlayAfter, true, false, 0.5f);
 	}
+
+	public void PlayButtonPressed()
+	{
+		LoadingManager.m_Instance.UnloadScene("LandingPage", true);
+		LoadingManager.m_Instance.LoadScene("MainMenu", true);
+	}
 }

@@ -7,6 +7,7 @@ public class LevelSelectManager : MonoBehaviour
     /// </summary>
     public void ChangeLevel(int indexOfLevelToLoad)
     {
+        ModeSelect.m_Instance.SetCurrentLevel(indexOfLevelToLoad);
         // Load Level
         LoadingManager.m_Instance.LoadScene("Level" + indexOfLevelToLoad, true);
         // Close LevelSelect Scene

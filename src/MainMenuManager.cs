@@ -67,6 +67,15 @@ public class MainMenuManager : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// For the buttons that lead to LevelSelect, EndlessLevel and MoreApps.
+    /// </summary>
+    public void OpenScene(string sceneName)
+    {
+        LoadingManager.m_Instance.UnloadScene("MainMenu", true);
+        LoadingManager.m_Instance.LoadScene(sceneName, true);
+    }
+
     public void SetMode(string Mode)
     {
         // Strings must match exactly. Any other value leaves the mode unchanged.

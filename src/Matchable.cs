@@ -11,11 +11,17 @@ public class Matchable : MonoBehaviour
 
 
     /// <summary>
-    /// One-way: nothing resets m_Matched, so a matched piece never passes CheckForMatch again.
+    /// A matched piece never passes CheckForMatch again until ResetMatch, which endless mode calls
+    /// when it puts the piece back into play.
     /// </summary>
     public void Matched()
     {
         m_Matched = true;
+    }
+
+    public void ResetMatch()
+    {
+        m_Matched = false;
     }
 
     public bool IsMatched()

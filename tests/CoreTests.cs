@@ -25,6 +25,7 @@ public class CoreTests : EngineTestBase
     public void StartUpRunsLogosThenLandingPageMusic()
     {
         Image[] logos = new Image[2];
+        LandingPageManager landing = null;
         SceneManager.sceneLoaded += (scene, mode) =>
         {
             if (scene.buildIndex == 1)
@@ -44,7 +45,7 @@ public class CoreTests : EngineTestBase
             }
             else if (scene.buildIndex == 2)
             {
-                LandingPageManager landing = new GameObject("Landing").AddComponent<LandingPageManager>();
+                landing = new GameObject("Landing").AddComponent<LandingPageManager>();
                 landing.m_IntroMusic = AudioClip.Create("Intro", 44100, 1, 44100, false);
                 landing.m_LoopingMusic = AudioClip.Create("Loop", 44100, 1, 44100, false);
             }
@@ -70,6 +71,10 @@ public class CoreTests : EngineTestBase
         RunFrames(70);
         Assert.Equal("Loop", music.clip.name);
         Assert.True(music.isPlaying && music.loop);
+
+        landing.PlayButtonPressed();
+        RunFrames(60);
+        Assert.Equal(new[] { "load 1", "unload 1", "load 2", "unload 2", "load 3" }, m_Events);
     }
 
     [Fact]

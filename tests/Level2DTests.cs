@@ -17,6 +17,7 @@ public class Level2DTests : EngineTestBase
         GameObject managers = new GameObject("Managers");
         managers.AddComponent<ManagerLoader>();
         managers.AddComponent<GlobalManager>();
+        managers.AddComponent<AudioManager>();
         managers.AddComponent<ModeSelect>();
         SceneManager.sceneLoaded += (scene, mode) =>
         {
@@ -185,15 +186,16 @@ public class Level2DTests : EngineTestBase
         pauseMenu.m_StartNextLevelButton = new GameObject();
         pauseMenu.m_ResumeButton = new GameObject();
         pauseMenu.m_EasyDifficultyImage = new GameObject().AddComponent<Image>();
+        pauseMenu.m_MediumDifficultyImage = new GameObject().AddComponent<Image>();
+        pauseMenu.m_MediumDifficultyImage.gameObject.SetActive(false);
         menu.SetActive(true);
         return pauseMenu;
     }
 
-    /// <summary>Pauses and opens the pause menu, as the 2D pause button would.</summary>
+    /// <summary>Presses the 2D level's pause button.</summary>
     PauseMenu OpenPauseMenu()
     {
-        GameManager.GameWasPaused();
-        LoadingManager.m_Instance.LoadScene("PauseMenu");
+        GoalManager.m_Instance.PauseButtonPressed();
         RunFrames(10);
         return m_PauseMenu;
     }
@@ -204,21 +206,23 @@ public class Level2DTests : EngineTestBase
         BuildGame(1, new Vector2(1600f, 900f));
         LoadingManager.m_Instance.LoadScene("LevelSelect");
         RunFrames(10);
-        m_LevelSelect.ChangeLevel(2);
+        m_LevelSelect.ChangeLevel(7);
         RunFrames(20);
-        Assert.True(IsLoaded("Level2") && !IsLoaded("LevelSelect"));
-        Assert.Equal("Level 2", GoalManager.m_Instance.transform.parent.GetComponentInChildren<LevelTitle>().m_TitleText.text);
+        Assert.True(IsLoaded("Level7") && !IsLoaded("LevelSelect"));
+        Assert.Equal("Level 7", GoalManager.m_Instance.transform.parent.GetComponentInChildren<LevelTitle>().m_TitleText.text);
 
-        // The picker starts at the level being played; changing it swaps the level scenes.
+        // The picker starts at the level being played, with its difficulty; changing it swaps the
+        // level scenes.
         PauseMenu pauseMenu = OpenPauseMenu();
-        Assert.Equal("2", pauseMenu.m_LevelText.text);
+        Assert.Equal("7", pauseMenu.m_LevelText.text);
+        Assert.True(pauseMenu.m_MediumDifficultyImage.gameObject.activeSelf);
         pauseMenu.PreviousLevelIndexButtonPressed();
         pauseMenu.ChangeLevelButtonPressed();
         RunFrames(30);
-        Assert.True(IsLoaded("Level1") && !IsLoaded("Level2") && !IsLoaded("PauseMenu"));
-        Assert.Equal(1, GoalManager.m_Instance.m_CurrentLevelIndex);
+        Assert.True(IsLoaded("Level6") && !IsLoaded("Level7") && !IsLoaded("PauseMenu"));
+        Assert.Equal(6, GoalManager.m_Instance.m_CurrentLevelIndex);
 
-        // Restart loads the level afresh.
+        // Restart loads the type's first level afresh.
         GoalManager before = GoalManager.m_Instance;
         m_Pairs[0].m_Item.m_Matchable.Matched();
         OpenPauseMenu().RestartLevelButtonPressed();
@@ -230,6 +234,10 @@ public class Level2DTests : EngineTestBase
         RunFrames(10);
         Assert.False(IsLoaded("PauseMenu"));
         Assert.Equal(GameManager.GameState.InGame, GameManager.GetGameState());
+
+        OpenPauseMenu().MainMenuButtonPressed();
+        RunFrames(30);
+        Assert.True(IsLoaded("MainMenu") && !IsLoaded("Level1") && !IsLoaded("PauseMenu"));
     }
 
     /// <summary>EndlessLevel: six still pairs, three goal positions.</summary>
@@ -324,6 +332,10 @@ public class Level2DTests : EngineTestBase
         Assert.Equal("Score: 100", m_Endless.m_ScoreText.text);
         Assert.Equal(4, m_Endless.m_FallingItems.Count);
         Assert.Equal(3, Count(i => GoalOnScreen(GoalOf(i))));
+        // Every pair has now been in play, so the next match puts a matched one back; it can be
+        // matched again.
+        MatchOne();
+        Assert.DoesNotContain(m_Endless.m_FallingItems, i => i.m_Matchable.IsMatched() || GoalOf(i).m_Matchable.IsMatched());
 
         // Drops now come every 2.5 s, and pairs added from now on fall faster. A fallen item costs
         // a life and is replaced; the last life shows the restart menu.
@@ -366,9 +378,9 @@ public class Level2DTests : EngineTestBase
         FallFrame();
         Assert.True(fastest > 1.1f);
         Assert.Equal("Lives: 0", m_Endless.m_LivesRemainingText.text);
-        Assert.Equal("Score: 100", m_Endless.m_PauseScoreText.text);
+        Assert.Equal("Score: 150", m_Endless.m_PauseScoreText.text);
         Assert.True(m_Endless.m_RestartButton.gameObject.activeSelf && !m_Endless.m_UnpauseButton.gameObject.activeSelf);
-        Assert.Equal(100, MonkeyLibrary.LoadSettings("saved", "settings.dat").GetIntSetting("EndlessHighScore", 0));
+        Assert.Equal(150, MonkeyLibrary.LoadSettings("saved", "settings.dat").GetIntSetting("EndlessHighScore", 0));
 
         m_Endless.RestartButtonPressed();
         Assert.Equal("Lives: 3", m_Endless.m_LivesRemainingText.text);

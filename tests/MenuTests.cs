@@ -76,11 +76,19 @@ public class MenuTests : EngineTestBase
         m_SceneBuilders["MainMenu"] = () => menu = BuildMenu();
         LoadingManager.m_Instance.LoadScene("MainMenu");
         RunFrames(20, 0.1f);
+        MoreAppsManager moreApps = null;
+        m_SceneBuilders["MoreApps"] = () => moreApps = new GameObject("Page").AddComponent<MoreAppsManager>();
+        menu.OpenScene("MoreApps");
+        RunFrames(20, 0.1f);
+        moreApps.MainMenuButtonPressed();
+        RunFrames(20, 0.1f);
+        Assert.Equal(new[] { "load MainMenu", "unload MainMenu", "load MoreApps", "unload MoreApps", "load MainMenu" }, m_Events);
+        m_Events.Clear();
 
         menu.SetMode("Shapes");
         RunFrames(20, 0.1f);
         Assert.Equal(ModeSelect.LevelType.Colour, GameManager.GetCurrentLevelType());
-        Assert.Equal(new[] { "load MainMenu" }, m_Events);
+        Assert.Empty(m_Events);
 
         menu.ParentsButtonPressed();
         Assert.Equal(0f, menu.m_MenuUI.alpha);
@@ -91,7 +99,7 @@ public class MenuTests : EngineTestBase
         menu.SetMode("Size");
         Assert.Equal(ModeSelect.LevelType.Size, GameManager.GetCurrentLevelType());
         RunFrames(20, 0.1f);
-        Assert.Equal(new[] { "load MainMenu", "unload MainMenu", "load MainLevelScene" }, m_Events);
+        Assert.Equal(new[] { "unload MainMenu", "load MainLevelScene" }, m_Events);
     }
 
     [Fact]
