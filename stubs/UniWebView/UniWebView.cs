@@ -19,9 +19,8 @@ public class UniWebView : MonoBehaviour
     public Rect Frame { get; set; }
     public string Url { get; private set; }
     public bool IsShowing { get; private set; }
-    public bool ShowSpinnerWhileLoading { get; private set; }
 
-    public void SetShowSpinnerWhileLoading(bool show) { ShowSpinnerWhileLoading = show; }
+    public void SetShowSpinnerWhileLoading(bool show) { }
     public void Load(string url) { Url = url; }
     public bool Show() { IsShowing = true; return true; }
 

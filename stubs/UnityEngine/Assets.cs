@@ -39,8 +39,7 @@ namespace UnityEngine
         static Object Placeholder(string name, Type type)
         {
             Object asset;
-            if (type == typeof(Sprite)) asset = Sprite.Create(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f));
-            else if (type == typeof(AudioClip)) asset = AudioClip.Create(name, 44100, 1, 44100, false);
+            if (type == typeof(AudioClip)) asset = AudioClip.Create(name, 44100, 1, 44100, false);
             else asset = (Object)Activator.CreateInstance(type);
             asset.name = Path.GetFileNameWithoutExtension(name);
             return asset;

@@ -2,7 +2,6 @@
 // services. EngineHost is the host's part (not Unity API): whoever plays the host calls Frame()
 // and builds each scene's objects in code when SceneManager.sceneLoaded reports it.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine.Events;
@@ -105,28 +104,16 @@ namespace UnityEngine
                 if (child.gameObject.activeSelf) ActivationChanged(child.gameObject, wasActive);
         }
 
+        /// <summary>Resumes a coroutine once what it yielded is through: null, the next frame; an
+        /// AsyncOperation (a scene load, an asset bundle request), once it is done.</summary>
         internal static void Step(Coroutine c)
         {
-            while (!c.m_Done)
-            {
-                object waiting = c.m_Waiting;
-                if (waiting is AsyncOperation op && !op.isDone) return;
-                if (waiting is Coroutine other && !other.m_Done) return;
-                if (waiting == (object)c && Time.frameCount <= c.m_YieldFrame) return;
-                c.m_Waiting = null;
-                IEnumerator top = c.m_Stack.Peek();
-                if (!top.MoveNext())
-                {
-                    c.m_Stack.Pop();
-                    if (c.m_Stack.Count == 0) c.m_Done = true;
-                    continue;
-                }
-                object yielded = top.Current;
-                if (yielded is IEnumerator nested) { c.m_Stack.Push(nested); continue; }
-                c.m_YieldFrame = Time.frameCount;
-                c.m_Waiting = yielded ?? c;
-                return;
-            }
+            if (c.m_Done) return;
+            if (c.m_Waiting is AsyncOperation op && !op.isDone) return;
+            if (c.m_Waiting == (object)c && Time.frameCount <= c.m_YieldFrame) return;
+            if (!c.m_Routine.MoveNext()) { c.m_Done = true; return; }
+            c.m_YieldFrame = Time.frameCount;
+            c.m_Waiting = c.m_Routine.Current ?? c;
         }
 
         static void RunSceneOperations()

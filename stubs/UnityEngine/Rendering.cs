@@ -54,11 +54,6 @@ namespace UnityEngine
     }
 
     public class Texture : Object { }
-    public class Texture2D : Texture
-    {
-        public int width, height;
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-    }
     public class RenderTexture : Texture
     {
         public int width, height, depth;
@@ -75,13 +70,7 @@ namespace UnityEngine
         public Color GetColor(string name) { return m_Colors.TryGetValue(name, out Color c) ? c : new Color(0f, 0f, 0f, 0f); }
     }
 
-    public class Sprite : Object
-    {
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            return new Sprite();
-        }
-    }
+    public class Sprite : Object { }
 
     public class Mesh : Object
     {
