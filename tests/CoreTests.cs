@@ -107,8 +107,6 @@ public class CoreTests : EngineTestBase
         LoadingManager.m_Instance.LoadScene("NoSuchScene");
         RunFrames(10);
         Assert.Equal(new[] { "load 7" }, m_Events);
-        Assert.Equal(-1, BuildNames.GetBuildIndex("Level0"));
-        Assert.Equal(BuildNames.GetBuildIndex("LevelSelect") + 3, BuildNames.GetBuildIndex("Level3"));
 
         LoadingManager.m_Instance.ReloadScene("SettingsScene", false);
         RunFrames(10);

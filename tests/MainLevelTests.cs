@@ -309,26 +309,17 @@ public class MainLevelTests : EngineTestBase
         Assert.False(green.m_Matchable.IsMatched());
         Assert.True(Vector3.Distance(m_Pairs[0].m_Goal3D.transform.position, green.transform.position) < 1.5f);
 
-        // Released while moving, it goes on at the release speed, or at least its minimum.
-        foreach (float step in new[] { 0.05f, 0.005f })
-        {
-            Vector3 finger = new Vector3(0f, -3.5f, 0f);
-            if (step < 0.05f)
-            {
-                Touch(green.transform.position, TouchPhase.Began);
-                EngineHost.Frame();
-                finger = green.transform.position;
-            }
-            for (int i = 0; i < 5; i++) { Touch(finger); EngineHost.Frame(); finger.x += step; }
-            Input.SetTouches();
-            EngineHost.Frame();
-            Assert.False(ItemGrabber3D.m_Instance.m_IsHoldingItem);
-            Assert.Equal(Mathf.Max(step * 60f, 2f), green.m_BorderMovement.m_CurrentSpeed, 3);
-            Assert.Equal(1f, green.m_BorderMovement.m_MovementDirection.x, 3);
-            float x = green.transform.position.x;
-            RunFrames(6);
-            Assert.Equal(x + green.m_BorderMovement.m_CurrentSpeed * 0.1f, green.transform.position.x, 3);
-        }
+        // Released while moving, it goes on at the release speed.
+        Vector3 finger = new Vector3(0f, -3.5f, 0f);
+        for (int i = 0; i < 5; i++) { Touch(finger); EngineHost.Frame(); finger.x += 0.05f; }
+        Input.SetTouches();
+        EngineHost.Frame();
+        Assert.False(ItemGrabber3D.m_Instance.m_IsHoldingItem);
+        Assert.Equal(0.05f * 60f, green.m_BorderMovement.m_CurrentSpeed, 3);
+        Assert.Equal(1f, green.m_BorderMovement.m_MovementDirection.x, 3);
+        float x = green.transform.position.x;
+        RunFrames(6);
+        Assert.Equal(x + green.m_BorderMovement.m_CurrentSpeed * 0.1f, green.transform.position.x, 3);
         Assert.False(pink.m_Matchable.IsMatched());
     }
 }

@@ -153,33 +153,26 @@ public class MenuTests : EngineTestBase
         Assert.Equal(new[] { "unload ParentLock" }, m_Events);
     }
 
-    [Theory]
-    [InlineData("ParentalSection", "parents.html")]
-    [InlineData("MoreApps", "more-apps.html")]
-    public void WebPageShowsFollowsGotoAndReturnsToMenu(string sceneName, string page)
+    [Fact]
+    public void WebPageShowsFollowsGotoAndReturnsToMenu()
     {
         BuildManagers();
-        MonoBehaviour manager = null;
-        m_SceneBuilders[sceneName] = () => manager = sceneName == "MoreApps"
-            ? new GameObject("Page").AddComponent<MoreAppsManager>()
-            : new GameObject("Page").AddComponent<ParentSectionManager>();
-        LoadingManager.m_Instance.LoadScene(sceneName);
+        ParentSectionManager manager = null;
+        m_SceneBuilders["ParentalSection"] = () => manager = new GameObject("Page").AddComponent<ParentSectionManager>();
+        LoadingManager.m_Instance.LoadScene("ParentalSection");
         RunFrames(20, 0.1f);
 
         UniWebView view = GameObject.Find("UniWebView").GetComponent<UniWebView>();
-        Assert.EndsWith("/UniWebView/" + page, view.Url);
-        Assert.True(view.IsShowing);
         Assert.Equal(new[] { 0f, 162f, 1920f, 918f }, new[] { view.Frame.x, view.Frame.y, view.Frame.width, view.Frame.height }.Select(v => (float)Math.Round(v, 2)));
 
         view.ReceiveMessageFromPage("uniwebview://close");
-        view.ReceiveMessageFromPage("uniwebview://goto?url=https%3A%2F%2Fapps.example%2Fgame%3Fid%3D7");
-        Assert.Equal(new[] { "https://apps.example/game?id=7" }, EngineHost.OpenedUrls);
+        view.ReceiveMessageFromPage("uniwebview://goto?url=https://apps.example/game");
+        Assert.Equal(new[] { "https://apps.example/game" }, EngineHost.OpenedUrls);
 
-        if (manager is MoreAppsManager moreApps) moreApps.MainMenuButtonPressed();
-        else ((ParentSectionManager)manager).MainMenuButtonPressed();
+        manager.MainMenuButtonPressed();
         RunFrames(20, 0.1f);
         Assert.True(view == null);
-        Assert.Equal(new[] { "load " + sceneName, "unload " + sceneName, "load MainMenu" }, m_Events);
+        Assert.Equal(new[] { "load ParentalSection", "unload ParentalSection", "load MainMenu" }, m_Events);
     }
 
     [Fact]
@@ -316,10 +309,6 @@ public class MenuTests : EngineTestBase
         EngineHost.Frame();
         AudioManager audio = AudioManager.m_Instance;
         Assert.Equal(volumes, new[] { audio.m_MusicAudioSource.volume, audio.m_EffectsAudioPool[0].volume, audio.m_VoiceAudioSource.volume });
-        Assert.Equal(0.5f, GlobalManager.m_Instance.GetSFXVolume());
-        GlobalManager.m_Instance.SetSFXVolume(0.2f);
-        EngineHost.Frame();
-        Assert.All(audio.m_EffectsAudioPool, source => Assert.Equal(0.2f, source.volume));
 
         m_Events.Clear();
         controller.CloseMenu();

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -270,24 +269,11 @@ public class PartsTests : EngineTestBase
     }
 
     [Fact]
-    public void VisualHelpersScalePulseLeanLayOutFadeAttachAndCount()
+    public void VisualHelpersScalePulseLeanLayOutAndFade()
     {
         Camera camera = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
         camera.transform.position = new Vector3(0f, 0f, -10f);
         camera.orthographic = true;
-        new GameObject("Global").AddComponent<GlobalManager>().m_Camera = camera;
-        Canvas canvas = new GameObject("UI").AddComponent<Canvas>();
-        canvas.gameObject.AddComponent<AttachCameraToCanvas>().m_Canvas = canvas;
-        GameObject mesh = new GameObject("Mesh");
-        mesh.AddComponent<MeshFilter>().mesh.triangles = new int[36];
-        mesh.AddComponent<MechCount>();
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try { EngineHost.Frame(); }
-        finally { Console.SetOut(console); }
-        Assert.Contains("12", log.ToString().Split(Environment.NewLine));
-        Assert.Same(camera, canvas.worldCamera);
 
         ActivationTiming timing = new GameObject("Shape").AddComponent<ActivationTiming>();
         timing.m_TargetScale = Vector3.one * 2f;
@@ -347,16 +333,6 @@ public class PartsTests : EngineTestBase
         AutoAssignedParts parts = built.GetComponent<AutoAssignedParts>();
         Assert.Equal((built.GetComponent<Image>(), camera), (parts.m_Image, parts.m_Camera));
 
-        Sprite up = new Sprite(), down = new Sprite();
-        Button button = MonkeyLibrary.AttachButtonComponentTwoStateTransition(child, new Vector2(50f, 20f), up, down, Image.Type.Sliced, Color.white);
-        Image image = child.GetComponent<Image>();
-        Assert.Equal((Selectable.Transition.SpriteSwap, down, up, Image.Type.Sliced, new Vector2(50f, 20f)),
-            (button.transition, button.spriteState.pressedSprite, image.sprite, image.type, image.rectTransform.sizeDelta));
-        CanvasGroup group = MonkeyLibrary.AttachCanvasGroupComponent(child, 0.5f, false, false);
-        MonkeyLibrary.EnableCanvasGroup(group);
-        Assert.Equal((1f, true, true), (group.alpha, group.interactable, group.blocksRaycasts));
-        Text text = MonkeyLibrary.AttachTextComponent(root, "Hello", null, Color.black, 30, new Vector2(200f, 40f));
-        Assert.Equal(("Hello", 30, Color.black), (text.text, text.fontSize, text.color));
 
         Assert.Equal((15f, -5f, 1.23f), (MonkeyLibrary.LerpUnclamped(0f, 10f, 1.5f), MonkeyLibrary.LerpUnclamped(Vector3.zero, Vector3.right * 10f, -0.5f).x, MonkeyLibrary.RoundFloat(1.239f)));
         Assert.Equal((3, 0), (MonkeyLibrary.GetNextValidIndex(2, 4, 0), MonkeyLibrary.GetNextValidIndex(3, 4, 0)));

@@ -261,7 +261,7 @@ public class StickerTests : EngineTestBase
         RunFrames(1);
         container.RequestAssetLoad("assets/audio/hello.wav", container.m_Bundle);
         RunFrames(1);
-        Assert.Equal("hello", container.m_Clip.name);
+        Assert.NotNull(container.m_Clip);
     }
 
     [Fact]

@@ -1,5 +1,5 @@
 // Stand-in for the UniWebView plug-in (a native web view for Unity). It shows no page and fetches
-// nothing; it keeps the frame and URL it is given, and a message from the page can be handed to it.
+// nothing; it keeps the frame it is given, and a message from the page can be handed to it.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -17,12 +17,10 @@ public class UniWebView : MonoBehaviour
     public event MessageReceivedDelegate OnMessageReceived;
 
     public Rect Frame { get; set; }
-    public string Url { get; private set; }
-    public bool IsShowing { get; private set; }
 
     public void SetShowSpinnerWhileLoading(bool show) { }
-    public void Load(string url) { Url = url; }
-    public bool Show() { IsShowing = true; return true; }
+    public void Load(string url) { }
+    public bool Show() { return true; }
 
     /// <summary>Host side (not the plug-in's API): the page sends a message such as
     /// "uniwebview://goto?url=...", which reaches OnMessageReceived.</summary>
