@@ -43,6 +43,9 @@ public class Sticker : MonoBehaviour
         m_Draggable.Dropped = StickerDropped;
         m_Rotatable.IsRotatable = IsRotatable;
         m_Rotatable.GetRotationAngle = GetRotationAngle;
+        m_StartSize = m_RectTransform.rect.size;
+        m_StartWidth = m_RectTransform.rect.width;
+        m_MaxWidth = m_StartWidth * m_MaxIncreaseMultiplier;
     }
 
     private void Update()

@@ -74,8 +74,6 @@ public class StickerTests : EngineTestBase
         sticker.m_Draggable = stickerObject.GetComponent<Draggable>();
         sticker.m_Holdable = stickerObject.GetComponent<Holdable>();
         sticker.m_Rotatable = stickerObject.GetComponent<Rotatable>();
-        sticker.m_StartSize = new Vector2(100f, 100f);
-        sticker.m_MaxWidth = 110f;
         sticker.gameObject.SetActive(true);
         grabber.m_StickerPool = new[] { sticker };
 
@@ -130,12 +128,12 @@ public class StickerTests : EngineTestBase
         // Held still, it grows to its maximum width, then goes back to its start size.
         Touch(800f, 500f, TouchPhase.Began);
         float widest = 0f;
-        for (int i = 0; i < 60 && (widest <= 100f || sticker.m_RectTransform.sizeDelta.x > 100f); i++)
+        for (int i = 0; i < 400 && (widest <= 100f || sticker.m_RectTransform.sizeDelta.x > 100f); i++)
         {
             Touch(800f, 500f, TouchPhase.Stationary);
             widest = Mathf.Max(widest, sticker.m_RectTransform.sizeDelta.x);
         }
-        Assert.True(widest >= 109f);
+        Assert.True(widest >= 499f);
         Assert.Equal(new Vector2(100f, 100f), sticker.m_RectTransform.sizeDelta);
         Release();
 
