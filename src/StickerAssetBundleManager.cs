@@ -61,6 +61,12 @@ public class StickerAssetBundleManager : MonoBehaviour
     // Only used when an asset bundle is activated because of a reward, and the player can apply the icon to their bin
     public void RequestAssetBundleLoadForActiveAssetBundle(StickerAssetBundleNames name)
     {
+        // The last reward's bundle, sprite and ready flags are cleared, so nothing is taken from
+        // the last set until the new bundle has loaded.
+        m_RewardAssetBundle = null;
+        m_RewardStickerSprite = null;
+        IsRewardAssetBundleReady = false;
+        IsRewardStickerSpriteReady = false;
         // The enum value's name is used as the file name, so names must match the bundle files
         // exactly.
         StartCoroutine(LoadAssetBundleForReward(Application.streamingAssetsPath + "/AssetBundles/" + name));
@@ -173,8 +179,7 @@ public class StickerAssetBundleManager : MonoBehaviour
             m_AllAssetBundlesLoaded = true;
         }
 
-        // The ready flags are only ever set here and never cleared, so they stay true after the
-        // first reward.
+        // The ready flags are set here and cleared by a new reward bundle request.
         if (m_RewardAssetBundle != null)
         {
             IsRewardAssetBundleReady = true;

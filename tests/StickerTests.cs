@@ -197,6 +197,11 @@ public class StickerTests : EngineTestBase
         Assert.Equal(-1, MonkeyLibrary.LoadSettings("saved", "settings.dat").GetIntSetting("homestickerbundle", 0));
         Assert.Equal(new[] { "homestickerbundle" }, System.Array.ConvertAll(StickerCollection.m_Instance.m_CompleteStickerSets, s => s.name));
         Assert.DoesNotContain(StickerCollection.m_Instance.m_IncompleteStickerSets, s => s.name == "homestickerbundle");
+        // The next reward, from another set, shows nothing from the last set's bundle.
+        reward.SelectStickerToUnlock();
+        string seen = "";
+        for (int i = 0; i < 3; i++) { RunFrames(1); seen += reward.m_StickerImage.sprite.name + " "; }
+        Assert.Equal("homestickerbundle_31 homestickerbundle_31 teststickerbundle3_00 ", seen);
 
         // Congratulations completes only after the reward has shown for five seconds.
         RunFrames(400);
