@@ -241,7 +241,11 @@ public class ItemGrabber3D : MonoBehaviour
 				// Alright, so at this point, let's update the BorderMovement to take the new velocity direction and speed!
 				Vector3 newDirection = m_ActiveItem.m_BorderMovement.m_Rigidbody2D.velocity;
 				newDirection.z = 0.0f;
-				m_ActiveItem.m_BorderMovement.m_MovementDirection = newDirection.normalized;
+				// A still release keeps the direction the item had.
+				if (newDirection != Vector3.zero)
+				{
+					m_ActiveItem.m_BorderMovement.m_MovementDirection = newDirection.normalized;
+				}
 				// Carries the release velocity into border movement, never slower than
 				// m_MinimumSpeed.
 				m_ActiveItem.m_BorderMovement.m_CurrentSpeed = Mathf.Max(m_ActiveItem.m_BorderMovement.m_Rigidbody2D.velocity.magnitude, m_ActiveItem.m_BorderMovement.m_MinimumSpeed);

@@ -309,8 +309,8 @@ public class MainLevelTests : EngineTestBase
         Assert.False(green.m_Matchable.IsMatched());
         Assert.True(Vector3.Distance(m_Pairs[0].m_Goal3D.transform.position, green.transform.position) < 1.5f);
 
-        // Released while moving, it goes on at the release speed, or at least its minimum.
-        foreach (float step in new[] { 0.05f, 0.005f })
+        // Released while moving, it goes on at the release speed, or at least its minimum; released still, in its direction.
+        foreach (float step in new[] { 0.05f, 0.005f, 0f })
         {
             Vector3 finger = new Vector3(0f, -3.5f, 0f);
             if (step < 0.05f)
