@@ -44,7 +44,7 @@ public class PauseMenu : MonoBehaviour
             if (m_DimensionSetting == Dimensions.Two)
             {
                 // The level picker starts at the level being played, so pressing change level
-                // without stepping the index just closes the menu.
+                // without stepping the index resumes play.
                 m_LevelToChangeTo = GoalManager.m_Instance.m_CurrentLevelIndex;
             }
             else
@@ -114,7 +114,7 @@ public class PauseMenu : MonoBehaviour
 
     /// <summary>
     /// Compares against and passes the current level of the menu's dimension. If the index is
-    /// unchanged, the menu simply unloads.
+    /// unchanged, play resumes as with Resume.
     /// </summary>
     public void ChangeLevelButtonPressed()
     {
@@ -128,6 +128,7 @@ public class PauseMenu : MonoBehaviour
         }
         else
         {
+            GameManager.PlayingGame();
             LoadingManager.m_Instance.UnloadScene("PauseMenu", false);
         }
     }

@@ -229,6 +229,7 @@ public class MainLevelTests : EngineTestBase
         Assert.True(m_Pause.m_MediumDifficultyImage.gameObject.activeSelf);
         GoalManager3D goals = GoalManager3D.m_Instance;
         m_Pause.ChangeLevelButtonPressed();
+        Assert.Equal(GameManager.GameState.InGame, GameManager.GetGameState());
         RunFrames(20);
         Assert.False(Loaded("PauseMenu"));
         Assert.True(goals != null);
