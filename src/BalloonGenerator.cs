@@ -131,19 +131,19 @@ public class BalloonGenerator : MonoBehaviour
         if( Mathf.Abs( m_PreviousStartingX - balloonXPosition ) < m_BalloonGenerationSettings.m_MinimumDistanceBetweenSpawns )
         {
 
-            // The position is pushed right only when pushing it left would cross the left bound.
-            // For example, with the previous spawn at 100, a new pick of 120 and a minimum gap of
-            // 50, it moves to 70.
-            if( balloonXPosition - m_BalloonGenerationSettings.m_MinimumDistanceBetweenSpawns < m_MinimumXPosition )
+            // The position goes the gap from the previous one on its own side, or on the other
+            // side when its own would leave the canvas. For example, with the previous spawn at
+            // 100, a new pick of 120 and a minimum gap of 50, it moves to 150.
+            if( balloonXPosition > m_PreviousStartingX ? m_PreviousStartingX + m_BalloonGenerationSettings.m_MinimumDistanceBetweenSpawns > m_MaximumXPosition : m_PreviousStartingX - m_BalloonGenerationSettings.m_MinimumDistanceBetweenSpawns >= m_MinimumXPosition )
             {
 
-                balloonXPosition += m_BalloonGenerationSettings.m_MinimumDistanceBetweenSpawns;
+                balloonXPosition = m_PreviousStartingX - m_BalloonGenerationSettings.m_MinimumDistanceBetweenSpawns;
 
             }
             else
             {
 
-                balloonXPosition -= m_BalloonGenerationSettings.m_MinimumDistanceBetweenSpawns;
+                balloonXPosition = m_PreviousStartingX + m_BalloonGenerationSettings.m_MinimumDistanceBetweenSpawns;
 
             }    
 

@@ -138,6 +138,17 @@ public class PartsTests : EngineTestBase
         EngineHost.Frame(0.1f);
         BalloonController[] inTurn = { g.m_YellowBalloons[0], g.m_GreenBalloons[0], g.m_RedBalloons[0], g.m_YellowBalloons[1], g.m_GreenBalloons[1] };
         Assert.Equal(new[] { 300f, 0f, 300f, 0f, 300f }, Array.ConvertAll(inTurn, b => b.transform.localPosition.x));
+
+        // On a 1200 canvas every spawn ends at least the gap from the last one.
+        BalloonGenerator wide = Generator(1200f, 0);
+        wide.m_BalloonGenerationSettings.m_MinimumDistanceBetweenSpawns = 250f;
+        BalloonController[] turn = { wide.m_YellowBalloons[0], wide.m_GreenBalloons[0], wide.m_RedBalloons[0], wide.m_YellowBalloons[1], wide.m_GreenBalloons[1], wide.m_RedBalloons[1] };
+        for (int i = 0; i < 128; i++)
+        {
+            EngineHost.Frame(2.1f);
+            float x = turn[i % 6].transform.localPosition.x;
+            Assert.True((i == 0 || Math.Abs(x - turn[(i + 5) % 6].transform.localPosition.x) > 249.9f) && Math.Abs(x) <= 600f);
+        }
     }
 
     [Fact]
