@@ -37,7 +37,7 @@ public class GlobalManager : MonoBehaviour
     {
         // The setting methods take the value first and the key second. The record is seven
         // comma-separated fields keyed by level name, so no field may hold a comma.
-        m_PlayerSettings.AddStringSetting(level.m_Difficulty + "," + level.m_Type + "," + level.m_DateOfLastPlay + "," + level.m_TotalPlays + "," + level.m_ConsecutivePlays + "," + level.m_SuccessfulPlays + "," + level.m_LevelNumber, level.m_LevelName);
+        m_PlayerSettings.AddStringSetting(level.m_Difficulty + "," + level.m_Type + "," + level.m_DateOfLastPlay.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + level.m_TotalPlays + "," + level.m_ConsecutivePlays + "," + level.m_SuccessfulPlays + "," + level.m_LevelNumber, level.m_LevelName);
         MonkeyLibrary.SaveSettings(m_SaveFolderPath, m_SaveFileName, m_PlayerSettings);
     }
 

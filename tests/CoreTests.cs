@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -125,7 +126,10 @@ public class CoreTests : EngineTestBase
         first.SaveEndlessHighscore(300);
         first.SaveStickerSet("Animals", 5);
         first.SetLastPlayedLevelName("SizeHard2");
-        first.SaveLevelInfo(new LevelInfo("ColourEasy1", "Easy", "Colour", new System.DateTime(2026, 3, 4, 5, 6, 7), 4, 2, 3, 1));
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { first.SaveLevelInfo(new LevelInfo("ColourEasy1", "Easy", "Colour", new System.DateTime(2026, 3, 4, 5, 6, 7), 4, 2, 3, 1)); }
+        finally { CultureInfo.CurrentCulture = culture; }
         string path = Path.Combine(Application.persistentDataPath, "saved", "settings.dat");
         Assert.Contains("\"m_Name\":\"MusicVolume\"", File.ReadAllText(path));
 
