@@ -59,6 +59,8 @@ public class AnimatedSprite : MonoBehaviour
 			m_TriggeredAnimationIndex = index;
 			return;
 		}
+		// Hides the frame showing now, as ForceAnimation does.
+		m_Animations[m_CurrentAnimationIndex].m_Frames[m_CurrentAnimationFrame].m_Frame.SetActive(value: false);
 		m_TriggeredAnimationIndex = -1;
 		m_TimeSinceLastFrame = 0f;
 		m_CurrentAnimationFrame = 0;

@@ -276,6 +276,8 @@ public class PartsTests : EngineTestBase
             seen += Showing(sprite) + " ";
         }
         Assert.Equal("Idle1 Idle1 Idle1 Idle0 Pop0 Pop1 Pop1 Pop1 ", seen);
+        sprite.TriggerAnimation("Pop");
+        Assert.Equal("Pop0", Showing(sprite));
         sprite.ForceAnimation("Idle");
         Assert.Equal("Idle0", Showing(sprite));
     }
