@@ -1,5 +1,6 @@
 // The start: plays Unity's part for the entry scene, the logo scene and the landing page, the way
-// their scene files would build them, then runs frames and prints what happens.
+// their scene files would build them, then runs frames and prints what happens. Once the looping
+// music plays, it presses the landing page's button, which leads on to the main menu.
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -7,13 +8,15 @@ using UnityEngine.UI;
 
 public static class Program
 {
+    static LandingPageManager landing;
+
     public static void Main()
     {
         SceneManager.sceneLoaded += (scene, mode) =>
         {
             Console.WriteLine("Loaded scene " + scene.buildIndex + " (" + BuildNames.s_SceneNames[scene.buildIndex] + ")");
             if (scene.buildIndex == BuildNames.GetBuildIndex("LogoScene")) BuildLogoScene();
-            if (scene.buildIndex == BuildNames.GetBuildIndex("LandingPage")) BuildLandingPage();
+            if (scene.buildIndex == BuildNames.GetBuildIndex("LandingPage")) landing = BuildLandingPage();
         };
         SceneManager.sceneUnloaded += scene =>
             Console.WriteLine("Unloaded scene " + scene.buildIndex + " (" + BuildNames.s_SceneNames[scene.buildIndex] + ")");
@@ -28,6 +31,7 @@ public static class Program
             {
                 playing = music.clip;
                 Console.WriteLine("Music playing: " + playing.name + (music.loop ? " (looping)" : ""));
+                if (music.loop) landing.PlayButtonPressed();
             }
         }
         Console.WriteLine("Camera background: " + Camera.main.backgroundColor);
@@ -71,10 +75,11 @@ public static class Program
         fader.m_FadingIn = true;
     }
 
-    static void BuildLandingPage()
+    static LandingPageManager BuildLandingPage()
     {
         LandingPageManager landing = new GameObject("LandingPage").AddComponent<LandingPageManager>();
         landing.m_IntroMusic = AudioClip.Create("Intro", 44100 * 2, 1, 44100, false);
         landing.m_LoopingMusic = AudioClip.Create("Loop", 44100 * 4, 1, 44100, false);
+        return landing;
     }
 }
