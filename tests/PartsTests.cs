@@ -346,7 +346,6 @@ public class PartsTests : EngineTestBase
         AutoAssignedParts parts = built.GetComponent<AutoAssignedParts>();
         Assert.Equal((built.GetComponent<Image>(), camera), (parts.m_Image, parts.m_Camera));
 
-
         Assert.Equal((15f, -5f, 1.23f), (MonkeyLibrary.LerpUnclamped(0f, 10f, 1.5f), MonkeyLibrary.LerpUnclamped(Vector3.zero, Vector3.right * 10f, -0.5f).x, MonkeyLibrary.RoundFloat(1.239f)));
         Assert.Equal((3, 0), (MonkeyLibrary.GetNextValidIndex(2, 4, 0), MonkeyLibrary.GetNextValidIndex(3, 4, 0)));
         Assert.Equal((0.25f, 0.75f, 0.125f), (MonkeyLibrary.EaseIn(0.5f), MonkeyLibrary.EaseOut(0.5f), MonkeyLibrary.EaseInOut(0.25f)));
