@@ -8,10 +8,9 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    static LandingPageManager landing;
-
     public static void Main()
     {
+        LandingPageManager landing = null;
         SceneManager.sceneLoaded += (scene, mode) =>
         {
             Console.WriteLine("Loaded scene " + scene.buildIndex + " (" + BuildNames.s_SceneNames[scene.buildIndex] + ")");
