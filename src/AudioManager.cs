@@ -68,6 +68,8 @@ public class AudioManager : MonoBehaviour
 
 	private float m_CurrentTransitionCount = 0f;
 
+	private float m_CurrentVoiceLineTransitionCount = 0f;
+
 	private bool m_IsFadingCurrentMusicClip;
 
 	private bool m_IsFadingCurrentVoiceLineClip;
@@ -275,21 +277,19 @@ public class AudioManager : MonoBehaviour
 				if (!m_IsFadingCurrentVoiceLineClip)
 				{
 					m_IsFadingCurrentVoiceLineClip = true;
-					// Music and voice fades share m_CurrentTransitionCount, so fading both at once
-					// makes each advance and reset the other's timer.
-					m_CurrentTransitionCount = 0f;
+					m_CurrentVoiceLineTransitionCount = 0f;
 				}
 				else
 				{
-					m_CurrentTransitionCount += Time.deltaTime;
-					if (m_CurrentTransitionCount >= m_QueuedVoiceLine[0].m_TransitionLength || !m_VoiceAudioSource.isPlaying)
+					m_CurrentVoiceLineTransitionCount += Time.deltaTime;
+					if (m_CurrentVoiceLineTransitionCount >= m_QueuedVoiceLine[0].m_TransitionLength || !m_VoiceAudioSource.isPlaying)
 					{
 						m_CurrentVoiceLineMaxVolume = 1f;
 						PlayVoiceLineFromQueue();
 					}
 					else
 					{
-						m_CurrentVoiceLineMaxVolume = 1f - m_CurrentTransitionCount / m_QueuedVoiceLine[0].m_TransitionLength;
+						m_CurrentVoiceLineMaxVolume = 1f - m_CurrentVoiceLineTransitionCount / m_QueuedVoiceLine[0].m_TransitionLength;
 					}
 				}
 			}

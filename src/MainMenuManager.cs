@@ -44,13 +44,17 @@ public class MainMenuManager : MonoBehaviour
         m_ParentalLock.alpha = 1f; //this makes everything visible
         m_ParentalLock.interactable = true; //this makes your UI interactive
         m_ParentalLock.blocksRaycasts = true; //this allows your UI to produce raycast hits
+        LoadingManager.m_Instance.LoadScene("ParentLock");
     }
 
     /// <summary>
-    /// Does not hide m_ParentalLock. Callers must do that themselves or both stay interactive.
+    /// The reverse of ParentsButtonPressed: the menu is shown and m_ParentalLock hidden again.
     /// </summary>
     public void RestoreMenu()
     {
+        m_ParentalLock.alpha = 0f;
+        m_ParentalLock.interactable = false;
+        m_ParentalLock.blocksRaycasts = false;
         m_MenuUI.alpha = 1f; //this makes everything visible
         m_MenuUI.interactable = true; //this makes your UI interactive
         m_MenuUI.blocksRaycasts = true; //this allows your UI to produce raycast hits

@@ -155,13 +155,11 @@ public class PauseMenu : MonoBehaviour
         DebugManager.Log("RestartLevelButtonPressed", this);
         if (m_DimensionSetting == Dimensions.Two)
         {
-            // StartLevel gets 1 as its second argument here, whereas ChangeLevelButtonPressed
-            // passes the chosen index in that position.
-            ModeSelect.m_Instance.StartLevel(GoalManager.m_Instance.m_CurrentLevelIndex, 1);
+            ModeSelect.m_Instance.StartLevel(GoalManager.m_Instance.m_CurrentLevelIndex, GoalManager.m_Instance.m_CurrentLevelIndex);
         }
         else
         {
-            ModeSelect.m_Instance.StartLevel(GoalManager3D.m_Instance.m_CurrentLevelIndex, 1);
+            ModeSelect.m_Instance.StartLevel(GoalManager3D.m_Instance.m_CurrentLevelIndex, GoalManager3D.m_Instance.m_CurrentLevelIndex);
         }
     }
 

@@ -222,12 +222,12 @@ public class Level2DTests : EngineTestBase
         Assert.True(IsLoaded("Level6") && !IsLoaded("Level7") && !IsLoaded("PauseMenu"));
         Assert.Equal(6, GoalManager.m_Instance.m_CurrentLevelIndex);
 
-        // Restart loads the type's first level afresh.
+        // Restart loads the level being played afresh.
         GoalManager before = GoalManager.m_Instance;
         m_Pairs[0].m_Item.m_Matchable.Matched();
         OpenPauseMenu().RestartLevelButtonPressed();
         RunFrames(30);
-        Assert.True(IsLoaded("Level1") && !IsLoaded("PauseMenu") && GoalManager.m_Instance != before);
+        Assert.True(IsLoaded("Level6") && !IsLoaded("PauseMenu") && GoalManager.m_Instance != before);
         Assert.False(m_Pairs[0].m_Item.m_Matchable.IsMatched());
 
         OpenPauseMenu().ResumeButtonPressed();
@@ -237,7 +237,7 @@ public class Level2DTests : EngineTestBase
 
         OpenPauseMenu().MainMenuButtonPressed();
         RunFrames(30);
-        Assert.True(IsLoaded("MainMenu") && !IsLoaded("Level1") && !IsLoaded("PauseMenu"));
+        Assert.True(IsLoaded("MainMenu") && !IsLoaded("Level6") && !IsLoaded("PauseMenu"));
     }
 
     /// <summary>EndlessLevel: six still pairs, three goal positions.</summary>

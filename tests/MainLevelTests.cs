@@ -243,7 +243,8 @@ public class MainLevelTests : EngineTestBase
         Pause();
         m_Pause.RestartLevelButtonPressed();
         RunFrames(40);
-        Assert.Equal(1, GoalManager3D.m_Instance.m_CurrentLevelIndex);
+        Assert.True(GoalManager3D.m_Instance != goals);
+        Assert.Equal(7, GoalManager3D.m_Instance.m_CurrentLevelIndex);
 
         Pause();
         m_Pause.SettingsButtonPressed();

@@ -95,6 +95,9 @@ public class MenuTests : EngineTestBase
         Assert.False(menu.m_MenuUI.interactable || menu.m_MenuUI.blocksRaycasts);
         Assert.Equal(1f, menu.m_ParentalLock.alpha);
         Assert.True(menu.m_ParentalLock.interactable && menu.m_ParentalLock.blocksRaycasts);
+        RunFrames(5, 0.1f);
+        Assert.Equal(new[] { "load ParentLock" }, m_Events);
+        m_Events.Clear();
 
         menu.SetMode("Size");
         Assert.Equal(ModeSelect.LevelType.Size, GameManager.GetCurrentLevelType());
@@ -106,12 +109,14 @@ public class MenuTests : EngineTestBase
     public void ParentalLockTappedLargestFirstOpensParentsSection()
     {
         BuildManagers();
+        MainMenuManager menu = null;
         ParentalLock parentalLock = null;
-        m_SceneBuilders["MainMenu"] = () => BuildMenu();
+        m_SceneBuilders["MainMenu"] = () => menu = BuildMenu();
         m_SceneBuilders["ParentLock"] = () => parentalLock = BuildParentalLock();
         LoadingManager.m_Instance.LoadScene("MainMenu");
-        LoadingManager.m_Instance.LoadScene("ParentLock");
         RunFrames(20, 0.1f);
+        menu.ParentsButtonPressed();
+        RunFrames(5, 0.1f);
 
         int[] numbers = parentalLock.m_NumberTexts.Select(t => int.Parse(t.text)).OrderBy(n => n).ToArray();
         Assert.Equal(new[] { 0, 1, 2, 3 }, numbers.Select(n => n / 24));
@@ -143,9 +148,9 @@ public class MenuTests : EngineTestBase
         m_SceneBuilders["MainMenu"] = () => menu = BuildMenu();
         m_SceneBuilders["ParentLock"] = () => parentalLock = BuildParentalLock();
         LoadingManager.m_Instance.LoadScene("MainMenu");
-        LoadingManager.m_Instance.LoadScene("ParentLock");
         RunFrames(20, 0.1f);
         menu.ParentsButtonPressed();
+        RunFrames(5, 0.1f);
         m_Events.Clear();
 
         parentalLock.NumberButtonPressed(ButtonsLargestFirst(parentalLock)[3]);
@@ -157,6 +162,7 @@ public class MenuTests : EngineTestBase
         RunFrames(10, 0.01f);
         Assert.Equal(1f, menu.m_MenuUI.alpha);
         Assert.True(menu.m_MenuUI.interactable);
+        Assert.False(menu.m_ParentalLock.alpha > 0f || menu.m_ParentalLock.interactable || menu.m_ParentalLock.blocksRaycasts);
         RunFrames(5, 0.1f);
         Assert.Equal(new[] { "unload ParentLock" }, m_Events);
     }

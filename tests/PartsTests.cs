@@ -202,15 +202,21 @@ public class PartsTests : EngineTestBase
         Assert.Equal("Second", music.clip.name);
         Assert.True(music.loop);
 
+        // A voice line fading at the same time keeps its own timer.
+        AudioManager.QueueVoiceLine(Clip("Blue", 2f), MusicTransitionType.PlayAfter, false);
+        EngineHost.Frame(0.1f);
         AudioManager.QueueMusic(Clip("Third", 1f), MusicTransitionType.FadeImmediately, false, false, 0.5f);
+        AudioManager.QueueVoiceLine(Clip("Green", 1f), MusicTransitionType.FadeImmediately, false, 0.3f);
         RunFrames(2, 0.1f);
-        Assert.Equal(0.8f, music.volume, 3);
+        Assert.Equal((0.8f, 0.667f), ((float)Math.Round(music.volume, 3), (float)Math.Round(voice.volume, 3)));
         EngineHost.Frame(0.1f);
         Assert.Equal(0.6f, music.volume, 3);
-        Assert.Equal("Second", music.clip.name);
-        RunFrames(4, 0.1f);
+        Assert.Equal(("Second", "Blue"), (music.clip.name, voice.clip.name));
+        EngineHost.Frame(0.1f);
+        Assert.Equal("Green", voice.clip.name);
+        RunFrames(3, 0.1f);
         Assert.Equal("Third", music.clip.name);
-        Assert.Equal(1f, music.volume);
+        Assert.Equal((1f, 1f), (music.volume, voice.volume));
     }
 
     [Fact]
