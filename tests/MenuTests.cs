@@ -105,8 +105,8 @@ public class MenuTests : EngineTestBase
         Assert.Equal(new[] { "unload MainMenu", "load MainLevelScene" }, m_Events);
     }
 
-    [Fact]
-    public void ParentalLockTappedLargestFirstOpensParentsSection()
+    /// <summary>Loads the main menu and presses its Parents button, which loads the lock.</summary>
+    (MainMenuManager, ParentalLock) OpenParentalLock()
     {
         BuildManagers();
         MainMenuManager menu = null;
@@ -117,6 +117,13 @@ public class MenuTests : EngineTestBase
         RunFrames(20, 0.1f);
         menu.ParentsButtonPressed();
         RunFrames(5, 0.1f);
+        return (menu, parentalLock);
+    }
+
+    [Fact]
+    public void ParentalLockTappedLargestFirstOpensParentsSection()
+    {
+        (MainMenuManager menu, ParentalLock parentalLock) = OpenParentalLock();
 
         int[] numbers = parentalLock.m_NumberTexts.Select(t => int.Parse(t.text)).OrderBy(n => n).ToArray();
         Assert.Equal(new[] { 0, 1, 2, 3 }, numbers.Select(n => n / 24));
@@ -142,15 +149,7 @@ public class MenuTests : EngineTestBase
     [Fact]
     public void ParentalLockWrongTapShakesThenClosesToTheMenu()
     {
-        BuildManagers();
-        MainMenuManager menu = null;
-        ParentalLock parentalLock = null;
-        m_SceneBuilders["MainMenu"] = () => menu = BuildMenu();
-        m_SceneBuilders["ParentLock"] = () => parentalLock = BuildParentalLock();
-        LoadingManager.m_Instance.LoadScene("MainMenu");
-        RunFrames(20, 0.1f);
-        menu.ParentsButtonPressed();
-        RunFrames(5, 0.1f);
+        (MainMenuManager menu, ParentalLock parentalLock) = OpenParentalLock();
         m_Events.Clear();
 
         parentalLock.NumberButtonPressed(ButtonsLargestFirst(parentalLock)[3]);
