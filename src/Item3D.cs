@@ -166,7 +166,7 @@ public class Item3D : MonoBehaviour
 
 		// We need to use a separate layer for both the Outer border and the goal areas
 			
-		if (m_BorderMovement.m_PolygonCollider.IsTouchingLayers(10))
+		if (m_BorderMovement.m_PolygonCollider.IsTouchingLayers(LayerMask.GetMask("Goals")))
 		{
 			// Check if we're overlapping with a goal, and not just an item
 			bool foundGoal = false;

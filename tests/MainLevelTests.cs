@@ -107,7 +107,7 @@ public class MainLevelTests : EngineTestBase
         movement.m_MovementDirection = Vector3.right;
         movement.m_CurrentSpeed = m_Speed;
         movement.m_MinimumSpeed = 2f;
-        movement.m_MaxSpeed = 4f;
+        movement.m_MaxSpeed = 5f;
         movement.m_Moving = true;
         shape.AddComponent<Matchable>().m_MatchColour = pair.m_MatchColour;
         shape.AddComponent<ActivationTiming>().m_ActivationTime = activationTime;
@@ -311,17 +311,23 @@ public class MainLevelTests : EngineTestBase
         Assert.False(green.m_Matchable.IsMatched());
         Assert.True(Vector3.Distance(m_Pairs[0].m_Goal3D.transform.position, green.transform.position) < 1.5f);
 
+        // Let go there after the other item crossed it and left, it is pushed off at half its maximum speed.
+        pink.transform.position = green.transform.position;
+        EngineHost.Frame();
+        pink.transform.position = new Vector3(-2f, -3f, 0f);
+        EngineHost.Frame();
+        Input.SetTouches();
+        EngineHost.Frame();
+        Assert.Equal(2.5f, green.m_BorderMovement.m_CurrentSpeed, 3);
+
         // Released while moving, it goes on at the release speed; released still, at its minimum speed in
         // the direction it had.
         foreach (float step in new[] { 0.05f, 0f })
         {
             Vector3 finger = new Vector3(0f, -3.5f, 0f);
-            if (step == 0f)
-            {
-                Touch(green.transform.position, TouchPhase.Began);
-                EngineHost.Frame();
-                finger = green.transform.position;
-            }
+            Touch(green.transform.position, TouchPhase.Began);
+            EngineHost.Frame();
+            if (step == 0f) finger = green.transform.position;
             for (int i = 0; i < 5; i++) { Touch(finger); EngineHost.Frame(); finger.x += step; }
             Input.SetTouches();
             EngineHost.Frame();
