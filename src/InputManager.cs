@@ -159,7 +159,7 @@ public class InputManager : MonoBehaviour
 					m_CurrentSwipeDirection = CalculateSwipeDirection(inputNormal);
 				}
 				else if (m_CurrentInteractionLength >= DragSettings.m_MinimumDuration &&
-						 m_InputVectorLength >= SwipeSettings.m_MinimumVectorLength)
+						 m_InputVectorLength >= DragSettings.m_MinimumVectorLength)
 				{
 					// Drag input type!
 					m_CurrentInputType = InputType.Drag;
@@ -196,6 +196,7 @@ public class InputManager : MonoBehaviour
 		m_IsReceivingInput = true;
 
 		m_InputStartPosition = startPosition;
+		m_LastInputPosition = startPosition;
 
 		m_CurrentInteractionLength = 0.0f;
 	}

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Reflection;
@@ -145,6 +146,7 @@ public class MonkeyLibrary
 		imageComponent.type = imageType;
 		imageComponent.rectTransform.sizeDelta = sizeDelta;
 		imageComponent.sprite = image;
+		imageComponent.color = color;
 		return imageComponent;
 	}
 	public static Text AttachTextComponent(GameObject gameObject, string text, Font font, Color color, int fontSize, Vector2 sizeDelta, TextAnchor anchor = TextAnchor.MiddleCenter)
@@ -283,7 +285,8 @@ public class MonkeyLibrary
 	/// </summary>
 	public static void ClearAnimations(string[] animationsToKeep, Animation animationsToClear)
 	{
-		foreach (AnimationState animationClip in animationsToClear)
+		// A copy of the states is walked, since removing a clip shifts the ones after it.
+		foreach (AnimationState animationClip in animationsToClear.Cast<AnimationState>().ToArray())
         {
 			bool removeClip = false;
 			for(int j = 0; j < animationsToKeep.Length; j++)

@@ -71,6 +71,12 @@ public class SetRenderTextureSize : MonoBehaviour
     {
         s_Instance.m_Camera.enabled = true; // Render is disabled once sticker is made.
 
+        // The texture being replaced is released, so each rebuild does not keep the last one.
+        if (s_Instance.m_RenderTexture != null)
+        {
+            s_Instance.m_RenderTexture.Release();
+        }
+
         //create render texture to show
         s_Instance.m_RenderTexture = new RenderTexture(Screen.width, Screen.height, 0);
 
@@ -81,5 +87,6 @@ public class SetRenderTextureSize : MonoBehaviour
         s_Instance.m_MaskMaterial.SetTexture("_MainTex", s_Instance.m_RenderTexture);
 
         s_Instance.m_DisableCamera = true;
+        s_Instance.frameDelay = 0;
     }
 }

@@ -61,8 +61,13 @@ public class StickerAssetBundleManager : MonoBehaviour
     // Only used when an asset bundle is activated because of a reward, and the player can apply the icon to their bin
     public void RequestAssetBundleLoadForActiveAssetBundle(StickerAssetBundleNames name)
     {
-        // The last reward's bundle, sprite and ready flags are cleared, so nothing is taken from
-        // the last set until the new bundle has loaded.
+        // The last reward's bundle is unloaded, keeping the sprite it gave, and its bundle, sprite
+        // and ready flags are cleared, so nothing is taken from the last set until the new bundle
+        // has loaded.
+        if (m_RewardAssetBundle != null)
+        {
+            m_RewardAssetBundle.Unload(false);
+        }
         m_RewardAssetBundle = null;
         m_RewardStickerSprite = null;
         IsRewardAssetBundleReady = false;

@@ -50,8 +50,12 @@ public class StickerReward : MonoBehaviour
 
     public void SelectStickerToUnlock()
     {
-        // The reward always comes from the first incomplete set; this fails if every set is
-        // complete, since that list is then null.
+        // The reward always comes from the first incomplete set. Once every set is complete that
+        // list is null and there is nothing left to unlock.
+        if (StickerCollection.m_Instance.m_IncompleteStickerSets == null)
+        {
+            return;
+        }
         StickerImage.StickerSet set = StickerCollection.m_Instance.m_IncompleteStickerSets[0];
         bool success = false;
         

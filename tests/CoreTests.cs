@@ -131,7 +131,7 @@ public class CoreTests : EngineTestBase
         first.SetLastPlayedLevelName("SizeHard2");
         CultureInfo culture = CultureInfo.CurrentCulture;
         CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-        try { first.SaveLevelInfo(new LevelInfo("ColourEasy1", "Easy", "Colour", new System.DateTime(2026, 3, 4, 5, 6, 7), 4, 2, 3, 1)); }
+        try { first.SaveLevelInfo(new LevelInfo("ColourEasy1", "Easy", "Colour", new System.DateTime(2026, 3, 4, 17, 6, 7), 4, 2, 3, 1)); }
         finally { CultureInfo.CurrentCulture = culture; }
         string path = Path.Combine(Application.persistentDataPath, "saved", "settings.dat");
         Assert.Contains("\"m_Name\":\"MusicVolume\"", File.ReadAllText(path));
@@ -145,7 +145,7 @@ public class CoreTests : EngineTestBase
         Assert.Equal(5, second.GetStickerSet("Animals"));
         Assert.Equal("SizeHard2", second.GetLastPlayedLevelName());
         LevelInfo level = second.GetLevelInfo("ColourEasy1");
-        Assert.Equal(new System.DateTime(2026, 3, 4, 5, 6, 7), level.m_DateOfLastPlay);
+        Assert.Equal(new System.DateTime(2026, 3, 4, 17, 6, 7), level.m_DateOfLastPlay);
         Assert.Equal(4, level.m_TotalPlays);
         Assert.Equal("error", second.GetLevelInfo("ColourEasy2").m_LevelName);
         Assert.Equal(-1, second.GetLevelInfo("ColourEasy2").m_TotalPlays);

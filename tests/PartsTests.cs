@@ -357,11 +357,13 @@ public class PartsTests : EngineTestBase
         Assert.Equal((0.25f, 0.75f, 0.125f), (MonkeyLibrary.EaseIn(0.5f), MonkeyLibrary.EaseOut(0.5f), MonkeyLibrary.EaseInOut(0.25f)));
         Assert.Equal(new[] { 1, 2, 3 }, MonkeyLibrary.AddToIntArray(3, new[] { 1, 2 }));
         Assert.Equal(new[] { "a", "c" }, MonkeyLibrary.RemoveFromStringArray(1, new[] { "a", "b", "c" }));
+        Assert.Equal(new Color(1f, 0f, 0f), MonkeyLibrary.AttachImageComponent(root, Vector2.one, null, Image.Type.Simple, new Color(1f, 0f, 0f)).color);
 
         AnimationClip wave = new AnimationClip { name = "Wave" }, jump = new AnimationClip { name = "Jump" }, idle = new AnimationClip { name = "Idle" };
         Animation from = root.AddComponent<Animation>(), to = child.AddComponent<Animation>();
         from.AddClip(wave, "Wave");
         from.AddClip(jump, "Jump");
+        from.AddClip(new AnimationClip { name = "Run" }, "Run");
         to.AddClip(idle, "Idle");
         MonkeyLibrary.AppendAnimations(from, to);
         MonkeyLibrary.ClearAnimations(new[] { "Idle", "Wav" }, to);

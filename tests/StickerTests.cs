@@ -202,6 +202,11 @@ public class StickerTests : EngineTestBase
         string seen = "";
         for (int i = 0; i < 3; i++) { RunFrames(1); seen += reward.m_StickerImage.sprite.name + " "; }
         Assert.Equal("homestickerbundle_31 homestickerbundle_31 teststickerbundle3_00 ", seen);
+        // With every set complete there is nothing to unlock and the shown sticker stays.
+        StickerCollection.m_Instance.m_IncompleteStickerSets = null;
+        reward.SelectStickerToUnlock();
+        RunFrames(1);
+        Assert.Equal("teststickerbundle3_00", reward.m_StickerImage.sprite.name);
 
         // Congratulations completes only after the reward has shown for five seconds.
         RunFrames(400);

@@ -22,7 +22,8 @@ namespace UnityEngine
             m_States.Add(new AnimationState { clip = clip, name = newName });
         }
         public void RemoveClip(AnimationClip clip) { m_States.RemoveAll(s => s.clip == clip); }
-        public IEnumerator GetEnumerator() { return m_States.ToArray().GetEnumerator(); }
+        // States are walked by index, as the engine does, so removing one mid-walk skips the next.
+        public IEnumerator GetEnumerator() { for (int i = 0; i < m_States.Count; i++) yield return m_States[i]; }
     }
 
     public class RuntimeAnimatorController : Object

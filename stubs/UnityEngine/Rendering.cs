@@ -58,6 +58,8 @@ namespace UnityEngine
     {
         public int width, height, depth;
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
+        /// <summary>Frees the texture's GPU memory in the engine; the stand-in holds none.</summary>
+        public void Release() { }
     }
 
     public class Material : Object
