@@ -99,13 +99,13 @@ public class AudioManager : MonoBehaviour
 		{
 		case SoundType.Effect:
 		{
-			bool flag = false;
-			float num = 0f;
-			int num2 = 0;
+			bool foundFreeSource = false;
+			float longestTime = 0f;
+			int longestIndex = 0;
 			// Uses the first idle pool source; once one is found, the rest of the loop is skipped.
 			for (int i = 0; i < m_Instance.m_EffectsAudioPool.Length; i++)
 			{
-				if (flag)
+				if (foundFreeSource)
 				{
 					continue;
 				}
@@ -122,28 +122,28 @@ public class AudioManager : MonoBehaviour
 					{
 						m_Instance.m_EffectsAudioPool[i].PlayDelayed(delay);
 					}
-					flag = true;
+					foundFreeSource = true;
 				}
-				else if (m_Instance.m_EffectsAudioPool[i].time > num)
+				else if (m_Instance.m_EffectsAudioPool[i].time > longestTime)
 				{
-					num = m_Instance.m_EffectsAudioPool[i].time;
-					num2 = i;
+					longestTime = m_Instance.m_EffectsAudioPool[i].time;
+					longestIndex = i;
 				}
 			}
 			// When every source is busy, the longest-playing sound is cut off for the new one. If
 			// no source has time above 0, source 0 is used.
-			if (!flag)
+			if (!foundFreeSource)
 			{
-				m_Instance.m_EffectsAudioPool[num2].clip = audioClip;
-				m_Instance.m_EffectsAudioPool[num2].loop = loop;
-				m_Instance.m_EffectsAudioPool[num2].pitch = pitch;
+				m_Instance.m_EffectsAudioPool[longestIndex].clip = audioClip;
+				m_Instance.m_EffectsAudioPool[longestIndex].loop = loop;
+				m_Instance.m_EffectsAudioPool[longestIndex].pitch = pitch;
 				if (delay == 0f)
 				{
-					m_Instance.m_EffectsAudioPool[num2].Play();
+					m_Instance.m_EffectsAudioPool[longestIndex].Play();
 				}
 				else
 				{
-					m_Instance.m_EffectsAudioPool[num2].PlayDelayed(delay);
+					m_Instance.m_EffectsAudioPool[longestIndex].PlayDelayed(delay);
 				}
 			}
 			break;
