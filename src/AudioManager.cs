@@ -172,15 +172,15 @@ public class AudioManager : MonoBehaviour
 		}
 		// Queues are rebuilt one larger on every add, so entries keep their order and index 0 is
 		// always next.
-		Music[] array = new Music[m_Instance.m_QueuedMusic.Length + 1];
-		int num = m_Instance.m_QueuedMusic.Length;
-		for (int i = 0; i < num; i++)
+		Music[] grownQueue = new Music[m_Instance.m_QueuedMusic.Length + 1];
+		int queuedCount = m_Instance.m_QueuedMusic.Length;
+		for (int i = 0; i < queuedCount; i++)
 		{
-			array[i] = m_Instance.m_QueuedMusic[i];
+			grownQueue[i] = m_Instance.m_QueuedMusic[i];
 		}
 		Music music = new Music(musicToQueue, transitionType, shouldLoop, transitionLength);
-		array[array.Length - 1] = music;
-		m_Instance.m_QueuedMusic = array;
+		grownQueue[grownQueue.Length - 1] = music;
+		m_Instance.m_QueuedMusic = grownQueue;
 	}
 
 	public static void QueueVoiceLine(AudioClip voiceLineToQueue, MusicTransitionType transitionType, bool clearCurrentQueue, float transitionLength = 0.5f)
@@ -189,15 +189,15 @@ public class AudioManager : MonoBehaviour
 		{
 			m_Instance.m_QueuedVoiceLine = new VoiceLine[0];
 		}
-		VoiceLine[] array = new VoiceLine[m_Instance.m_QueuedVoiceLine.Length + 1];
-		int num = m_Instance.m_QueuedVoiceLine.Length;
-		for (int i = 0; i < num; i++)
+		VoiceLine[] grownQueue = new VoiceLine[m_Instance.m_QueuedVoiceLine.Length + 1];
+		int queuedCount = m_Instance.m_QueuedVoiceLine.Length;
+		for (int i = 0; i < queuedCount; i++)
 		{
-			array[i] = m_Instance.m_QueuedVoiceLine[i];
+			grownQueue[i] = m_Instance.m_QueuedVoiceLine[i];
 		}
 		VoiceLine voiceLine = new VoiceLine(voiceLineToQueue, transitionType, transitionLength);
-		array[array.Length - 1] = voiceLine;
-		m_Instance.m_QueuedVoiceLine = array;
+		grownQueue[grownQueue.Length - 1] = voiceLine;
+		m_Instance.m_QueuedVoiceLine = grownQueue;
 	}
 
 	private void Awake()
@@ -296,16 +296,16 @@ public class AudioManager : MonoBehaviour
 		}
 		// Player volumes are applied every frame, so setting changes take effect right away and
 		// also overwrite any volume set elsewhere.
-		float floatSetting = GlobalManager.m_Instance.m_PlayerSettings.GetFloatSetting("EffectsVolume", 1f);
-		float floatSetting2 = GlobalManager.m_Instance.m_PlayerSettings.GetFloatSetting("MusicVolume", 1f);
-		float floatSetting3 = GlobalManager.m_Instance.m_PlayerSettings.GetFloatSetting("VoiceVolume", 1f);
-		int num = m_EffectsAudioPool.Length;
-		for (int i = 0; i < num; i++)
+		float effectsVolume = GlobalManager.m_Instance.m_PlayerSettings.GetFloatSetting("EffectsVolume", 1f);
+		float musicVolume = GlobalManager.m_Instance.m_PlayerSettings.GetFloatSetting("MusicVolume", 1f);
+		float voiceVolume = GlobalManager.m_Instance.m_PlayerSettings.GetFloatSetting("VoiceVolume", 1f);
+		int poolSize = m_EffectsAudioPool.Length;
+		for (int i = 0; i < poolSize; i++)
 		{
-			m_EffectsAudioPool[i].volume = floatSetting;
+			m_EffectsAudioPool[i].volume = effectsVolume;
 		}
-		m_MusicAudioSource.volume = floatSetting2 * m_CurrentMusicMaxVolume;
-		m_VoiceAudioSource.volume = floatSetting3 * m_CurrentVoiceLineMaxVolume;
+		m_MusicAudioSource.volume = musicVolume * m_CurrentMusicMaxVolume;
+		m_VoiceAudioSource.volume = voiceVolume * m_CurrentVoiceLineMaxVolume;
 	}
 
 	private void PlayMusicFromQueue()
@@ -315,13 +315,13 @@ public class AudioManager : MonoBehaviour
 		m_MusicAudioSource.loop = m_QueuedMusic[0].m_ShouldLoop;
 		m_MusicAudioSource.Play();
 		m_IsFadingCurrentMusicClip = false;
-		Music[] array = new Music[m_QueuedMusic.Length - 1];
-		int num = m_QueuedMusic.Length;
-		for (int i = 1; i < num; i++)
+		Music[] remainingQueue = new Music[m_QueuedMusic.Length - 1];
+		int queuedCount = m_QueuedMusic.Length;
+		for (int i = 1; i < queuedCount; i++)
 		{
-			array[i - 1] = m_QueuedMusic[i];
+			remainingQueue[i - 1] = m_QueuedMusic[i];
 		}
-		m_QueuedMusic = array;
+		m_QueuedMusic = remainingQueue;
 	}
 
 	private void PlayVoiceLineFromQueue()
@@ -331,12 +331,12 @@ public class AudioManager : MonoBehaviour
 		// and stays as it was.
 		m_VoiceAudioSource.Play();
 		m_IsFadingCurrentVoiceLineClip = false;
-		VoiceLine[] array = new VoiceLine[m_QueuedVoiceLine.Length - 1];
-		int num = m_QueuedVoiceLine.Length;
-		for (int i = 1; i < num; i++)
+		VoiceLine[] remainingQueue = new VoiceLine[m_QueuedVoiceLine.Length - 1];
+		int queuedCount = m_QueuedVoiceLine.Length;
+		for (int i = 1; i < queuedCount; i++)
 		{
-			array[i - 1] = m_QueuedVoiceLine[i];
+			remainingQueue[i - 1] = m_QueuedVoiceLine[i];
 		}
-		m_QueuedVoiceLine = array;
+		m_QueuedVoiceLine = remainingQueue;
 	}
 }
