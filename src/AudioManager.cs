@@ -88,8 +88,7 @@ public class AudioManager : MonoBehaviour
 		// Types without an entry in m_GenericSounds are ignored silently.
 		if ((int)type < m_Instance.m_GenericSounds.Length)
 		{
-			AudioClip audioClip = m_Instance.m_GenericSounds[(int)type].audioClip;
-			PlaySound(audioClip, loop, delay);
+			PlaySound(m_Instance.m_GenericSounds[(int)type].audioClip, loop, delay);
 		}
 	}
 
@@ -178,8 +177,7 @@ public class AudioManager : MonoBehaviour
 		{
 			grownQueue[i] = m_Instance.m_QueuedMusic[i];
 		}
-		Music music = new Music(musicToQueue, transitionType, shouldLoop, transitionLength);
-		grownQueue[grownQueue.Length - 1] = music;
+		grownQueue[grownQueue.Length - 1] = new Music(musicToQueue, transitionType, shouldLoop, transitionLength);
 		m_Instance.m_QueuedMusic = grownQueue;
 	}
 
@@ -195,8 +193,7 @@ public class AudioManager : MonoBehaviour
 		{
 			grownQueue[i] = m_Instance.m_QueuedVoiceLine[i];
 		}
-		VoiceLine voiceLine = new VoiceLine(voiceLineToQueue, transitionType, transitionLength);
-		grownQueue[grownQueue.Length - 1] = voiceLine;
+		grownQueue[grownQueue.Length - 1] = new VoiceLine(voiceLineToQueue, transitionType, transitionLength);
 		m_Instance.m_QueuedVoiceLine = grownQueue;
 	}
 
