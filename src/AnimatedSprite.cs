@@ -33,8 +33,8 @@ public class AnimatedSprite : MonoBehaviour
 
 	public void ForceAnimation(string animationName)
 	{
-		int num = m_Animations.Length;
-		for (int i = 0; i < num; i++)
+		int animationCount = m_Animations.Length;
+		for (int i = 0; i < animationCount; i++)
 		{
 			// There is no break, so with duplicate names the last match wins; an unknown name does
 			// nothing.
@@ -71,8 +71,8 @@ public class AnimatedSprite : MonoBehaviour
 
 	public void TriggerAnimation(string animationName)
 	{
-		int num = m_Animations.Length;
-		for (int i = 0; i < num; i++)
+		int animationCount = m_Animations.Length;
+		for (int i = 0; i < animationCount; i++)
 		{
 			if (m_Animations[i].m_AnimationName == animationName)
 			{
