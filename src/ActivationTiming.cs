@@ -65,29 +65,29 @@ public class ActivationTiming : MonoBehaviour
 			// The curve gets progress in 0..1 over m_LerpDuration; e.g. after 0.125 s of a 0.25 s
 			// lerp it is evaluated at 0.5. Ending is decided on the curve's output, so a curve
 			// that never reaches 1 never ends the scale.
-			float time = m_Scalecurve.Evaluate(m_CurrentLerpCount / m_LerpDuration);
-			if (time >= 1f)
+			float scaleProgress = m_Scalecurve.Evaluate(m_CurrentLerpCount / m_LerpDuration);
+			if (scaleProgress >= 1f)
 			{
 				m_ScalingUp = false;
 				m_CurrentLerpCount = 0f;
-				time = 1f;
+				scaleProgress = 1f;
 			}
-			base.transform.localScale = Vector3.Lerp(Vector3.zero, m_TargetScale, time);
+			base.transform.localScale = Vector3.Lerp(Vector3.zero, m_TargetScale, scaleProgress);
 		}
 		else if (m_ScalingDown)
 		{
 			m_CurrentLerpCount += Time.deltaTime;
-			float time2 = m_Scalecurve.Evaluate(m_CurrentLerpCount / m_LerpDuration);
-			if (time2 >= 1f)
+			float scaleProgress = m_Scalecurve.Evaluate(m_CurrentLerpCount / m_LerpDuration);
+			if (scaleProgress >= 1f)
 			{
 				m_ScalingDown = false;
 				m_CurrentLerpCount = 0f;
 				// The object is disabled as soon as the shrink ends, so Update stops running until
 				// Activate is called again.
 				base.gameObject.SetActive(false);
-				time2 = 1f;
+				scaleProgress = 1f;
 			}
-			base.transform.localScale = Vector3.Lerp(m_TargetScale, Vector3.zero, time2);
+			base.transform.localScale = Vector3.Lerp(m_TargetScale, Vector3.zero, scaleProgress);
 		}
 		else
 		{
