@@ -46,7 +46,7 @@ public class AssetBundleContainer : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		if ((bool)m_Bundle)
+		if (m_Bundle)
 		{
 			// Unloading with true also destroys assets loaded from the bundle, such as m_Clip.
 			m_Bundle.Unload(unloadAllLoadedObjects: true);
