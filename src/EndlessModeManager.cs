@@ -321,7 +321,7 @@ public class EndlessModeManager : MonoBehaviour
             if (!m_GoalPositionIsOccupied[i])
             {
                 m_GoalPositionIsOccupied[i] = true;
-                return (Vector3)m_GoalPositions[i].anchoredPosition;
+                return m_GoalPositions[i].anchoredPosition;
             }
         }
 
