@@ -72,7 +72,7 @@ public class Item3D : MonoBehaviour
 			int numColliders = m_OverlapCollider.OverlapCollider(m_ContactFilter, m_Collisions);
 
 			Vector3 sharedEdgePos = transform.position;			// Default to the middle of the item if we can't resolve
-			float minDistSqr = -1.0f;
+			float minDistance = -1.0f;
 			bool foundGoal = false;
 
 			// Only the first eight overlaps fit in m_Collisions; any more are ignored.
@@ -87,12 +87,12 @@ public class Item3D : MonoBehaviour
 				else
 				{
 					// Check the distance to the borders overlap!
-					float distSqr = (transform.position - m_Collisions[i].transform.position).magnitude;
+					float distance = (transform.position - m_Collisions[i].transform.position).magnitude;
 
 					// A negative minimum marks that no candidate has been taken yet.
-					if (minDistSqr < 0.0f || distSqr < minDistSqr)
+					if (minDistance < 0.0f || distance < minDistance)
 					{
-						minDistSqr = distSqr;
+						minDistance = distance;
 						sharedEdgePos = m_Collisions[i].transform.position;
 					}
 				}
