@@ -131,12 +131,10 @@ public class GoalManager3D : MonoBehaviour
         m_NumberOfGoalsCompleted = 0;
         m_WaitingToCompleteLevel = false;
 
-        int i;
-        int iterations = pairs.Length;
         m_AllLevelGoals = new Goal3D[pairs.Length];
         m_ActivationTimings = new ActivationTiming[pairs.Length * 2];
 
-        for (i = 0; i < iterations; i++)
+        for (int i = 0; i < pairs.Length; i++)
         {
             m_AllLevelGoals[i] = pairs[i].m_Goal3D;
             m_ActivationTimings[i * 2] = pairs[i].m_Goal3D.m_ActivationTiming;
