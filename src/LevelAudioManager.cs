@@ -85,7 +85,7 @@ public class LevelAudioManager : MonoBehaviour
 
     }
 
-    private static AudioClip IncrementGoalSoundAndGetCurrentClip()
+    private static AudioClip GetCurrentGoalSoundClip()
     {
     
         return s_Instance.m_GoalCompleteClips[ s_Instance.m_GoalSoundIndex ];
