@@ -185,8 +185,8 @@ public class MonkeyLibrary
 	}
 	public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
 	{
-		float num = 1f - t;
-		return new Vector3(t * b.x + num * a.x, t * b.y + num * a.y, t * b.z + num * a.z);
+		float oneMinusT = 1f - t;
+		return new Vector3(t * b.x + oneMinusT * a.x, t * b.y + oneMinusT * a.y, t * b.z + oneMinusT * a.z);
 	}
 	/// <summary>
 	/// Truncates toward zero rather than rounding. With two places, 1.239 becomes 1.23 and -1.239
@@ -288,7 +288,7 @@ public class MonkeyLibrary
 		// A copy of the states is walked, since removing a clip shifts the ones after it.
 		foreach (AnimationState animationClip in animationsToClear.Cast<AnimationState>().ToArray())
         {
-			bool removeClip = false;
+			bool keepClip = false;
 			for(int j = 0; j < animationsToKeep.Length; j++)
 			{
 				// The match uses the clip asset's name, not the state name given when it was
@@ -296,10 +296,10 @@ public class MonkeyLibrary
 				string animationClipName = animationClip.clip.name;
 				if(animationClipName.Contains(animationsToKeep[j]))
 				{
-					removeClip = true;
+					keepClip = true;
 				}
 			}
-			if(!removeClip)
+			if(!keepClip)
 			{
 				animationsToClear.RemoveClip(animationClip.clip);
 			}
@@ -313,13 +313,13 @@ public class MonkeyLibrary
 		AnimatorOverrideController animatorOverrideController = new AnimatorOverrideController(animator.runtimeAnimatorController);
 		if(animatorOverrideController != null)
 		{
-			List<KeyValuePair<AnimationClip, AnimationClip>> uniqueIds = new List<KeyValuePair<AnimationClip, AnimationClip>>(animatorOverrideController.overridesCount);
-			animatorOverrideController.GetOverrides(uniqueIds);
-			for(int i = 0; i < uniqueIds.Count; i++)
+			List<KeyValuePair<AnimationClip, AnimationClip>> overrides = new List<KeyValuePair<AnimationClip, AnimationClip>>(animatorOverrideController.overridesCount);
+			animatorOverrideController.GetOverrides(overrides);
+			for(int i = 0; i < overrides.Count; i++)
 			{
-				uniqueIds[i] = new KeyValuePair<AnimationClip, AnimationClip>(uniqueIds[i].Key, null);
+				overrides[i] = new KeyValuePair<AnimationClip, AnimationClip>(overrides[i].Key, null);
 			}
-			animatorOverrideController.ApplyOverrides(uniqueIds);
+			animatorOverrideController.ApplyOverrides(overrides);
 			animator.runtimeAnimatorController = animatorOverrideController;
 		}
 	}
