@@ -195,7 +195,7 @@ public class MonkeyLibrary
 	public static float RoundFloat(float floatToRound, int numberOfDecimalPoints = 2)
 	{
 		float power = Mathf.Pow(10, numberOfDecimalPoints);
-		return (int)(floatToRound * power) / (float)power;
+		return (int)(floatToRound * power) / power;
 	}
 	/// <summary>
 	/// Steps forward and jumps to valueToWrapTo once currentIndex reaches maximumValue - 1. With
@@ -293,8 +293,7 @@ public class MonkeyLibrary
 			{
 				// The match uses the clip asset's name, not the state name given when it was
 				// added.
-				string animationClipName = animationClip.clip.name;
-				if(animationClipName.Contains(animationsToKeep[j]))
+				if(animationClip.clip.name.Contains(animationsToKeep[j]))
 				{
 					keepClip = true;
 				}
@@ -732,8 +731,7 @@ public class MonkeyLibrary
 			Debug.Log("MonkeyLibrary: LoadSettings() Loading file " + loadPath);
 			try
 			{
-				Settings settingsToSave = JsonUtility.FromJson<Settings>(File.ReadAllText(loadPath));
-				loadedSettings = settingsToSave;
+				loadedSettings = JsonUtility.FromJson<Settings>(File.ReadAllText(loadPath));
 			}
 			catch(ArgumentException)
 			{
