@@ -128,28 +128,28 @@ public class StickerGrabber : MonoBehaviour
     // Checks if in unsuable region, if it is reset location, if not leave aside from vector size changes
     public void ResolveNewPosition(Sticker sticker)
     {
-        bool success = false;
+        bool returnToPool = false;
         foreach (StickerArea stickerArea in StickerAreaManager.m_Instance.m_UnusableStickerAreas)
         {
             // Dropping a sticker over an unusable area or the bin sends it back to the pool.
-            if (!success && stickerArea.m_BoxCollider2D.OverlapPoint(sticker.m_RectTransform.position))
+            if (!returnToPool && stickerArea.m_BoxCollider2D.OverlapPoint(sticker.m_RectTransform.position))
             {
-                success = true;
+                returnToPool = true;
             }
         }
 
-        if (!success)
+        if (!returnToPool)
         {
             foreach (StickerArea stickerArea in StickerAreaManager.m_Instance.m_BinStickerAreas)
             {
-                if (!success && stickerArea.m_BoxCollider2D.OverlapPoint(sticker.m_RectTransform.position))
+                if (!returnToPool && stickerArea.m_BoxCollider2D.OverlapPoint(sticker.m_RectTransform.position))
                 {
-                    success = true;
+                    returnToPool = true;
                 }
             }
         }
 
-        if (success)
+        if (returnToPool)
         {
             ResetSticker(sticker);
             m_RotationObject.transform.position = m_OffscreenPosition;
