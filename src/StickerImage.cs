@@ -50,14 +50,14 @@ public class StickerImage : MonoBehaviour
             stickers[i] = new StickerImageInfo("ImageTest " + i, test.name, i, false);
         }
 
-        int numberOfIwant = 0;
+        int rebuiltSet = 0;
         for (int i = 0; i < 32; i++)
         {
             stickers[i].isEnabled = LoadIsStickerEnabled(stickers[i]);
             // Rebuilds the set's flag value one bit at a time from the saved bits, so it can be
             // logged next to the saved value.
-            numberOfIwant = BitManager.ToggleBit(numberOfIwant, i, stickers[i].isEnabled);
-            DebugManager.Log("int number " + numberOfIwant + " binary " + BitManager.GetIntBinaryString(numberOfIwant), this);
+            rebuiltSet = BitManager.ToggleBit(rebuiltSet, i, stickers[i].isEnabled);
+            DebugManager.Log("int number " + rebuiltSet + " binary " + BitManager.GetIntBinaryString(rebuiltSet), this);
         }
         int savedSet = GlobalManager.m_Instance.GetStickerSet(test.name);
         DebugManager.Log("int number " + savedSet + " binary " + BitManager.GetIntBinaryString(savedSet), this);
