@@ -58,8 +58,8 @@ public class Sticker : MonoBehaviour
             {
                 // Width and height grow together by 80 units per second, so the aspect ratio is
                 // not kept.
-                float value = Time.deltaTime * m_SizeIncreaseSpeed;
-                m_RectTransform.sizeDelta = new Vector2(m_RectTransform.sizeDelta.x + value, m_RectTransform.sizeDelta.y + value);
+                float sizeIncrease = Time.deltaTime * m_SizeIncreaseSpeed;
+                m_RectTransform.sizeDelta = new Vector2(m_RectTransform.sizeDelta.x + sizeIncrease, m_RectTransform.sizeDelta.y + sizeIncrease);
                 // The collider is resized to match the rect so hit tests follow the growth.
                 m_BoxCollider2D.size = m_RectTransform.rect.size;
             }
