@@ -37,9 +37,7 @@ public class PauseMenu : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        GameManager.GameState _gameState = GameManager.GetGameState();
-
-        if (_gameState == GameManager.GameState.Paused)
+        if (GameManager.GetGameState() == GameManager.GameState.Paused)
         {
             if (m_DimensionSetting == Dimensions.Two)
             {
