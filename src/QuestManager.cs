@@ -49,7 +49,7 @@ public class QuestManager : MonoBehaviour
         m_StepNumber = 0; // Reset step number to 0
 
         // Store steps
-        m_QuestSteps = new Step[steps.Length];;
+        m_QuestSteps = new Step[steps.Length];
         for(int i = 0; i < steps.Length; i++)
         {
             m_QuestSteps[i] = steps[i];
