@@ -15,7 +15,7 @@ public class SliderSetting : MonoBehaviour
 
     private void Awake()
     {
-        m_Slider.value = (GlobalManager.m_Instance.m_PlayerSettings.GetFloatSetting(m_SettingName, m_DefaultValue));
+        m_Slider.value = GlobalManager.m_Instance.m_PlayerSettings.GetFloatSetting(m_SettingName, m_DefaultValue);
     }
 
     /// <summary>
