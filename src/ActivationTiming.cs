@@ -29,8 +29,8 @@ public class ActivationTiming : MonoBehaviour
 	{
 		// Starting at zero scale before enabling keeps the object from showing at full size for
 		// one frame.
-		base.transform.localScale = Vector3.zero;
-		base.gameObject.SetActive(true);
+		transform.localScale = Vector3.zero;
+		gameObject.SetActive(true);
 		m_CurrentLerpCount = 0f;
 		m_WaitingToScaleDown = false;
 		m_ScalingUp = true;
@@ -72,7 +72,7 @@ public class ActivationTiming : MonoBehaviour
 				m_CurrentLerpCount = 0f;
 				scaleProgress = 1f;
 			}
-			base.transform.localScale = Vector3.Lerp(Vector3.zero, m_TargetScale, scaleProgress);
+			transform.localScale = Vector3.Lerp(Vector3.zero, m_TargetScale, scaleProgress);
 		}
 		else if (m_ScalingDown)
 		{
@@ -84,14 +84,14 @@ public class ActivationTiming : MonoBehaviour
 				m_CurrentLerpCount = 0f;
 				// The object is disabled as soon as the shrink ends, so Update stops running until
 				// Activate is called again.
-				base.gameObject.SetActive(false);
+				gameObject.SetActive(false);
 				scaleProgress = 1f;
 			}
-			base.transform.localScale = Vector3.Lerp(m_TargetScale, Vector3.zero, scaleProgress);
+			transform.localScale = Vector3.Lerp(m_TargetScale, Vector3.zero, scaleProgress);
 		}
 		else
 		{
-			base.transform.localScale = m_TargetScale;
+			transform.localScale = m_TargetScale;
 		}
 	}
 }

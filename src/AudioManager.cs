@@ -206,25 +206,25 @@ public class AudioManager : MonoBehaviour
 			{
 				// The pool is filled at runtime, so any sources assigned in the inspector are
 				// replaced by new components on this object.
-				m_EffectsAudioPool[i] = base.gameObject.AddComponent<AudioSource>();
+				m_EffectsAudioPool[i] = gameObject.AddComponent<AudioSource>();
 			}
-			m_LoopingBackgroundAudio = base.gameObject.AddComponent<AudioSource>();
-			m_MusicAudioSource = base.gameObject.AddComponent<AudioSource>();
-			m_VoiceAudioSource = base.gameObject.AddComponent<AudioSource>();
+			m_LoopingBackgroundAudio = gameObject.AddComponent<AudioSource>();
+			m_MusicAudioSource = gameObject.AddComponent<AudioSource>();
+			m_VoiceAudioSource = gameObject.AddComponent<AudioSource>();
 			// Adds a listener only when this object has none, to avoid having two on it.
-			if (!base.GetComponent<AudioListener>())
+			if (!GetComponent<AudioListener>())
 			{
-				m_AudioListener = base.gameObject.AddComponent<AudioListener>();
+				m_AudioListener = gameObject.AddComponent<AudioListener>();
 			}
 			else if (!m_AudioListener)
 			{
-				m_AudioListener = base.gameObject.GetComponent<AudioListener>();
+				m_AudioListener = gameObject.GetComponent<AudioListener>();
 			}
 		}
 		else if (m_Instance != this)
 		{
 			// A second instance destroys its whole GameObject, not just this component.
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 
