@@ -22,13 +22,13 @@ public class AnimatedSprite : MonoBehaviour
 	public void ForceAnimation(int index)
 	{
 		// Hides the frame showing now before switching, so two frames are never visible together.
-		m_Animations[m_CurrentAnimationIndex].m_Frames[m_CurrentAnimationFrame].m_Frame.SetActive(value: false);
+		m_Animations[m_CurrentAnimationIndex].m_Frames[m_CurrentAnimationFrame].m_Frame.SetActive(false);
 		m_TriggeredAnimationIndex = -1;
 		m_TimeSinceLastFrame = 0f;
 		m_CurrentAnimationFrame = 0;
 		m_IsPlaying = true;
 		m_CurrentAnimationIndex = index;
-		m_Animations[m_CurrentAnimationIndex].m_Frames[m_CurrentAnimationFrame].m_Frame.SetActive(value: true);
+		m_Animations[m_CurrentAnimationIndex].m_Frames[m_CurrentAnimationFrame].m_Frame.SetActive(true);
 	}
 
 	public void ForceAnimation(string animationName)
@@ -60,13 +60,13 @@ public class AnimatedSprite : MonoBehaviour
 			return;
 		}
 		// Hides the frame showing now, as ForceAnimation does.
-		m_Animations[m_CurrentAnimationIndex].m_Frames[m_CurrentAnimationFrame].m_Frame.SetActive(value: false);
+		m_Animations[m_CurrentAnimationIndex].m_Frames[m_CurrentAnimationFrame].m_Frame.SetActive(false);
 		m_TriggeredAnimationIndex = -1;
 		m_TimeSinceLastFrame = 0f;
 		m_CurrentAnimationFrame = 0;
 		m_IsPlaying = true;
 		m_CurrentAnimationIndex = index;
-		m_Animations[m_CurrentAnimationIndex].m_Frames[m_CurrentAnimationFrame].m_Frame.SetActive(value: true);
+		m_Animations[m_CurrentAnimationIndex].m_Frames[m_CurrentAnimationFrame].m_Frame.SetActive(true);
 	}
 
 	public void TriggerAnimation(string animationName)
@@ -116,8 +116,8 @@ public class AnimatedSprite : MonoBehaviour
 			}
 			if (m_IsPlaying)
 			{
-				frame.SetActive(value: false);
-				m_Animations[m_CurrentAnimationIndex].m_Frames[m_CurrentAnimationFrame].m_Frame.SetActive(value: true);
+				frame.SetActive(false);
+				m_Animations[m_CurrentAnimationIndex].m_Frames[m_CurrentAnimationFrame].m_Frame.SetActive(true);
 			}
 			m_TimeSinceLastFrame = 0f;
 		}

@@ -29,7 +29,7 @@ public class EntryPointLoad : MonoBehaviour
         if (unload)
         {
             // Scenes are unloaded by build index: 1, 2 and 3.
-            LoadingManager.m_Instance.UnloadScenes(new int[3] { 1, 2, 3 });
+            LoadingManager.m_Instance.UnloadScenes(new int[] { 1, 2, 3 });
         }
     }
 }
